@@ -1,0 +1,9 @@
+namespace PELVOZA.CAT
+{
+    public partial class Categories
+    {
+        protected global::System.Web.UI.WebControls.Label Label2;
+
+        protected global::System.Web.UI.WebControls.Label Label1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.CAT
+{
+    public partial class EditCTS
+    {
+        protected global::System.Web.UI.WebControls.Label Label1;
+    }
+}

@@ -1,0 +1,15 @@
+namespace PELVOZA.CAT
+{
+    public partial class EditSOI
+    {
+        protected global::System.Web.UI.WebControls.Label Label1;
+
+        protected global::System.Web.UI.WebControls.Label Label2;
+
+        protected global::System.Web.UI.WebControls.Label Label3;
+
+        protected global::System.Web.UI.WebControls.Label Label4;
+
+        protected global::System.Web.UI.WebControls.Label Label5;
+    }
+}

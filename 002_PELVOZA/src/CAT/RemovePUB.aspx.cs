@@ -1,0 +1,46 @@
+using System;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace PELVOZA.CAT
+{
+    public partial class removepub : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string StrLessID = Request.QueryString["selid"];
+            string strobjid = Request.QueryString["objid"];
+            string strlessid = Request.QueryString["lessid"];
+
+            string id = ""; 
+            #region Read PUBID
+            string CS = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
+            SqlConnection Conn = new SqlConnection(CS);
+            Conn.Open();
+            SqlCommand read = new SqlCommand("SELECT * from Pubs where id=@id");
+            read.Parameters.AddWithValue("@id", StrLessID);
+            read.Connection = Conn;
+            SqlDataReader sdr = read.ExecuteReader();
+
+            while (sdr.Read())
+            {
+                id = sdr["PUBID"].ToString();
+            }
+
+            Conn.Dispose();
+
+            #endregion
+            #region Delete from db
+            SqlConnection consql = new SqlConnection(CS);
+            SqlCommand cmd = new SqlCommand("DELETE FROM PUBLESS WHERE PUBLESSIDfk=@PUBID and LESSPUBIDfk=@LESSID", consql);
+            cmd.Parameters.AddWithValue("@PUBID", id);
+            cmd.Parameters.AddWithValue("@LESSID", strlessid);
+            consql.Open();
+            cmd.ExecuteNonQuery();
+            consql.Dispose();
+            #endregion            
+            Response.Write("<script>alert('Publication Dissociated')</script>");
+            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + strlessid + "&objid=" + strobjid + "&questionid=1&tabid=4'</script>");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.CAT.Reports
+{
+    public partial class rptFEA
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.CAT
+{
+    public partial class addMI
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

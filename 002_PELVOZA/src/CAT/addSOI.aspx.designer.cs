@@ -1,0 +1,7 @@
+namespace PELVOZA.CAT
+{
+    public partial class addSOI
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.SOITable
+{
+    public partial class newsoitable
+    {
+        protected global::System.Web.UI.WebControls.Label Label3;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.SOITable
+{
+    public partial class savebuildastemplate
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Data.SqlClient;
+
+namespace PELVOZA.SOITable
+{
+    public partial class summaryreport : System.Web.UI.Page
+    {
+    }
+}

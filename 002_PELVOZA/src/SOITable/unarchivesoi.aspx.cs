@@ -1,0 +1,31 @@
+using System;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Data.SqlClient;
+
+namespace PELVOZA.SOITable
+{
+    public partial class unarchivesoi : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string id = Request.QueryString["buildid"];
+            string s = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
+            SqlConnection con = new SqlConnection(s);
+
+            SqlCommand cmdup = new SqlCommand("UPDATE BUILDS SET STATUSID=1 where id=@id", con);
+            cmdup.Parameters.AddWithValue("@id", id);
+            con.Open();
+            cmdup.ExecuteNonQuery();
+            con.Dispose();
+
+            Response.Write("<script>alert('Build Un-Archived')</script>");
+            Response.Write("<script>window.location.href='../SOITable/activesoibuilds.aspx'</script>");
+        }
+    }
+}

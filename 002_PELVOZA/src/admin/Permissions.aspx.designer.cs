@@ -1,0 +1,17 @@
+namespace PELVOZA.admin
+{
+    public partial class Permissions
+    {
+        protected global::System.Web.UI.WebControls.Label Label1;
+
+        protected global::System.Web.UI.WebControls.Label Label3;
+
+        protected global::System.Web.UI.WebControls.Label Label5;
+
+        protected global::System.Web.UI.WebControls.Label Label2;
+
+        protected global::System.Web.UI.WebControls.Label Label4;
+
+        protected global::System.Web.UI.WebControls.Label Label6;
+    }
+}

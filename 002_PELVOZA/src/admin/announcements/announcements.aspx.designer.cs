@@ -1,0 +1,7 @@
+namespace PELVOZA.admin.announcements
+{
+    public partial class announcements
+    {
+        protected global::System.Web.UI.WebControls.Label Label1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.admin
+{
+    public partial class editmemberrow
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PELVOZA.admin.smartsheet
+{
+    public partial class editphase
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

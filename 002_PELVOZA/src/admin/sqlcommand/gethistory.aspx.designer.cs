@@ -1,0 +1,7 @@
+namespace PELVOZA.admin.sqlcommand
+{
+    public partial class gethistory
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

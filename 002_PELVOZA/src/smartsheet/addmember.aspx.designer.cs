@@ -1,0 +1,7 @@
+namespace PELVOZA.smartsheet
+{
+    public partial class addmember
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,8 @@
+namespace PELVOZA.SOITable {
+    
+    
+    public partial class atdreport {
+        
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
