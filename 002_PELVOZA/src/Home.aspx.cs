@@ -3,8 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using iText.Kernel.Pdf;
-using iText.Layout;
 using System.Data.SqlClient;
 using System.Web.UI.HtmlControls;
 using System.Configuration;

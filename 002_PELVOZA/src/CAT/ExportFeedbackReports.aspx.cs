@@ -29,7 +29,6 @@ namespace PELVOZA.CAT
             string enddate = Request.QueryString["enddate"];
             string tcp = Request.QueryString["tcp"];
 
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (ExcelPackage xp = new ExcelPackage())
             {
                 xp.Workbook.Worksheets.Add("FEEDBACKREPORT");

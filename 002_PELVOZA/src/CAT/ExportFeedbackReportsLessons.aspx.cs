@@ -25,7 +25,6 @@ namespace PELVOZA.CAT
         {
             string lessid = Request.QueryString["lessid"];
            
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (ExcelPackage xp = new ExcelPackage())
             {
                 xp.Workbook.Worksheets.Add("FEEDBACKREPORT");

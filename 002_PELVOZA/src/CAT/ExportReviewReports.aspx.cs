@@ -42,7 +42,6 @@ namespace PELVOZA.CAT
                     return;
                 }
             }
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (OfficeOpenXml.ExcelPackage excel = new OfficeOpenXml.ExcelPackage())
             {
                 OfficeOpenXml.ExcelWorksheet IP = excel.Workbook.Worksheets.Add("REVIEWREPORT");

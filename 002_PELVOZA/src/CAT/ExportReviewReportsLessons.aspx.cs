@@ -16,7 +16,6 @@ namespace PELVOZA.CAT
         {
             string lessid = Request.QueryString["lessid"];
 
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (OfficeOpenXml.ExcelPackage excel = new OfficeOpenXml.ExcelPackage())
             {
                 var IP = excel.Workbook.Worksheets.Add("REVIEWREPORT");

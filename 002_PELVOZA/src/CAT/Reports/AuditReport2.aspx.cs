@@ -16,7 +16,6 @@ namespace PELVOZA.CAT.Reports
         {
 
             // The license context is set before the package is created.
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             using (ExcelPackage excel = new ExcelPackage())
             {

@@ -26,7 +26,6 @@ namespace PELVOZA.CAT.Reports
                 return;
             }
 
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             byte[] bin;
 

@@ -18,7 +18,6 @@ namespace PELVOZA.CAT.Reports
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
             byte[] byteArray;
             using (ExcelPackage package = new ExcelPackage())
