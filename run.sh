@@ -13,14 +13,19 @@ DB=$WEBROOT/App_Data/PELVOZA.db
 if [ ! -f "$DB" ]; then
     cat "$WEBROOT"/App_Data/*.sql | sqlite3 "$DB"
 fi
-mkdir -p "$WEBROOT/files" "$WEBROOT/profileimages" "$WEBROOT/screenshots" "$WEBROOT/resources" "$WEBROOT/attachments" "$WEBROOT/App_Data/mail"
+mkdir -p "$WEBROOT/files" "$WEBROOT/profileimages" "$WEBROOT/screenshots" "$WEBROOT/resources" "$WEBROOT/attachments"
 RUN=$(mktemp -d /tmp/pelvoza-run.XXXXXX)
 sed -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI@|$FCGI|g" -e "s|@ROOT@|$WEBROOT|g" "$REPO/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
+# The mail server stand-in, on the port that Web.config's mail settings name.
+SMTP_PORT=$(grep -o 'port="[0-9]*"' "$WEBROOT/Web.config" | grep -o '[0-9]*')
+mcs -nologo -out:"$RUN/SmtpPickup.exe" "$REPO/stubs/smtp/SmtpPickup.cs"
+mono "$RUN/SmtpPickup.exe" "$SMTP_PORT" "$WEBROOT/App_Data/mail" > "$RUN/smtp.log" 2>&1 &
+SMTP_PID=$!
 fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:$FCGI > "$RUN/mono.log" 2>&1 &
 MONO_PID=$!
 nginx -c "$RUN/nginx.conf" -e "$RUN/nginx-error.log" &
 NGINX_PID=$!
-trap 'kill $NGINX_PID $MONO_PID 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
+trap 'kill $NGINX_PID $MONO_PID $SMTP_PID 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
 echo "PELVOZA on http://127.0.0.1:$PORT/Default.aspx"
 wait -n $MONO_PID $NGINX_PID

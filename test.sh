@@ -6,8 +6,9 @@ cd "$(dirname "$0")"
 dotnet build PELVOZA.csproj -nologo -v q
 WORK=$(mktemp -d /tmp/pelvoza-test.XXXXXX)
 cp -r 002_PELVOZA/src "$WORK/web"
-rm -f "$WORK"/web/App_Data/PELVOZA.db*
+rm -rf "$WORK"/web/App_Data/PELVOZA.db* "$WORK"/web/App_Data/mail
 PORT=$((20000 + RANDOM % 20000))
+sed -i "s/port=\"[0-9]*\"/port=\"$((PORT + 2000))\"/" "$WORK/web/Web.config"
 WEBROOT="$WORK/web" PORT=$PORT NOBUILD=1 ./run.sh > "$WORK/run.log" 2>&1 &
 HOST=$!
 trap 'kill $HOST 2>/dev/null; wait $HOST 2>/dev/null; rm -rf "$WORK"' EXIT

@@ -55,9 +55,8 @@ namespace PELVOZA
                                 ;
                     oMessage.IsBodyHtml = true;
 
-                    SmtpClient smtp = new SmtpClient("smtp.gmail.com", 587);
+                    SmtpClient smtp = new SmtpClient();
                     NetworkCredential SMTPUserInfo = new NetworkCredential("recovery@mail.example", "<SMTP_PASSWORD>");
-                    smtp.EnableSsl = true;
                     smtp.UseDefaultCredentials = false;
                     smtp.Credentials = SMTPUserInfo;
                     try
