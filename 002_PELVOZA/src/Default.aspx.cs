@@ -17,7 +17,7 @@ namespace PELVOZA
             {
                 string key = Request.Headers.GetKey(i);
                 string value = Request.Headers.Get(i);
-                bool subjectdncheck = key.Contains("SubjectDN");
+                bool subjectdncheck = key.IndexOf("SubjectDN", StringComparison.OrdinalIgnoreCase) >= 0;
                 if (subjectdncheck == true)
                 {
                     strCertificateId = Request.Headers.Get(i);
