@@ -25,6 +25,7 @@ namespace PELVOZA.reportbug
             string body = nameValCol["body"];
 
             string PIC = "";
+            string constring = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
 
             if (Request.Files["screenshot"] != null)
             {
@@ -40,6 +41,24 @@ namespace PELVOZA.reportbug
                     if (MyFile.ContentLength > 0)
                     {
                         PIC = Path.GetFileName(MyFile.FileName);
+                        if(PIC != "")
+                        {
+                            SqlConnection conit3 = new SqlConnection(constring);
+                            conit3.Open();
+                            SqlCommand cmdit3 = new SqlCommand("SELECT * from BUGREPORT where attachment=@attachment");
+                            cmdit3.Parameters.AddWithValue("@attachment", PIC);
+                            cmdit3.Connection = conit3;
+                            SqlDataReader myReaderit3 = cmdit3.ExecuteReader();
+
+                            if (myReaderit3.HasRows)
+                            {
+                                Response.Write("<script>alert('Error: A file with that name is already in use. Please rename the file and then re-send bug report with the new file name.')</script>");
+
+                                Response.Write("<script>window.location.href='../reportbug/ReportBug.aspx'</script>");
+                                return;
+                            }
+                            conit3.Dispose();
+                        }
                         int x = MyFile.ContentLength; //determines the file size
                         Byte[] mybytes = new Byte[x];
                         MyFile.InputStream.Read(mybytes, 0, x);
@@ -55,27 +74,6 @@ namespace PELVOZA.reportbug
             }
 
             //Inserting into the table
-            string constring = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
-            
-            if(PIC != "")
-            {
-                SqlConnection conit3 = new SqlConnection(constring);
-                conit3.Open();
-                SqlCommand cmdit3 = new SqlCommand("SELECT * from BUGREPORT where attachment=@attachment");
-                cmdit3.Parameters.AddWithValue("@attachment", PIC);
-                cmdit3.Connection = conit3;
-                SqlDataReader myReaderit3 = cmdit3.ExecuteReader();
-
-                if (myReaderit3.HasRows)
-                {
-                    Response.Write("<script>alert('Error: A file with that name is already in use. Please rename the file and then re-send bug report with the new file name.')</script>");
-
-                    Response.Write("<script>window.location.href='../reportbug/ReportBug.aspx'</script>");
-                    return;
-                }
-                conit3.Dispose();
-            }
-            
             SqlConnection conit = new SqlConnection(constring);
             SqlCommand cmdit = new SqlCommand("INSERT INTO BUGREPORT (userid,subject,body,attachment,sentdate,status) VALUES (@userid,@subject,@body,@attachment,@sentdate,0)", conit);
             cmdit.Parameters.AddWithValue("@userid", userid);
