@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="getCalendardata.ashx.cs" Class="PELVOZA.calendar.getCalendardata" %>
