@@ -66,7 +66,7 @@ namespace PELVOZA.CAT
                 string pri = nvc["PRIMARYINSTRUCTOR"];
                 string alt = nvc["ALTERNATEINSTRUCTOR"];
 
-                int lessid = 0;
+                int lessid = 1;
                 SqlConnection myC2 = new SqlConnection(sql);
                 myC2.Open();
                 SqlCommand lessidCmd = new SqlCommand("SELECT top 1 LESSID from LESSON order by id desc");
@@ -104,7 +104,7 @@ namespace PELVOZA.CAT
                     string col = dbHandler.getAirframeColumnName(name);
                     if (nvc["FORM" + col] == "on")
                     {
-                        afb |= dbHandler.getAirframeFlagValue(col, "");
+                        afb |= dbHandler.getAirframeFlagValue(name, "");
                         if (col != "AC130J") { values.Add("'True'"); }
                     }
                     else

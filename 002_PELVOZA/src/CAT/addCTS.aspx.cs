@@ -14,7 +14,7 @@ namespace PELVOZA.CAT
             String desc = coll["Desc"];
             String reldate = coll["RelDate"];
 
-            int maxmiid = 0;
+            int maxmiid = 1;
             //GET CURRENT MAX CTSID
             String connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(connectionString);

@@ -27,7 +27,7 @@ namespace PELVOZA.CAT
                 RPL = "5";
             }
 
-            int iDt = 0;
+            int iDt = 1;
 
             //Connection string
             string conString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;

@@ -26,7 +26,7 @@ namespace PELVOZA.CAT
             string Frame = (collect["Airframe"]);
 
 
-            int iDt = 0;
+            int iDt = 1;
 
             //Connection string
             string conString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="getobjid.aspx.cs" Inherits="PELVOZA.CAT.getobjid" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="addSOI.aspx.cs" Inherits="PELVOZA.CAT.addSOI" %>
 
 <!DOCTYPE html>
 

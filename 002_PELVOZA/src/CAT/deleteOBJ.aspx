@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="~/CAT/loadquestions.aspx.cs" Inherits="PELVOZA.CAT.loadquestions" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="deleteOBJ.aspx.cs" Inherits="PELVOZA.CAT.deleteOBJ" %>
 
 <!DOCTYPE html>
 

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="getLessonData.aspx.cs" Inherits="PELVOZA.CAT.getLessonData" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="loadquestions.cs" Inherits="PELVOZA.CAT.loadquestions" %>
