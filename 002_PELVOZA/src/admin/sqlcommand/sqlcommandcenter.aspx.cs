@@ -43,7 +43,7 @@ namespace PELVOZA.admin.sqlcommand
             }
 
             string q = QueryTextArea.Text;
-            q = q.ToLower();
+            string lq = q.ToLower();
             q = q.Replace("'", "''");
 
             string uid = Session["UserID"].ToString();
@@ -54,10 +54,10 @@ namespace PELVOZA.admin.sqlcommand
             SqlCommand com1 = new SqlCommand();
 
             //PARSE ON SELECT
-            bool is_select = q.Contains("select");
+            bool is_select = lq.Contains("select");
             if (is_select == true)
             {
-                string selquery = q.ToLower().Substring(q.IndexOf("FROM".ToLower())).Split(' ')[1];
+                string selquery = lq.Substring(lq.IndexOf("FROM".ToLower())).Split(new[] { ' ', '\r', '\n', '\t', '(', ';' }, StringSplitOptions.RemoveEmptyEntries)[1];
 
                 SqlConnection conselect1 = new SqlConnection(conners);
                 conselect1.Open();
@@ -112,17 +112,18 @@ namespace PELVOZA.admin.sqlcommand
                 cachstring = sb.ToString();
 
                 Label1.Text = cachstring;
+                q = q.Replace("''", "'");
             }
             //END PARSE QUERY
             else
             {
                 //ATTEMPT TO CHECK IF TABLE EXISTS
-                System.Text.RegularExpressions.Match goodresponse = System.Text.RegularExpressions.Regex.Match(q, @"^([\w\-]+)");
+                System.Text.RegularExpressions.Match goodresponse = System.Text.RegularExpressions.Regex.Match(lq, @"^([\w\-]+)");
                 string newanswer = goodresponse.ToString();
 
                 if(newanswer == "update")
                 {
-                    string selquery = q.Split(' ')[1];
+                    string selquery = lq.Split(new[] { ' ', '\r', '\n', '\t', '(', ';' }, StringSplitOptions.RemoveEmptyEntries)[1];
 
                     SqlConnection conselect1 = new SqlConnection(conners);
                     conselect1.Open();
@@ -141,7 +142,7 @@ namespace PELVOZA.admin.sqlcommand
                 }
                 else if (newanswer == "create" || newanswer == "drop" || newanswer == "truncate" || newanswer == "alter" || newanswer == "insert")
                 {
-                    string selquery = q.Split(' ')[2];
+                    string selquery = lq.Split(new[] { ' ', '\r', '\n', '\t', '(', ';' }, StringSplitOptions.RemoveEmptyEntries)[2];
 
                     SqlConnection conselect1 = new SqlConnection(conners);
                     conselect1.Open();
@@ -160,7 +161,7 @@ namespace PELVOZA.admin.sqlcommand
                 }
                 else if (newanswer == "delete")
                 {
-                    string selquery = q.ToLower().Substring(q.IndexOf("FROM".ToLower())).Split(' ')[1];
+                    string selquery = lq.Substring(lq.IndexOf("FROM".ToLower())).Split(new[] { ' ', '\r', '\n', '\t', '(', ';' }, StringSplitOptions.RemoveEmptyEntries)[1];
 
                     SqlConnection conselect1 = new SqlConnection(conners);
                     conselect1.Open();
@@ -197,7 +198,7 @@ namespace PELVOZA.admin.sqlcommand
                 }
                 catch(Exception ex)
                 {
-                    Response.Write("<script>alert('Error: " + ex + "')</script>");
+                    Response.Write("<script>alert('Error: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "')</script>");
                     return;
                 }
             }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="~/admin/sqlcommand/gethistory.aspx.cs" Inherits="PELVOZA.admin.sqlcommand.gethistory" %>
