@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getlessons.asmx.cs" Class="PELVOZA.CAT.getlessons" %>
