@@ -58,8 +58,7 @@ namespace PELVOZA.smartsheet
                 string[] filePaths = Directory.GetFiles(filepath);
                 foreach (string filePath in filePaths)
                 {
-                    string[] newerpath = filePath.Split('\\');
-                    string finalname = newerpath.Last();
+                    string finalname = Path.GetFileName(filePath);
 
                     if (filename == finalname)
                     {

@@ -60,9 +60,7 @@ namespace PELVOZA.smartsheet
                 string[] pathArray = Directory.GetFiles(path);
                 foreach (var pathString in pathArray)
                 {
-                    string[] explode = pathString.Split('\\');
-                    var dir = string.Join("\\", explode.Take(explode.Length - 1));
-                    var latestPath = explode.Last();
+                    var latestPath = Path.GetFileName(pathString);
                     if (originalName == latestPath)
                     {
                         Response.Write("<script>alert('Error: A file with the name " + originalName + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="gettasks.aspx.cs" Inherits="PELVOZA.smartsheet.gettasks" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="loadmembers.aspx.cs" Inherits="PELVOZA.smartsheet.loadmembers" %>

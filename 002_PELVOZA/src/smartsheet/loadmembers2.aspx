@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="loadmembers2.aspx.cs" Inherits="PELVOZA.smartsheet.loadmembers2" %>
