@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getbuilds.asmx.cs" Class="PELVOZA.SOITable.getbuilds" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="gettemplate.asmx.cs" Class="PELVOZA.SOITable.gettemplate" %>
