@@ -7,11 +7,20 @@ namespace PELVOZA.Tests;
 // SOI builds: templates, builds, archive (issue 12).
 public class SoiBuildTests
 {
-    // A member with the SOI Builds menu who is also a CAT administrator, to make SOIs and lessons.
+    // The first site admin (made by the DBA, as the README says), who grants the SOI Builds role.
+    static readonly Lazy<Site> SiteAdmin = new(() =>
+    {
+        var a = Site.Member("Ada");
+        Site.Sql($"update MEMBERS set USERROLES=1 where id={a.Id}");
+        a.Post("validatelogin.aspx", ("username", a.User), ("password", a.Password));
+        return a;
+    });
+
+    // A CAT administrator (to make SOIs and lessons) given the SOI Builds role on the Permissions page.
     static Site Builder()
     {
         var s = CatLessonTests.Admin();
-        Site.Sql($"update MEMBERS set soibuilds=1 where id={s.Id}");
+        Assert.Contains("SOI Build Role Updated", SiteAdmin.Value.Post("admin/addsoibuildrow.aspx", ("members3", s.Id)));
         return s;
     }
 
