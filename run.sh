@@ -15,6 +15,7 @@ if [ ! -f "$DB" ]; then
 fi
 mkdir -p "$WEBROOT/files" "$WEBROOT/profileimages" "$WEBROOT/screenshots" "$WEBROOT/resources" "$WEBROOT/attachments"
 RUN=$(mktemp -d /tmp/pelvoza-run.XXXXXX)
+chmod 755 "$RUN"  # nginx workers keep large request bodies there
 sed -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI@|$FCGI|g" -e "s|@ROOT@|$WEBROOT|g" "$REPO/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
 # The mail server stand-in, on the port that Web.config's mail settings name.
