@@ -137,7 +137,10 @@ public class CatLessonTests
         Assert.Matches($"<option value='{instructor.Id}' selected='selected'>[^<]*\\({instructor.User}\\)", html);
         Assert.Contains($"value='N-{t}'", html);
 
-        Assert.Contains("alert('Sorry')", WithRole(admin, "6").Get(page));
+        var viewer = WithRole(admin, "6");
+        Assert.Contains("alert('Sorry')", viewer.Get(page));
+        Assert.Contains("Default.aspx", viewer.Post("CAT/UpdateLesson.aspx?id=lesson", form));
+        Assert.Contains($"value='N-{t}'", admin.Get(page));
         Assert.Contains("alert('Sorry')", Site.Member().Get(page));
 
         Assert.Contains("deleteless()", html);
