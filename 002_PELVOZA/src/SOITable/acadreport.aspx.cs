@@ -21,13 +21,9 @@ using iText.Kernel.Events;
 using iText.Kernel.Pdf.Action;
 
 using System.Web;
-using System.Web.Http;
 using System.Net.Http;
 
-using PELVOZA.SDMDataSetTableAdapters;
-using System.Web.Http.Filters;
 using iText.IO.Font;
-using PELVOZA.Security;
 using System.Security.Policy;
 using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography;

@@ -1,4 +1,3 @@
-using PELVOZA.PDFLib;
 using System.Security.Policy;
 using System.Web;
 using System.Web.UI;

@@ -15,6 +15,7 @@ using iText.Layout.Properties;
 using System.Data.SqlClient;
 using iText.Kernel.Colors;
 using iText.Kernel.Pdf.Canvas.Draw;
+using Table = iText.Layout.Element.Table;
 
 namespace PELVOZA.SOITable
 {
