@@ -1,5 +1,10 @@
 // Helpers of the CAT pages: query-string values and row selection in the tables the pages fill.
-function qs(name) { return new URLSearchParams(location.search).get(name) || ''; }
+// Keys match without case, as the server reads them (the code redirects with soiid and SOIID).
+function qs(name) {
+    var value = '';
+    new URLSearchParams(location.search).forEach(function (v, k) { if (k.toLowerCase() === name.toLowerCase() && !value) value = v; });
+    return value;
+}
 
 // A click on a row of a table with class "rows" selects it; tables with data-multi keep several.
 document.addEventListener('click', function (e) {
