@@ -103,7 +103,7 @@ public class AdminTests
     }
 
     [Fact]
-    public void ProjectsAreCreatedWithTheirFirstProgressRowRenamedAndDeleted()
+    public void ProjectsAreListedWithStatusAndSumsRenamedAndDeleted()
     {
         var admin = Admin();
         string name = Site.Unique("Proj");
@@ -114,6 +114,18 @@ public class AdminTests
         Assert.Contains($"&nbsp;Ada&nbsp;{admin.User}&nbsp;({admin.User})", row.Value);
         Assert.Contains($"<td>{today}</td><td style='display: none'>{name}</td><td style='text-align: center;'><img width='25' height='25' src='../images/green-dot.png' title='Complete' /></td><td>{today}</td>", row.Value);
         Assert.Equal(200, (int)admin.Http.GetAsync("images/green-dot.png").Result.StatusCode);
+
+        string LastProgressRow() => Regex.Matches(admin.Get("smartsheet/Project_Progress.aspx?id=" + id), @"<td style='display: none'>(\d+)</td></tr>").Last().Groups[1].Value;
+        // Two tasks assigned on the progress page (status Not Started), with days and hours: the list sums them.
+        foreach (var (days, hours) in new[] { ("2", "1.5"), ("3", "2.25") })
+        {
+            admin.Post("smartsheet/assignto.aspx", ("projectid", id), ("members", admin.Id), ("phase", "1"), ("task", "1"));
+            admin.Post("smartsheet/editprogressrow.aspx", ("editid", LastProgressRow()), ("editmembers", admin.Id), ("editdaysassigned", days), ("edithourstocomplete", hours));
+        }
+        string list = admin.Get("admin/Projects.aspx");
+        Assert.Contains($"<td style='display: none'>{name}</td><td style='text-align: center;'><img width='25' height='25' src='../images/red-dot.png' title='Not Started' /></td><td></td><td style='text-align: center;'>5</td><td style='text-align: center;'>3.75</td><td style='display: none'>{id}</td>", list);
+        Assert.Contains($"'../smartsheet/Project_Progress.aspx?id={id}'", admin.Get($"admin/deleteprojectprogress.aspx?id={LastProgressRow()}&projectid={id}"));
+        Assert.Contains($"<td style='text-align: center;'>2</td><td style='text-align: center;'>1.5</td><td style='display: none'>{id}</td>", admin.Get("admin/Projects.aspx"));
 
         Assert.Contains("'../Admin/Projects.aspx'", admin.Post("admin/editproject.aspx", ("editid", id), ("editprojectname", name + "b")));
         Assert.Contains($"'>{name}b</a>", admin.Get("admin/Projects.aspx"));
