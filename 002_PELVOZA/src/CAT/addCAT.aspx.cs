@@ -13,7 +13,7 @@ namespace PELVOZA.CAT
             System.Collections.Specialized.NameValueCollection coll = Request.Form;
             String topic = coll["TOPIC"];
 
-            int topicid = 0;
+            int topicid = 1;
             //GET CURRENT MAX TOPICID
             String connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(connectionString);

@@ -29,7 +29,7 @@ namespace PELVOZA.CAT
             }
 
 
-            int iDt = 0;
+            int iDt = 1;
 
             //Connection string
             string conString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;

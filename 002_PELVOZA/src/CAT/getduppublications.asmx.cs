@@ -37,7 +37,6 @@ namespace PELVOZA.CAT
                     int pubid = Convert.ToInt32(results["pubid"]);
                     string pubname = results["pubname"].ToString();
                     string pubnumber = results["pubnumber"].ToString();
-                    pubnumber = pubnumber.Replace("'", "''");
    
                     string lessons = "";
 
@@ -63,7 +62,7 @@ namespace PELVOZA.CAT
 
                         SqlConnection myConnection2342 = new SqlConnection(myConnectionString);
                         myConnection2342.Open();
-                        SqlCommand sqlCom2342 = new SqlCommand("SELECT count(*) as totalnum from PUBS where pubnumber='"+ pubnumber + "'");
+                        SqlCommand sqlCom2342 = new SqlCommand("SELECT count(*) as totalnum from PUBS where pubnumber='"+ pubnumber.Replace("'", "''") + "'");
                         sqlCom2342.Connection = myConnection2342;
                         SqlDataReader results2342 = sqlCom2342.ExecuteReader();
                         while (results2342.Read())

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getduppublications.asmx.cs" Class="PELVOZA.CAT.getduppublications" %>

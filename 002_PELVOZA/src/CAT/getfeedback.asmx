@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getfeedback.asmx.cs" Class="PELVOZA.CAT.getfeedback" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getpublications.asmx.cs" Class="PELVOZA.CAT.getpublications" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="getreviews.asmx.cs" Class="PELVOZA.CAT.getreviews" %>
