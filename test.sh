@@ -11,7 +11,7 @@ PORT=$((20000 + RANDOM % 20000))
 sed -i "s/port=\"[0-9]*\"/port=\"$((PORT + 2000))\"/" "$WORK/web/Web.config"
 WEBROOT="$WORK/web" PORT=$PORT NOBUILD=1 ./run.sh > "$WORK/run.log" 2>&1 &
 HOST=$!
-trap 'kill $HOST 2>/dev/null; wait $HOST 2>/dev/null; rm -rf "$WORK"' EXIT
+trap 'kill $HOST 2>/dev/null; wait $HOST 2>/dev/null || true; rm -rf "$WORK"' EXIT
 for i in $(seq 120); do
     curl -s -o /dev/null -m 60 "http://127.0.0.1:$PORT/Default.aspx" && break
     sleep 1
