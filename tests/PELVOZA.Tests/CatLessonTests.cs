@@ -22,12 +22,13 @@ public class CatLessonTests
         return s;
     }
 
-    // Adds a lesson through the lesson list's form and gives back its LESSID.
+    // Adds a lesson through the lesson list's form (fields given replace the defaults) and gives back its LESSID.
     public static string NewLesson(Site s, string title, params (string, string)[] more)
     {
         var fields = new List<(string, string)> { ("LESSNUMBER", "N-" + title), ("LESSTITLE", title), ("REV", "1"), ("REVDATE", "01/02/2024"),
             ("MEDIATYPE", "1"), ("SUBTYPE", ""), ("FEADATE", "2024-03-04"), ("STATUS", "1"), ("CLASSIFICATION", "1"), ("ICWL", ""),
             ("LESSNOTE", ""), ("MESL", ""), ("MP", "2"), ("PRIMARYINSTRUCTOR", ""), ("ALTERNATEINSTRUCTOR", "") };
+        fields.RemoveAll(f => more.Any(m => m.Item1 == f.Item1));
         fields.AddRange(more);
         Assert.Contains("New Lesson Added", s.Post("CAT/NewLesson.aspx", fields.ToArray()));
         return Site.Sql($"select LESSID from LESSON where LESSTITLE='{title}'");

@@ -1,0 +1,166 @@
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using OfficeOpenXml;
+
+namespace PELVOZA.Tests;
+
+// CAT reports (issue 11): feedback and review reports, the Excel exports, the reports hub and the FEA PDF.
+public class CatReportTests
+{
+    static string Option(string html, string text) => Regex.Match(html, $"<option value='?(\\d+)'?>{text}</option>").Groups[1].Value;
+
+    // A lesson (CAI, note "note <t>") with one objective and its question; with linked, the lesson is
+    // in a new SOI whose CTS MI is linked to the objective. Gives back the LESSID, OBJID and SOIID.
+    static (string lessid, string objid, string soiid) Lesson(Site s, string t, bool linked = true, string media = "1", string question = null)
+    {
+        string lessid = CatLessonTests.NewLesson(s, t, ("LESSNOTE", "note " + t), ("MEDIATYPE", media));
+        s.Post("CAT/addOBJ.aspx", ("Desc", t + " obj"), ("RPL", "2"), ("lessid", lessid));
+        string objid = Option(s.Get($"CAT/Lesson.aspx?id={lessid}&objid=0&questionid=0"), $"\\d+ \\| RPL: 2 \\| {t} obj");
+        s.Post("CAT/addQuestion.aspx", ("QNumber", "1"), ("Desc", question ?? t + " question"), ("objid", objid), ("qlessid", lessid));
+        if (!linked) return (lessid, objid, null);
+        s.Post("CAT/addSOI.aspx", ("SOITitle", t), ("SOINote", "note"), ("SOIDate", "2024-05-06"), ("SOIStatus", "1"), ("Airframe", "2"));
+        string soiid = Option(s.Get("CAT/SOI.aspx?id=0"), t);
+        s.Post("CAT/addLesson.aspx", ("soiid", soiid), ("LESSID", lessid));
+        s.Post("CAT/addCTS.aspx", ("Desc", t), ("RelDate", "2024-05-06"));
+        string ctsid = Option(s.Get("CAT/CTS.aspx?id=0"), t);
+        s.Post("CAT/addMI.aspx", ("CTSID", ctsid), ("Desc", t + " mi"));
+        string miid = Regex.Match(s.Get($"CAT/CTS.aspx?id={ctsid}"), $"<tr><td>(\\d+)</td><td>{t} mi</td>").Groups[1].Value;
+        s.Get($"CAT/addMItoSOI.aspx?id={miid}&SOIID={soiid}&CTSID={ctsid}");
+        Assert.Contains("MI(s) added to Objective", s.Get($"CAT/addMItoObj.aspx?id={miid}&lessid={lessid}&SOIID={soiid}&OBJID={objid}"));
+        return (lessid, objid, soiid);
+    }
+
+    // Follows the report's redirect to ~/files/<file> and gives back that file's bytes.
+    static byte[] Download(Site s, string path, string file)
+    {
+        var r = s.Http.GetAsync(path).Result;
+        Assert.Equal("/files/" + file, r.RequestMessage.RequestUri.AbsolutePath);
+        return r.Content.ReadAsByteArrayAsync().Result;
+    }
+
+    // The rows of the first sheet of the workbook, as text.
+    static List<string[]> Excel(Site s, string path, string file)
+    {
+        using var p = new ExcelPackage(new MemoryStream(Download(s, path, file)));
+        var w = p.Workbook.Worksheets.First();
+        return Enumerable.Range(1, w.Dimension.End.Row)
+            .Select(r => Enumerable.Range(1, w.Dimension.End.Column).Select(c => w.Cells[r, c].Value?.ToString() ?? "").ToArray()).ToList();
+    }
+
+    static string Row(List<string[]> rows, string text) => string.Join("|", rows.Single(r => r.Contains(text)));
+
+    static string PdfText(byte[] pdf)
+    {
+        string f = Path.GetTempFileName();
+        File.WriteAllBytes(f, pdf);
+        var p = Process.Start(new ProcessStartInfo("pdftotext", new[] { "-layout", f, "-" }) { RedirectStandardOutput = true });
+        string text = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        File.Delete(f);
+        return Regex.Replace(text, "[ \t]+", " ");
+    }
+
+    static int Count(string sql) => int.Parse(Site.Sql(sql));
+
+    // The hub lists lessons, publications and SOIs; the audit counts and buttons only for catroles 1 and 3.
+    [Fact]
+    public void ReportsHubListsAndAudits()
+    {
+        var admin = CatLessonTests.Admin();
+        string t = Site.Unique("Hub");
+        string lessid = CatLessonTests.NewLesson(admin, t, ("FORMFTRUCKER", "on"));
+        admin.Post("CAT/addSOI.aspx", ("SOITitle", t), ("SOINote", "note"), ("SOIDate", "2024-05-06"), ("SOIStatus", "1"), ("Airframe", "2"));
+        string ft = "select count(*) from LESSON where MP!=1 and STATUS=1 and FTRUCKER=1";
+        int before = Count(ft);
+        string html = admin.Get("CAT/Reports.aspx");
+        int after = Count(ft);
+        var airframes = Regex.Matches(Regex.Match(html, "<table id='airframes'>.*?</table>").Value, "<td>([\\d,]+)</td>");
+        int shown = int.Parse(airframes[5].Groups[1].Value.Replace(",", ""));
+        Assert.InRange(shown, Math.Min(before, after), Math.Max(before, after));
+        Assert.Equal(3, Regex.Matches(html, $"<option value='{lessid}'>N-{t} \\| {t}</option>").Count);
+        Assert.Equal(2, Regex.Matches(html, $"<option value='\\d+'>{t}</option>").Count);
+        Assert.Matches("<h4>Total Active Lessons: [1-9][\\d,]*</h4>", html);
+        Assert.Contains("onclick='audit1()'", html);
+        Assert.Contains("function audit1()", html);
+
+        html = Site.Member().Get("CAT/Reports.aspx");
+        Assert.Contains($"N-{t} | {t}</option>", html);
+        Assert.DoesNotContain("Courseware Audits", html);
+    }
+
+    // SOIReport1: the SOI's lessons with objectives, questions and MIs; SOIReport2: its lessons; SOIReport3: all SOIs' lessons.
+    [Fact]
+    public void SoiReportsToExcel()
+    {
+        var s = CatLessonTests.Admin();
+        string t = Site.Unique("SoiR");
+        var (_, _, soiid) = Lesson(s, t);
+        Assert.Equal($"{soiid}|{t}|05/06/2024|Active|N-{t}|{t}|Basic|01/02/2024|03/04/2024|Active|note {t}|CAI|1|{t} obj|2|1|{t} question|{t} mi|Unclassified",
+            Row(Excel(s, $"CAT/SOIReport1.aspx?soiid={soiid}", "SOIQRY.xlsx"), t + " mi"));
+        Assert.Equal($"{soiid}|{t}|Active|N-{t}|{t}|CAI|03/04/2024|Basic|01/02/2024|Unclassified",
+            Row(Excel(s, $"CAT/SOIReport2.aspx?soiid={soiid}", "QRYSOILESS.xlsx"), $"N-{t}"));
+        Assert.Equal($"Active|{t}|05/06/2024|Active|N-{t}|{t}|Basic|01/02/2024|03/04/2024|CAI|Unclassified",
+            Row(Excel(s, "CAT/SOIReport3.aspx", "ALLSOILESSINFO.xlsx"), $"N-{t}"));
+    }
+
+    // AuditReport1: lessons with their objectives that no MI is linked to (and lessons without objectives);
+    // AuditReport2: basic lesson info.
+    [Fact]
+    public void AuditsToExcel()
+    {
+        var s = CatLessonTests.Admin();
+        string t = Site.Unique("Aud"), bare = Site.Unique("Bare");
+        var (lessid, _, _) = Lesson(s, t);
+        s.Post("CAT/addOBJ.aspx", ("Desc", t + " unlinked"), ("RPL", "1"), ("lessid", lessid));
+        CatLessonTests.NewLesson(s, bare);
+        var rows = Excel(s, "CAT/AuditReport1.aspx", "qryLessObjNoMI.xlsx");
+        Assert.Equal("LESSNUMBER|LESSTITLE|LESSREV|STATUS|MEDIAlku|OBJNUMBER|OBJDESC", string.Join("|", rows[0]));
+        Assert.Equal($"N-{t}|{t}|Basic|Active|CAI|2|{t} unlinked", Row(rows, $"N-{t}"));
+        Assert.Equal($"N-{bare}|{bare}|Basic|Active|CAI||", Row(rows, $"N-{bare}"));
+
+        Assert.Equal($"N-{t}|{t}|Basic|01/02/2024|03/04/2024|Active|2|note {t}|CAI|", Row(Excel(s, "CAT/AuditReport2.aspx", "qryLessInfo.xlsx"), $"N-{t}"));
+    }
+
+    // The FEA and verification PDFs of a lesson that passes the checks, with "Page i of n".
+    [Fact]
+    public void FeaPdf()
+    {
+        var s = CatLessonTests.Admin();
+        string t = Site.Unique("Fea");
+        var (lessid, _, _) = Lesson(s, t);
+        string text = PdfText(Download(s, $"CAT/rptFEA.aspx?lessid={lessid}&type=1", "rptFEA.pdf"));
+        Assert.Contains($"Lesson Identifier: N-{t} Lesson Title: {t}", text);
+        Assert.Matches($"Objective: No. 1 RPL: 2 {t} obj", text);
+        Assert.Contains($"Question: No. 1 {t} question", text);
+        Assert.Contains($"Syllabus: {t}", text);
+        Assert.Contains($"MI/TTL: {t} mi", text);
+        Assert.Contains("Page 1 of 1", text);
+        text = PdfText(Download(s, $"CAT/rptFEA.aspx?lessid={lessid}&type=4", "rptVerification.pdf"));
+        Assert.Contains("Rev: Basic Rev Date: 01/02/2024", text);
+    }
+
+    // A lesson that fails a check gets the alert naming what is missing and goes back to the lesson
+    // (the verification window closes instead).
+    [Fact]
+    public void FeaChecksNameWhatIsMissing()
+    {
+        var s = CatLessonTests.Admin();
+        string t = Site.Unique("Chk");
+        string Fea(string lessid, string type = "1") => s.Get($"CAT/rptFEA.aspx?lessid={lessid}&type={type}");
+        string lessid = CatLessonTests.NewLesson(s, t);
+        string html = Fea(lessid);
+        Assert.Contains("alert('No objectives added to this lesson!')", html);
+        Assert.Contains($"window.location.href='../CAT/Lesson.aspx?id={lessid}&objid=0&questionid=0'", html);
+        html = Fea(lessid, "4");
+        Assert.Contains("alert('No objectives added to this lesson!')", html);
+        Assert.Contains("<script>window.close();</script>", html);
+        Assert.DoesNotContain("Lesson.aspx", html);
+
+        s.Post("CAT/addOBJ.aspx", ("Desc", t), ("RPL", "1"), ("lessid", lessid));
+        Assert.Contains("alert('At least one objective had no questions added!')", Fea(lessid));
+        Assert.Contains("alert('Either one objective is missing an MI", Fea(Lesson(s, t + "m", linked: false).lessid));
+        Assert.Contains("alert('At least one of the objectives has a question description as N/A when it should not!')", Fea(Lesson(s, t + "n", question: "N/A").lessid));
+        Assert.Contains("alert('At least one of the objectives did not have N/A as the question description!')", Fea(Lesson(s, t + "p", media: "4").lessid));
+        Assert.Contains("rptFEA_PEFORM_MESL.pdf", s.Http.GetAsync($"CAT/rptFEA.aspx?lessid={Lesson(s, t + "q", media: "4", question: "N/A").lessid}&type=2").Result.RequestMessage.RequestUri.AbsolutePath);
+    }
+}
