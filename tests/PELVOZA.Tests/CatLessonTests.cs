@@ -109,7 +109,7 @@ public class CatLessonTests
     }
 
     // Each role changes only the fields the code lets it; role 6 and members without a role are turned away.
-    [Fact(Skip = "waits for the markup of issue 10's endpoints")]
+    [Fact]
     public void LessonPageByRole()
     {
         var admin = Admin();
@@ -183,7 +183,7 @@ public class CatLessonTests
         Assert.DoesNotContain(t + " edited", s.Get(page));
     }
 
-    [Fact(Skip = "waits for the markup of issue 10's endpoints")]
+    [Fact]
     public void PublicationsAndCategoriesOfALesson()
     {
         var s = Admin();
@@ -206,7 +206,7 @@ public class CatLessonTests
     }
 
     // The lesson page shows the lesson's SOIs, reviews and feedback.
-    [Fact(Skip = "waits for the markup of issue 10's endpoints")]
+    [Fact]
     public void LessonPageShowsSoisReviewsFeedback()
     {
         var s = Admin();
