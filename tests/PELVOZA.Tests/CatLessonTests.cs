@@ -120,7 +120,7 @@ public class CatLessonTests
         string page = $"CAT/Lesson.aspx?id={lessid}&objid=0&questionid=0";
 
         string html = editor.Get(page);
-        Assert.DoesNotContain("deleteless()", html);
+        Assert.DoesNotContain("onclick='deleteless()'", html);
         string id = Regex.Match(html, "name='lessonid' id='lessonid' value='(\\d+)'").Groups[1].Value;
         var form = new[] { ("lessonid", id), ("LESSNUMBER", "X"), ("LESSTITLE", "changed"), ("REV", "1"), ("REVDATE", ""), ("MEDIATYPE", "1"), ("SUBTYPE", ""), ("FEADATE", ""),
             ("STATUS", "1"), ("CLASSIFICATION", "2"), ("ICWL", ""), ("LESSNOTE", "new note"), ("MESL", ""), ("MP", "2"), ("PRIMARYINSTRUCTOR", instructor.Id), ("ALTERNATEINSTRUCTOR", ""), ("FORMHH60", "on") };
@@ -144,7 +144,7 @@ public class CatLessonTests
         Assert.Contains($"value='N-{t}'", admin.Get(page));
         Assert.Contains("alert('Sorry')", Site.Member().Get(page));
 
-        Assert.Contains("deleteless()", html);
+        Assert.Contains("onclick='deleteless()'", html);
         Assert.Contains("Lesson.aspx?id=0&objid=0&questionid=0", admin.Get($"CAT/delLesson.aspx?selid={lessid}"));
         Assert.DoesNotContain(t, admin.Get("CAT/Lesson.aspx?id=0&objid=0&questionid=0"));
     }
