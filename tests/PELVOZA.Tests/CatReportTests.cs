@@ -62,6 +62,103 @@ public class CatReportTests
 
     static int Count(string sql) => int.Parse(Site.Sql(sql));
 
+    // The feedback report by type, all, lessons, dates and TCP, and its two Excel exports.
+    [Fact]
+    public void FeedbackReportsAndExports()
+    {
+        var s = CatLessonTests.Admin();
+        Site prim = Site.Member("Prim"), alt = Site.Member("Alt");
+        string a = Site.Unique("FbA"), b = Site.Unique("FbB");
+        string la = CatLessonTests.NewLesson(s, a, ("PRIMARYINSTRUCTOR", prim.Id), ("ALTERNATEINSTRUCTOR", alt.Id)), lb = CatLessonTests.NewLesson(s, b);
+        s.Post("CAT/AddFeedback.aspx", ("lessid", la), ("feedback_date", "2024-08-09"), ("feedback_type", "2"), ("comments", a + " <b>one</b>"));
+        s.Post("CAT/AddFeedback.aspx", ("lessid", lb), ("feedback_date", "2030-08-10"), ("feedback_type", "3"), ("comments", b + " two"));
+        string rowA = $"<tr><td>N-{a} | {a}</td><td>08/09/2024</td><td>Instructor</td><td>{prim.User},Prim ({prim.User})</td><td>{alt.User},Alt ({alt.User})</td><td>No</td><td>{a} &lt;b&gt;one&lt;/b&gt;</td></tr>";
+        string rowB = $"<tr><td>N-{b} | {b}</td><td>08/10/2030</td><td>Observer</td><td></td><td></td><td>No</td><td>{b} two</td></tr>";
+
+        string html = s.Get($"CAT/FeedbackReports.aspx?lessid={la},{lb}");
+        Assert.Contains("<option value=3>Observer</option>", html);
+        Assert.Contains($"<option value={la}>N-{a} | {a}</option>", html);
+        Assert.Contains(rowA + rowB, html);
+        html = s.Get("CAT/FeedbackReports.aspx?feedbacktypeid=3");
+        Assert.Contains(rowB, html);
+        Assert.DoesNotContain(rowA, html);
+        html = s.Get("CAT/FeedbackReports.aspx?startdate=2030-08-10&enddate=2030-08-10");
+        Assert.Contains(rowB, html);
+        Assert.DoesNotContain(rowA, html);
+        Assert.Contains(rowA, s.Get("CAT/FeedbackReports.aspx?all=true"));
+        Assert.Contains(rowA, s.Get("CAT/FeedbackReports.aspx?tcp=0"));
+        Assert.DoesNotContain(rowA, s.Get($"CAT/FeedbackReports.aspx?lessid={lb}"));
+
+        var rows = Excel(s, $"CAT/ExportFeedbackReportsLessons.aspx?lessid={la},{lb}", "FEEDBACKREPORT.xlsx");
+        Assert.Equal("LESSON|FEEDBACK DATE|FEEDBACK TYPE|PRIMARY INSTRUCTOR|ALTERNATE INSTRUCTOR|TCP REQUESTED|COMMENTS", string.Join("|", rows[0]));
+        Assert.Equal($"N-{a} | {a}|08/09/2024|Instructor|{prim.User},Prim ({prim.User})|{alt.User},Alt ({alt.User})|No|{a} <b>one</b>", Row(rows, $"N-{a} | {a}"));
+        Assert.Equal(3, rows.Count);
+        rows = Excel(s, "CAT/ExportFeedbackReports.aspx?startdate=2030-08-10&enddate=2030-08-10", "FEEDBACKREPORT.xlsx");
+        Assert.Equal($"N-{b} | {b}|08/10/2030|Observer|||No|{b} two", Row(rows, $"N-{b} | {b}"));
+        Assert.DoesNotContain(rows, r => r[0] == $"N-{a} | {a}");
+    }
+
+    // The review report by instructor, all reviews, all lessons, lessons and dates, and its two Excel
+    // exports; a review whose instructor is gone (none chosen, or the member deleted) keeps the reports up.
+    [Fact]
+    public void ReviewReportsAndExports()
+    {
+        var s = CatLessonTests.Admin();
+        var inst = CatLessonTests.WithRole(s, "4");
+        string a = Site.Unique("RvA"), b = Site.Unique("RvB"), c = Site.Unique("RvC");
+        string la = CatLessonTests.NewLesson(s, a), lb = CatLessonTests.NewLesson(s, b);
+        CatLessonTests.NewLesson(s, c);
+        s.Post("CAT/addReview.aspx", ("lessid", la), ("review_date", "2024-07-08"), ("instructorid", inst.Id), ("comments", a + " reviewed"));
+        s.Post("CAT/addReview.aspx", ("lessid", lb), ("review_date", "2031-07-09"), ("instructorid", ""), ("comments", b + " reviewed"));
+        string name = $"{inst.User}, Role4 ({inst.User})";
+        string rowA = $"<tr><td>N-{a} | {a}</td><td>07/08/2024</td><td>{name}</td><td>{a} reviewed</td></tr>";
+        string rowB = $"<tr><td>N-{b} | {b}</td><td>07/09/2031</td><td></td><td>{b} reviewed</td></tr>";
+
+        string html = s.Get($"CAT/ReviewReports.aspx?instructorid={inst.Id}");
+        Assert.Contains($"<option value={inst.Id}>{name}</option>", html);
+        Assert.Contains($"<option value=\"{lb}\">N-{b} | {b}</option>", html);
+        Assert.Contains(rowA, html);
+        Assert.DoesNotContain(rowB, html);
+        html = s.Get("CAT/ReviewReports.aspx?all=reviews");
+        Assert.Contains(rowA, html);
+        Assert.Contains(rowB, html);
+        html = s.Get("CAT/ReviewReports.aspx?all=lessons");
+        Assert.Contains($"<tr><td>N-{a} | {a} | REV Basic | 01/02/2024</td><td>07/08/2024</td><td>{name}</td><td>{a} reviewed</td></tr>", html);
+        Assert.Contains($"<tr><td>N-{c} | {c} | REV Basic | 01/02/2024</td><td></td><td></td><td></td></tr>", html);
+        Assert.Contains($"<tr><td>N-{a} | {a}</td><td>07/08/2024</td><td>{inst.User},Role4 ({inst.User})</td>", s.Get($"CAT/ReviewReports.aspx?lessid={la},{lb}"));
+        html = s.Get("CAT/ReviewReports.aspx?startdate=2031-07-09&enddate=2031-07-09");
+        Assert.Contains(rowB, html);
+        Assert.DoesNotContain(rowA, html);
+
+        var rows = Excel(s, $"CAT/ExportReviewReports.aspx?instructorid={inst.Id}", "REVIEWREPORT.xlsx");
+        Assert.Equal("LESSON ID|LESSON NAME|REVIEW DATE|INSTRUCTOR|COMMENTS", string.Join("|", rows[0]));
+        Assert.Equal($"N-{a}|{a} | REV Basic | 01/02/2024|07/08/2024|{name}|{a} reviewed", Row(rows, $"N-{a}"));
+        Assert.Equal($"N-{b}|{b} | REV Basic | 01/02/2024|07/09/2031||{b} reviewed", Row(Excel(s, "CAT/ExportReviewReports.aspx?all=reviews", "REVIEWREPORT.xlsx"), $"N-{b}"));
+        rows = Excel(s, $"CAT/ExportReviewReportsLessons.aspx?lessid={la},{lb}", "REVIEWREPORT.xlsx");
+        Assert.Equal("LESSON|REVIEW DATE|INSTRUCTOR|TCP REQUESTED|COMMENTS", string.Join("|", rows[0]));
+        Assert.Equal($"N-{a} | {a}|07/08/2024|{inst.User},Role4 ({inst.User})|No|{a} reviewed", Row(rows, $"N-{a} | {a}"));
+        Assert.Equal(3, rows.Count);
+
+        Assert.Contains("Member Deleted", s.Get("admin/deletememberrow.aspx?selid=" + inst.Id));
+        Assert.Contains($"<tr><td>N-{a} | {a}</td><td>07/08/2024</td><td></td><td>{a} reviewed</td></tr>", s.Get("CAT/ReviewReports.aspx?all=reviews"));
+        Assert.Equal($"N-{a}|{a} | REV Basic | 01/02/2024|07/08/2024||{a} reviewed", Row(Excel(s, "CAT/ExportReviewReports.aspx?all=lessons", "REVIEWREPORT.xlsx"), $"N-{a}"));
+    }
+
+    // The lessons that use a publication, in PUBSQUERY.xlsx.
+    [Fact]
+    public void PublicationReportToExcel()
+    {
+        var s = CatLessonTests.Admin();
+        string t = Site.Unique("PubR"), lessid = CatLessonTests.NewLesson(s, t);
+        s.Post("CAT/addPUB.aspx", ("PUBNUMBER", t), ("PUBNAME", "Manual"), ("PUBDATE", "2024-02-03"), ("PUBREV", "2"));
+        string pubid = Option(s.Get("CAT/Reports.aspx"), $"{t} \\| Manual");
+        s.Post("CAT/addPublication.aspx", ("PUBID", pubid), ("objid3", "0"), ("lessid3", lessid));
+        var rows = Excel(s, $"CAT/PubReport.aspx?pubid={pubid}", "PUBSQUERY.xlsx");
+        Assert.Equal("PUBID|PUBNUMBER|PUBNAME|LESSNUMBER|REV|REV DATE|LESSTITLE", string.Join("|", rows[0]));
+        Assert.Equal($"{pubid}|{t}|Manual|N-{t}|Basic|01/02/2024|{t}", string.Join("|", rows[1]));
+        Assert.Equal(2, rows.Count);
+    }
+
     // The hub lists lessons, publications and SOIs; the audit counts and buttons only for catroles 1 and 3.
     [Fact]
     public void ReportsHubListsAndAudits()

@@ -42,7 +42,10 @@ namespace PELVOZA.CAT
                     }
                     sqlConn.Dispose();
                 }
-                memberIdentification = memberCache[memberId];
+                if (!memberCache.TryGetValue(memberId, out memberIdentification))
+                {
+                    memberIdentification = "";
+                }
                 return memberIdentification;
             }
             else
