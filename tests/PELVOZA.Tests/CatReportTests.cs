@@ -183,6 +183,8 @@ public class CatReportTests
         html = Site.Member().Get("CAT/Reports.aspx");
         Assert.Contains($"N-{t} | {t}</option>", html);
         Assert.DoesNotContain("Courseware Audits", html);
+        Assert.Contains("Courseware Audits", CatLessonTests.WithRole(admin, "3").Get("CAT/Reports.aspx"));
+        Assert.DoesNotContain("Courseware Audits", CatLessonTests.WithRole(admin, "2").Get("CAT/Reports.aspx"));
     }
 
     // SOIReport1: the SOI's lessons with objectives, questions and MIs; SOIReport2: its lessons; SOIReport3: all SOIs' lessons.
