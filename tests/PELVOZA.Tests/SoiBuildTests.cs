@@ -17,14 +17,14 @@ public class SoiBuildTests
     });
 
     // A CAT administrator (to make SOIs and lessons) given the SOI Builds role on the Permissions page.
-    static Site Builder()
+    internal static Site Builder()
     {
         var s = CatLessonTests.Admin();
         Assert.Contains("SOI Build Role Updated", SiteAdmin.Value.Post("admin/addsoibuildrow.aspx", ("members3", s.Id)));
         return s;
     }
 
-    static string NewSoi(Site s)
+    internal static string NewSoi(Site s)
     {
         string title = Site.Unique("Soi");
         Assert.Contains("SOI Added", s.Post("CAT/addSOI.aspx", ("SOITitle", title), ("SOINote", ""), ("SOIDate", "05/06/2024"), ("SOIStatus", "1"), ("Airframe", "2")));
@@ -34,7 +34,7 @@ public class SoiBuildTests
     static string[] Lessons(Site s, int n) => Enumerable.Range(0, n).Select(i => CatLessonTests.NewLesson(s, Site.Unique("Sb"))).ToArray();
 
     // Posts the row form of newsoitable.aspx (type null) or editsoitable.aspx (type "build").
-    static string AddRow(Site s, string type, string owner, string day, string lessid, params (string, string)[] more)
+    internal static string AddRow(Site s, string type, string owner, string day, string lessid, params (string, string)[] more)
     {
         var f = new List<(string, string)> { (type == null ? "soiid" : "buildid", owner), ("DAY", day), ("LESSID", lessid), ("DURATION", "1.5"),
             ("PREBRIEF", "0.5"), ("POSTBRIEF", "0.5"), ("MISSIONS", "1") };
@@ -61,7 +61,7 @@ public class SoiBuildTests
         s.Post(page, fields);
     }
 
-    static string NewBuild(Site s, string soiid)
+    internal static string NewBuild(Site s, string soiid)
     {
         string before = Site.Sql($"select count(*) from Builds where soiid={soiid}");
         Assert.Contains("New Build Added", s.Get("SOITable/savebuild.aspx?soiid=" + soiid));
