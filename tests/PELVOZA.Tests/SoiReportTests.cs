@@ -3,13 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace PELVOZA.Tests;
 
-// addSOI and NewLesson number a new SOI or lesson as the last one + 1, so two made at once by tests running in
-// parallel can share a number and mix one test's rows into another's reports: the report tests run alone, after the others.
-[CollectionDefinition(nameof(SoiReportTests), DisableParallelization = true)]
-public class SoiReportsRunAlone { }
-
 // SOI build reports and their PDF exports (issue 13).
-[Collection(nameof(SoiReportTests))]
 public class SoiReportTests
 {
     // One build made once for the report tests: lessons of each kind of media, on three days.
