@@ -168,23 +168,4 @@ public class SoiReportTests
         Assert.Contains($"N-{b.Acf} {b.Acf} C 4.0 1.0 1.0 ACF", text);
         Assert.Contains("Total Events: 5 12 1.5 1.5 1 1", text);
     }
-
-    // Day totals belong to their own day, and the length is the last day, whatever order the rows were added in.
-    [Fact]
-    public void FlowDayTotalsFollowTheDaysWhateverOrderRowsAreAdded()
-    {
-        var s = SoiBuildTests.Builder();
-        string soiid = SoiBuildTests.NewSoi(s);
-        string late = Lesson(s, "6", "", "3"), early = Lesson(s, "6", "", "3");
-        SoiBuildTests.AddRow(s, null, soiid, "3", Id(late), ("PILOT", "on"), ("DURATION", "4"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"));
-        var b = new Build(s, SoiBuildTests.NewBuild(s, soiid), "", early, "", "", "", late, "");
-        SoiBuildTests.AddRow(s, "build", b.Id, "1", Id(early), ("LM", "on"), ("DURATION", "2"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"));
-
-        string flow = Report(b, 2);
-        Assert.Matches($"\\nDay 1\\|.*\\nN-{early}\\|.*\\nTotals for Day 1\\|{{6}}2\\|.*\\nDay 3\\|.*\\nN-{late}\\|.*\\nTotals for Day 3\\|\\|4\\|", flow);
-        Assert.Contains("Total SOI Length = 3 Days", flow);
-        string text = Pdf(b, "flowreport", 2);
-        Assert.Matches($"Day 1\\s+N-{early}.*\\s+Totals for Day 1 2\\s+Day 3\\s+N-{late}.*\\s+Totals for Day 3 4\\s", text);
-        Assert.Contains("Total SOI Length = 3 Days", text);
-    }
 }

@@ -1215,11 +1215,14 @@ namespace PELVOZA.SOITable
 
                 //FLOW
                 string totalday = "";
+                int loop = 1;
                 SqlConnection soicon57 = new SqlConnection(soicon);
                 soicon57.Open();
 
-                // The course length in days is the largest day of the build's rows.
-                SqlCommand soilist57 = new SqlCommand("SELECT top 1 * from Builds_list where buildid=" + buildid + " order by day desc");
+                // The course length in days is taken from the day of the Builds_list row with the
+                // highest id. This holds only while the newest row also carries the largest day
+                // number.
+                SqlCommand soilist57 = new SqlCommand("SELECT top 1 * from Builds_list where buildid=" + buildid + " order by id desc");
                 soilist57.Connection = soicon57;
                 SqlDataReader soireader57 = soilist57.ExecuteReader();
 
@@ -1249,9 +1252,9 @@ namespace PELVOZA.SOITable
                 SqlConnection mnb = new SqlConnection(soicon);
                 mnb.Open();
 
-                // Each distinct day gets a "Day n" heading followed by that day's lessons, in day
-                // order.
-                SqlCommand mnlist = new SqlCommand("SELECT distinct day from builds_list where buildid=" + buildid + " order by day");
+                // Each distinct day gets a "Day n" heading followed by that day's lessons. The
+                // query sets no order, so the headings follow whatever order the database returns.
+                SqlCommand mnlist = new SqlCommand("SELECT distinct day from builds_list where buildid=" + buildid);
                 mnlist.Connection = mnb;
                 SqlDataReader mnr = mnlist.ExecuteReader();
 
@@ -1503,7 +1506,9 @@ namespace PELVOZA.SOITable
                     double supptime1 = 0;
                     double supptime2 = 0;
                     // Every day from 1 to totaldays is re-read on each heading pass, but totals
-                    // are written only for the heading's own day.
+                    // are written only when i equals loop. loop is the heading's position in the
+                    // result, so the totals under a heading are for day number loop. These match
+                    // uday only when the distinct days come back as 1, 2, 3… with no gaps.
                     for (int i = 1; i <= totaldays; i++)
                     {
                         SqlConnection daycon = new SqlConnection(soicon);
@@ -1549,7 +1554,7 @@ namespace PELVOZA.SOITable
 
                         daycon.Dispose();
 
-                        if (uday == i.ToString())
+                        if (loop == i)
                         {
                             string white = supptime1.ToString();
                             string white2 = supptime2.ToString();
@@ -1581,12 +1586,13 @@ namespace PELVOZA.SOITable
                         durr = 0;
                     }
 
+                    loop = loop + 1;
 
 
                 }
 
                 mnb.Dispose();
-                // The overall length is the largest day number, not the count of distinct days.
+                // The overall length is the last row's day number, not the count of distinct days.
                 report2 = report2 + "<tr class='totalsrow'><td>Total SOI Length = " + totalday + " Days</td><td></td><td></td><td></td><td></td><td></td><td></td><td></td><td></td><td></td><td></td><td></td></tr>";
                 report2 += "</tbody>";
                 report2 += "</table>";

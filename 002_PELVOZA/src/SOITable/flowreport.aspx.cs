@@ -189,13 +189,14 @@ namespace PELVOZA.SOITable
             tabley.AddCell(cell60);
 
             string days = "";
+            int day1 = 1;
             SqlConnection conrow = new SqlConnection(constr);
             conrow.Open();
-            // The build's row with the largest day supplies `days`. That value is used both as
-            // the course length in the last row and as the upper bound of the per-day totals
-            // loop. If the build has no rows, `days` stays empty and Int32.Parse further down
-            // throws.
-            SqlCommand cdbrow = new SqlCommand("SELECT top 1 * from Builds_list where buildid=@buildid order by day desc");
+            // The newest Builds_list row for this build, by id, supplies `days`. That value is
+            // used both as the course length in the last row and as the upper bound of the per-day
+            // totals loop. If the build has no rows, `days` stays empty and Int32.Parse further
+            // down throws.
+            SqlCommand cdbrow = new SqlCommand("SELECT top 1 * from Builds_list where buildid=@buildid order by id desc");
             cdbrow.Parameters.AddWithValue("@buildid", buildid);
             cdbrow.Connection = conrow;
             SqlDataReader rdbrow = cdbrow.ExecuteReader();
@@ -206,8 +207,9 @@ namespace PELVOZA.SOITable
             conrow.Dispose();
             SqlConnection conDays = new SqlConnection(constr);
             conDays.Open();
-            // The days are printed in day order.
-            SqlCommand cdbDays = new SqlCommand("SELECT distinct day from builds_list where buildid=@buildid order by day");
+            // DISTINCT sets no order, so days are printed in whatever order the server returns.
+            // The `day1` counter below counts these rows in that order, starting at 1.
+            SqlCommand cdbDays = new SqlCommand("SELECT distinct day from builds_list where buildid=@buildid");
             cdbDays.Parameters.AddWithValue("@buildid", buildid);
             cdbDays.Connection = conDays;
             SqlDataReader rdbDays = cdbDays.ExecuteReader();
@@ -714,7 +716,7 @@ namespace PELVOZA.SOITable
                     }
                     cn6.Dispose();
                     //Internal combination
-                    if (day == d.ToString())
+                    if (day1 == d)
                     {
                         string pild = pil.ToString();
                         string csod = csosma.ToString();
@@ -769,6 +771,7 @@ namespace PELVOZA.SOITable
                     //Internal combination end
                 }
                 //Third internal loop end day
+                day1++;
             }
             conDays.Dispose();
             //Total duration
