@@ -1,6 +1,6 @@
 // Part of the stand-in for SQL Server's System.Data.SqlClient that hands on to SQLite: rewrites
 // the T-SQL the pages send into SQLite's dialect (TOP, CONVERT, ISNULL, + on strings, dbo.,
-// information_schema.tables, CURRENT_TIMESTAMP/GETDATE()), never inside string literals, and
+// information_schema.tables, CURRENT_TIMESTAMP), never inside string literals, and
 // works out the declared type of the column each parameter and literal is stored in or
 // compared with, so values can be converted the way SQL Server converts them implicitly.
 using System.Collections.Concurrent;
@@ -33,7 +33,6 @@ namespace System.Data.SqlClient
     {
         const string Now = "strftime('%Y-%m-%d %H:%M:%S','now','localtime')";
         const string InfoTables = "(SELECT name COLLATE NOCASE AS table_name, 'BASE TABLE' AS table_type, 'dbo' AS table_schema, 'main' AS table_catalog FROM sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%')";
-        const string InfoColumns = "(SELECT m.name COLLATE NOCASE AS table_name, p.name COLLATE NOCASE AS column_name, p.type AS data_type, p.cid + 1 AS ordinal_position, 'dbo' AS table_schema FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view'))";
 
         static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -158,27 +157,12 @@ namespace System.Data.SqlClient
                 {
                     t.RemoveRange(i, nx - i + 1); i--;
                 }
-                else if (x.Is("information_schema") && At(t, nx, ".") && Next(t, nx) < t.Count)
+                else if (x.Is("information_schema") && At(t, nx, ".") && At(t, Next(t, nx), "tables"))
                 {
-                    int nn = Next(t, nx);
-                    string view = Unquote(t[nn].T).ToLowerInvariant();
-                    if (view == "tables" || view == "columns")
-                    {
-                        t.RemoveRange(i, nn - i + 1);
-                        t.Insert(i, new Tok(TK.Expr, view == "tables" ? InfoTables : InfoColumns));
-                    }
+                    t.RemoveRange(i, Next(t, nx) - i + 1);
+                    t.Insert(i, new Tok(TK.Expr, InfoTables));
                 }
-                else if (x.K == TK.Word && At(t, nx, "("))
-                {
-                    string f = x.T.ToLowerInvariant();
-                    if (f == "isnull") x.T = "IFNULL";
-                    else if (f == "len") x.T = "LENGTH";
-                    else if ((f == "getdate" || f == "sysdatetime") && At(t, Next(t, nx), ")"))
-                    {
-                        t.RemoveRange(i, Next(t, nx) - i + 1);
-                        t.Insert(i, new Tok(TK.Expr, Now));
-                    }
-                }
+                else if (x.Is("isnull") && At(t, nx, "(")) x.T = "IFNULL";
                 else if (x.Is("current_timestamp")) { x.K = TK.Expr; x.T = Now; }
                 else if (x.Is("+") && ((Prev(t, i) >= 0 && t[Prev(t, i)].K == TK.Str) || (nx < t.Count && t[nx].K == TK.Str)))
                     x.T = "||";
@@ -238,36 +222,10 @@ namespace System.Data.SqlClient
             return result;
         }
 
+        // CONVERT(varchar, date, 101), the one conversion the pages ask for: the date as mm/dd/yyyy.
         static string ConvertCall(List<string> a)
         {
-            string type = a[0].ToLowerInvariant().Replace(" ", ""), expr = a[1];
-            string style = a.Count > 2 ? a[2].Trim() : null;
-            int len = 0, p = type.IndexOf('(');
-            if (p >= 0) { int.TryParse(type.Substring(p + 1).TrimEnd(')'), out len); type = type.Substring(0, p); }
-            if (type.Contains("char") || type.Contains("text"))
-            {
-                string fmt = null;
-                switch (style)
-                {
-                    case "1": fmt = "%m/%d/%y"; break;
-                    case "101": fmt = "%m/%d/%Y"; break;
-                    case "103": fmt = "%d/%m/%Y"; break;
-                    case "108": fmt = "%H:%M:%S"; break;
-                    case "110": fmt = "%m-%d-%Y"; break;
-                    case "111": fmt = "%Y/%m/%d"; break;
-                    case "112": fmt = "%Y%m%d"; break;
-                    case "20": case "120": fmt = "%Y-%m-%d %H:%M:%S"; break;
-                    case "23": fmt = "%Y-%m-%d"; break;
-                }
-                string r = fmt != null ? "strftime('" + fmt + "', " + expr + ")" : "CAST(" + expr + " AS TEXT)";
-                return len > 0 ? "substr(" + r + ", 1, " + len + ")" : r;
-            }
-            if (type.Contains("int") || type == "bit") return "CAST(" + expr + " AS INTEGER)";
-            if (type == "date") return "strftime('%Y-%m-%d 00:00:00', " + expr + ")";
-            if (type.Contains("date")) return "strftime('%Y-%m-%d %H:%M:%S', " + expr + ")";
-            if (type == "decimal" || type == "numeric" || type == "float" || type == "real" || type.Contains("money"))
-                return "CAST(" + expr + " AS REAL)";
-            return "(" + expr + ")";
+            return a.Count > 2 && a[2].Trim() == "101" ? "strftime('%m/%d/%Y', " + a[1] + ")" : "CAST(" + a[1] + " AS TEXT)";
         }
 
         // ---- column types -------------------------------------------------------------------
