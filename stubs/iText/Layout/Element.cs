@@ -189,6 +189,7 @@ namespace iText.Layout.Element
             table.HorizontalAlignment = S.Element.ALIGN_LEFT;
             foreach (Cell cell in cells)
                 table.AddCell(cell.ToSharp(style));
+            table.DefaultCell.Border = S.Rectangle.NO_BORDER;   // the places a short last row leaves stay blank
             table.CompleteRow();
             return table;
         }
