@@ -15,6 +15,7 @@ using iText.Layout.Borders;
 using iText.Layout.Element;
 using iText.Layout.Properties;
 using Table = iText.Layout.Element.Table;
+using static PELVOZA.SOITable.pdfreport;
 
 namespace PELVOZA.SOITable
 {
@@ -159,62 +160,10 @@ namespace PELVOZA.SOITable
             document.Close();
 
             byte[] bytes = memoryStream.ToArray();
-            var filePath = Server.MapPath("~/files/");
-            using (var fs = File.Create(filePath + "acadreport1.pdf"))
-            {
-                fs.Write(bytes, 0, bytes.Length);
-            }
-
-            // The second pass stamps "Page i of n" and the date on every page.
-            var pdfDoc = new PdfDocument(new PdfReader(filePath + "acadreport1.pdf"), new PdfWriter(filePath + "acadreport.pdf"));
-            var docWithFooter = new Document(pdfDoc);
-            int n = pdfDoc.GetNumberOfPages();
-            for (int i = 1; i <= n; i++)
-            {
-                docWithFooter.ShowTextAligned(new Paragraph("Page " + i + " of " + n),
-                    568, 15, i, TextAlignment.RIGHT, VerticalAlignment.TOP, 0);
-                docWithFooter.ShowTextAligned(new Paragraph(DateTime.Now.ToLongDateString()),
-                    45, 15, i, TextAlignment.LEFT, VerticalAlignment.TOP, 0);
-            }
-            docWithFooter.Close();
+            pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "acadreport");
 
             Response.Redirect("~/files/acadreport.pdf", false);
             this.Context.ApplicationInstance.CompleteRequest();
-        }
-
-        // A cell of the grey header band, spanning columns, bordered on top and at its ends.
-        private static Cell BandCell(string text, PdfFont font, int columns)
-        {
-            return new Cell(1, columns)
-                .SetBorder(Border.NO_BORDER)
-                .SetBorderTop(new SolidBorder(1f))
-                .SetBorderLeft(new SolidBorder(1f))
-                .SetBorderRight(new SolidBorder(1f))
-                .SetBackgroundColor(ColorConstants.LIGHT_GRAY)
-                .SetFontSize(10)
-                .Add(new Paragraph(new Text(text).SetFont(font)));
-        }
-
-        private static Cell HeaderCell(string text, PdfFont font)
-        {
-            return new Cell(1, 1)
-                .SetBorder(new SolidBorder(1f))
-                .SetBackgroundColor(ColorConstants.LIGHT_GRAY)
-                .SetFontSize(10)
-                .Add(new Paragraph(new Text(text).SetFont(font)));
-        }
-
-        private static Cell LeftBodyCell(string text)
-        {
-            return BodyCell(text).SetTextAlignment(TextAlignment.LEFT);
-        }
-
-        private static Cell BodyCell(string text)
-        {
-            return new Cell(1, 1)
-                .SetBorder(new SolidBorder(1f))
-                .SetFontSize(10)
-                .Add(new Paragraph(text));
         }
     }
 }

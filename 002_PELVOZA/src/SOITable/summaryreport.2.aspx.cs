@@ -19,6 +19,7 @@ using iText.Layout.Borders;
 using iText.Layout.Element;
 using iText.Layout.Properties;
 using Table = iText.Layout.Element.Table;
+using static PELVOZA.SOITable.pdfreport;
 
 namespace PELVOZA.SOITable
 {
@@ -245,24 +246,7 @@ namespace PELVOZA.SOITable
             document.Close();
 
             byte[] bytes = memoryStream.ToArray();
-            var filePath = Server.MapPath("~/files/");
-            using (var fs = File.Create(filePath + "summaryreport1.pdf"))
-            {
-                fs.Write(bytes, 0, bytes.Length);
-            }
-
-            // The second pass stamps "Page i of n" and the date on every page.
-            var pdfDoc = new PdfDocument(new PdfReader(filePath + "summaryreport1.pdf"), new PdfWriter(filePath + "summaryreport.pdf"));
-            var docWithFooter = new Document(pdfDoc);
-            int n = pdfDoc.GetNumberOfPages();
-            for (int i = 1; i <= n; i++)
-            {
-                docWithFooter.ShowTextAligned(new Paragraph("Page " + i + " of " + n),
-                    568, 15, i, TextAlignment.RIGHT, VerticalAlignment.TOP, 0);
-                docWithFooter.ShowTextAligned(new Paragraph(DateTime.Now.ToLongDateString()),
-                    45, 15, i, TextAlignment.LEFT, VerticalAlignment.TOP, 0);
-            }
-            docWithFooter.Close();
+            pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "summaryreport");
 
             Response.Redirect("~/files/summaryreport.pdf", false);
             this.Context.ApplicationInstance.CompleteRequest();
@@ -292,28 +276,6 @@ namespace PELVOZA.SOITable
             table.AddCell(BodyCell(total.ToString()));
         }
 
-        // A cell of the grey header band, spanning columns, bordered on top and at its ends.
-        private static Cell BandCell(string text, PdfFont font, int columns)
-        {
-            return new Cell(1, columns)
-                .SetBorder(Border.NO_BORDER)
-                .SetBorderTop(new SolidBorder(1f))
-                .SetBorderLeft(new SolidBorder(1f))
-                .SetBorderRight(new SolidBorder(1f))
-                .SetBackgroundColor(ColorConstants.LIGHT_GRAY)
-                .SetFontSize(10)
-                .Add(new Paragraph(new Text(text).SetFont(font)));
-        }
-
-        private static Cell HeaderCell(string text, PdfFont font)
-        {
-            return new Cell(1, 1)
-                .SetBorder(new SolidBorder(1f))
-                .SetBackgroundColor(ColorConstants.LIGHT_GRAY)
-                .SetFontSize(10)
-                .Add(new Paragraph(new Text(text).SetFont(font)));
-        }
-
         // A section heading across the whole row.
         private static Cell SectionCell(string text, PdfFont font)
         {
@@ -322,14 +284,6 @@ namespace PELVOZA.SOITable
                 .SetBorder(new SolidBorder(1f))
                 .SetFontSize(10)
                 .Add(new Paragraph(new Text(text).SetFont(font)));
-        }
-
-        private static Cell BodyCell(string text)
-        {
-            return new Cell(1, 1)
-                .SetBorder(new SolidBorder(1f))
-                .SetFontSize(10)
-                .Add(new Paragraph(text));
         }
     }
 }
