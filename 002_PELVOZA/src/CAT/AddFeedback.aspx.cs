@@ -43,9 +43,15 @@ namespace PELVOZA.CAT
             myCommand2.Parameters.AddWithValue("@feedback_type", feedback_type);
             myCommand2.Parameters.AddWithValue("@comments", comments);
             myCommand2.Parameters.AddRange(insertParameters.ToArray());
-            myConnection.Open();
-            myCommand2.ExecuteNonQuery();
-            myConnection.Dispose();
+            try
+            {
+                myConnection.Open();
+                myCommand2.ExecuteNonQuery();
+            }
+            finally
+            {
+                myConnection.Dispose();
+            }
 
             Response.Write($"<script>alert(\"Feedback Added\\nUsed: {sqlInsert}\")</script>");
             Response.Write("<script>window.location.href='../CAT/Feedback.aspx'</script>");
