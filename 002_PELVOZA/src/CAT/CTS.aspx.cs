@@ -22,7 +22,7 @@ namespace PELVOZA.CAT
             }
 
 
-            string szselid = Request.QueryString["id"];
+            string szselid = Request.QueryString["id"] ?? "0";
 
             //Connection string
             string conString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
@@ -78,7 +78,7 @@ namespace PELVOZA.CAT
                     string id = rdr5["id"].ToString();
                     string MIID = rdr5["MIID"].ToString();
                     string MIDESC = rdr5["MIDESC"].ToString();
-                    szData5 = szData5 + "<tr><td>" + MIID + "</td><td>" + MIDESC + "</td><td style='display: none'>" + id + "</td></tr>";
+                    szData5 = szData5 + "<tr><td>" + MIID + "</td><td>" + HttpUtility.HtmlEncode(MIDESC) + "</td><td style='display: none'>" + id + "</td></tr>";
                 }
 
                 con5.Dispose();
