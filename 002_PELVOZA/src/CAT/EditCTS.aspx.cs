@@ -16,6 +16,12 @@ namespace PELVOZA.CAT
                      string connetionString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
 
                     //allow access to this page or not
+                    if (Session["UserID"] == null)
+                    {
+                        Response.Write("<script>alert('Access Denied!')</script>");
+                        Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                        return;
+                    }
                     string userid = Session["UserID"].ToString();
                     SqlConnection cnnm = new SqlConnection(connetionString);
                     cnnm.Open();
@@ -65,7 +71,7 @@ namespace PELVOZA.CAT
                         tablestring = tablestring + "<tr>";
 
                         tablestring = tablestring + "<td>" + ctsid + "</td>";
-                        tablestring = tablestring + "<td>" + ctsdesc + "</td>";
+                        tablestring = tablestring + "<td>" + HttpUtility.HtmlEncode(ctsdesc) + "</td>";
                         tablestring = tablestring + "<td>" + stmt + "</td>";
                         tablestring = tablestring + "<td style='display: none'>" + catid + "</td>";
 
