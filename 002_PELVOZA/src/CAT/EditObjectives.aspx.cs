@@ -12,7 +12,7 @@ namespace PELVOZA.CAT
         protected void Page_Load(object sender, EventArgs e)
         {
             string selrow = Request.QueryString["id"];
-            if (selrow == null)
+            if (selrow == null || Session["UserID"] == null)
             {
                 Response.Write("<script>alert('Session Timeout')</script>");
                 Response.Write("<script>window.location.href='../Default.aspx'</script>");
@@ -55,8 +55,8 @@ namespace PELVOZA.CAT
 
                         tablestring = tablestring + "<tr>";
 
-                        tablestring = tablestring + "<td>" + objid + "</td>";
-                        tablestring = tablestring + "<td>" + objdesc + "</td>";
+                        tablestring = tablestring + "<td>" + HttpUtility.HtmlEncode(objid) + "</td>";
+                        tablestring = tablestring + "<td>" + HttpUtility.HtmlEncode(objdesc) + "</td>";
                         tablestring = tablestring + "<td>" + rplin + "</td>";
                         tablestring = tablestring + "<td style='display: none'>" + rpl + "</td>";
                     tablestring = tablestring + "<td style='display: none'>" + idin + "</td>";
@@ -81,7 +81,7 @@ namespace PELVOZA.CAT
                         {
                             string lessnumber = readercrdnml2a["LESSNUMBER"].ToString();
                             string lesstitle = readercrdnml2a["LESSTITLE"].ToString();
-                            lessonstring = lessonstring + "<h2 style='text-align: center'>" + lessnumber + " | " + lesstitle + "</h2>";
+                            lessonstring = lessonstring + "<h2 style='text-align: center'>" + HttpUtility.HtmlEncode(lessnumber) + " | " + HttpUtility.HtmlEncode(lesstitle) + "</h2>";
 
                         }
                         cnn2a.Dispose();
