@@ -22,6 +22,12 @@ namespace PELVOZA.CAT
             string TableContent = "";
             string cs = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
 
+            if (Session["UserID"] == null)
+            {
+                Response.Write("<script>alert('Access Denied!')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             string session = Session["UserID"].ToString();
             SqlConnection con1 = new SqlConnection(cs);
             con1.Open();
@@ -94,7 +100,7 @@ namespace PELVOZA.CAT
                 }
                 string note = reader["SOINOTE"].ToString();
 
-                TableContent = TableContent + "<tr><td>" + sid + "</td><td>" + title + "</td><td>" + soidate + "</td><td>" + statusname + "</td><td>" + airframename + "</td><td>" + note + "</td><td style='display: none'>" + status + "</td><td style='display: none'>" + airframe + "</td><td style='display: none'>" + id + "</td></tr>";
+                TableContent = TableContent + "<tr><td>" + HttpUtility.HtmlEncode(sid) + "</td><td>" + HttpUtility.HtmlEncode(title) + "</td><td>" + soidate + "</td><td>" + HttpUtility.HtmlEncode(statusname) + "</td><td>" + HttpUtility.HtmlEncode(airframename) + "</td><td>" + HttpUtility.HtmlEncode(note) + "</td><td style='display: none'>" + status + "</td><td style='display: none'>" + airframe + "</td><td style='display: none'>" + id + "</td></tr>";
 
 
             }
