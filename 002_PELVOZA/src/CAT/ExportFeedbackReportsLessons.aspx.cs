@@ -25,6 +25,7 @@ namespace PELVOZA.CAT
         {
             string lessid = Request.QueryString["lessid"];
            
+            string reportName = "FEEDBACKREPORT_" + Guid.NewGuid().ToString("N") + ".xlsx";
             using (ExcelPackage xp = new ExcelPackage())
             {
                 xp.Workbook.Worksheets.Add("FEEDBACKREPORT");
@@ -42,7 +43,7 @@ namespace PELVOZA.CAT
                 tcond.Style.Fill.BackgroundColor.SetColor(System.Drawing.Color.DeepSkyBlue);
                 worksheet1.View.FreezePanes(2, 1);
 
-                FileInfo template = new FileInfo(Server.MapPath("~/files/FEEDBACKREPORT.xlsx"));
+                FileInfo template = new FileInfo(Server.MapPath("~/files/" + reportName));
 
                 int rowinAssessmentData = 2;
                 string cs = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
@@ -373,8 +374,8 @@ namespace PELVOZA.CAT
 
 
             }
-            var fileData = File.ReadAllBytes(Server.MapPath("~/files/FEEDBACKREPORT.xlsx"));
-            Response.Redirect("../files/FEEDBACKREPORT.xlsx", false);
+            var fileData = File.ReadAllBytes(Server.MapPath("~/files/" + reportName));
+            Response.Redirect("../files/" + reportName, false);
             this.Context.ApplicationInstance.CompleteRequest();
 
         }
