@@ -15,6 +15,7 @@ namespace PELVOZA.CAT
         protected void Page_Load(object sender, EventArgs e)
         {
             string lessid = Request.QueryString["lessid"];
+            string reportPath = Server.MapPath("~/files/REVIEWREPORT_" + Guid.NewGuid().ToString("N") + ".xlsx");
 
             using (OfficeOpenXml.ExcelPackage excel = new OfficeOpenXml.ExcelPackage())
             {
@@ -40,7 +41,7 @@ namespace PELVOZA.CAT
                 worksheet.Style.Fill.BackgroundColor.SetColor(Color.DeepSkyBlue);
                 IP.View.FreezePanes(2, 1);
 
-                FileInfo convertedFile = new FileInfo(Server.MapPath("~/files/REVIEWREPORT.xlsx"));
+                FileInfo convertedFile = new FileInfo(reportPath);
                 int rowIndex = 2;
                 string mybConnString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
                 if (lessid != null) {
@@ -201,8 +202,14 @@ namespace PELVOZA.CAT
                 excel.SaveAs(convertedFile);
             }
             Byte[] btDocument; 
-            btDocument = File.ReadAllBytes(Server.MapPath("~/files/REVIEWREPORT.xlsx"));
-            Response.Redirect("../files/REVIEWREPORT.xlsx", false);
+            btDocument = File.ReadAllBytes(reportPath);
+            File.Delete(reportPath);
+            Response.Clear();
+            Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+            Response.AddHeader("Content-Disposition", "attachment; filename=REVIEWREPORT.xlsx");
+            Response.BinaryWrite(btDocument);
+            Response.Flush();
+            Response.SuppressContent = true;
             Context.ApplicationInstance.CompleteRequest();
         }
     }
