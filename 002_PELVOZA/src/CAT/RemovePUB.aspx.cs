@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Web;
 
 namespace PELVOZA.CAT
 {
@@ -40,7 +41,7 @@ namespace PELVOZA.CAT
             consql.Dispose();
             #endregion            
             Response.Write("<script>alert('Publication Dissociated')</script>");
-            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + strlessid + "&objid=" + strobjid + "&questionid=1&tabid=4'</script>");
+            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strlessid)) + "&objid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strobjid)) + "&questionid=1&tabid=4'</script>");
         }
     }
 }
