@@ -20,10 +20,11 @@ namespace PELVOZA.CAT.Reports
         {
 
             byte[] byteArray;
+            string fileName = "SOIQRY_" + Guid.NewGuid().ToString("N") + ".xlsx";
             using (ExcelPackage package = new ExcelPackage())
             {
                 package.Workbook.Worksheets.Add("SOIQRY");
-                System.IO.FileInfo file = new System.IO.FileInfo(Server.MapPath("~/files/SOIQRY.xlsx"));
+                System.IO.FileInfo file = new System.IO.FileInfo(Server.MapPath("~/files/" + fileName));
 
                 //Load Header
                 List<string[]> headerRow = new List<string[]>()
@@ -103,8 +104,8 @@ namespace PELVOZA.CAT.Reports
                 package.SaveAs(file);
             }
 
-            byteArray = System.IO.File.ReadAllBytes(Server.MapPath("~/files/SOIQRY.xlsx"));
-            Response.Redirect("../files/SOIQRY.xlsx", false);
+            byteArray = System.IO.File.ReadAllBytes(Server.MapPath("~/files/" + fileName));
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest();
         }
     }
