@@ -23,7 +23,6 @@ namespace PELVOZA.CAT.Reports
             using (ExcelPackage package = new ExcelPackage())
             {
                 package.Workbook.Worksheets.Add("QRYSOILESS");
-                System.IO.FileInfo file = new System.IO.FileInfo(Server.MapPath("~/files/QRYSOILESS.xlsx"));
 
                 //Load Header
                 List<string[]> headerRow = new List<string[]>()
@@ -87,11 +86,15 @@ namespace PELVOZA.CAT.Reports
                 }
 
                 conn.Dispose();
-                package.SaveAs(file);
+                byteArray = package.GetAsByteArray();
             }
 
-            byteArray = System.IO.File.ReadAllBytes(Server.MapPath("~/files/QRYSOILESS.xlsx"));
-            Response.Redirect("../files/QRYSOILESS.xlsx", false);
+            Response.Clear();
+            Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+            Response.AddHeader("Content-Disposition", "attachment; filename=QRYSOILESS.xlsx");
+            Response.BinaryWrite(byteArray);
+            Response.Flush();
+            Response.SuppressContent = true;
             Context.ApplicationInstance.CompleteRequest();
         }
 
