@@ -974,16 +974,17 @@ namespace PELVOZA.CAT.Reports
             byte[] bytesStream = ms.ToArray();
 
             string targetFile2 = Server.MapPath("~/files/");
+            string uniq = Guid.NewGuid().ToString("N");
 
             if (type == "1")//original fea
             {
-                using (var fs = File.Create(targetFile2 + "rptFEA1.pdf")) //this is so we can record the page numbers after the full report is done
+                using (var fs = File.Create(targetFile2 + "rptFEA_" + uniq + "1.pdf")) //this is so we can record the page numbers after the full report is done
                 {
                     fs.Write(bytesStream, 0, bytesStream.Length);
                 }
 
-                string dest = targetFile2 + "rptFEA.pdf";
-                string src = targetFile2 + "rptFEA1.pdf";
+                string dest = targetFile2 + "rptFEA_" + uniq + ".pdf";
+                string src = targetFile2 + "rptFEA_" + uniq + "1.pdf";
                 PdfDocument pdf2 = new PdfDocument(new PdfReader(src), new PdfWriter(dest));
                 Document doc = new Document(pdf2);
                 int total = pdf2.GetNumberOfPages();
@@ -996,19 +997,20 @@ namespace PELVOZA.CAT.Reports
                 }
 
                 doc.Close();
-                Response.Redirect("~/files/rptFEA.pdf", false);
+                File.Delete(src);
+                Response.Redirect("~/files/rptFEA_" + uniq + ".pdf", false);
                 Context.ApplicationInstance.CompleteRequest();
             }
             else
             if (type == "2")//show original fea with mesl section shown
             {
-                using (var fs = File.Create(targetFile2 + "rptFEA_PEFORM_MESL1.pdf")) //this is so we can record the page numbers after the full report is done
+                using (var fs = File.Create(targetFile2 + "rptFEA_PEFORM_MESL_" + uniq + "1.pdf")) //this is so we can record the page numbers after the full report is done
                 {
                     fs.Write(bytesStream, 0, bytesStream.Length);
                 }
 
-                string dest = targetFile2 + "rptFEA_PEFORM_MESL.pdf";
-                string src = targetFile2 + "rptFEA_PEFORM_MESL1.pdf";
+                string dest = targetFile2 + "rptFEA_PEFORM_MESL_" + uniq + ".pdf";
+                string src = targetFile2 + "rptFEA_PEFORM_MESL_" + uniq + "1.pdf";
                 PdfDocument pdf2 = new PdfDocument(new PdfReader(src), new PdfWriter(dest));
                 Document doc = new Document(pdf2);
                 int total = pdf2.GetNumberOfPages();
@@ -1021,19 +1023,20 @@ namespace PELVOZA.CAT.Reports
                 }
 
                 doc.Close();
-                Response.Redirect("~/files/rptFEA_PEFORM_MESL.pdf", false);
+                File.Delete(src);
+                Response.Redirect("~/files/rptFEA_PEFORM_MESL_" + uniq + ".pdf", false);
                 Context.ApplicationInstance.CompleteRequest();
             }
             else
             if (type == "3")//show original fea with ouo updated
             {
-                using (var fs = File.Create(targetFile2 + "rptFEA_FOUO1.pdf")) //this is so we can record the page numbers after the full report is done
+                using (var fs = File.Create(targetFile2 + "rptFEA_FOUO_" + uniq + "1.pdf")) //this is so we can record the page numbers after the full report is done
                 {
                     fs.Write(bytesStream, 0, bytesStream.Length);
                 }
 
-                string dest = targetFile2 + "rptFEA_FOUO.pdf";
-                string src = targetFile2 + "rptFEA_FOUO1.pdf";
+                string dest = targetFile2 + "rptFEA_FOUO_" + uniq + ".pdf";
+                string src = targetFile2 + "rptFEA_FOUO_" + uniq + "1.pdf";
                 PdfDocument pdf2 = new PdfDocument(new PdfReader(src), new PdfWriter(dest));
                 Document doc = new Document(pdf2);
                 int total = pdf2.GetNumberOfPages();
@@ -1046,19 +1049,20 @@ namespace PELVOZA.CAT.Reports
                 }
 
                 doc.Close();
-                Response.Redirect("~/files/rptFEA_FOUO.pdf", false);
+                File.Delete(src);
+                Response.Redirect("~/files/rptFEA_FOUO_" + uniq + ".pdf", false);
                 Context.ApplicationInstance.CompleteRequest();
             }
             else
             if (type == "4")
             {
-                using (var fs = File.Create(targetFile2 + "rptVerification1.pdf")) //this is so we can record the page numbers after the full report is done
+                using (var fs = File.Create(targetFile2 + "rptVerification_" + uniq + "1.pdf")) //this is so we can record the page numbers after the full report is done
                 {
                     fs.Write(bytesStream, 0, bytesStream.Length);
                 }
 
-                string dest = targetFile2 + "rptVerification.pdf";
-                string src = targetFile2 + "rptVerification1.pdf";
+                string dest = targetFile2 + "rptVerification_" + uniq + ".pdf";
+                string src = targetFile2 + "rptVerification_" + uniq + "1.pdf";
                 PdfDocument pdf2 = new PdfDocument(new PdfReader(src), new PdfWriter(dest));
                 Document doc = new Document(pdf2);
                 int total = pdf2.GetNumberOfPages();
@@ -1071,7 +1075,8 @@ namespace PELVOZA.CAT.Reports
                 }
 
                 doc.Close();
-                Response.Redirect("~/files/rptVerification.pdf", false);
+                File.Delete(src);
+                Response.Redirect("~/files/rptVerification_" + uniq + ".pdf", false);
                 Context.ApplicationInstance.CompleteRequest();
             }
         }
