@@ -53,7 +53,7 @@ namespace PELVOZA.CAT
                     string lessonid = dr2["LESSID"].ToString();
                     string lessnum = dr2["LESSNUMBER"].ToString();
                     string lessname = dr2["LESSTITLE"].ToString();
-                    options2.Add("<option value=\"" + lessonid + "\">" + lessnum + " | " + lessname + "</option>");
+                    options2.Add("<option value=\"" + Server.HtmlEncode(lessonid) + "\">" + Server.HtmlEncode(lessnum) + " | " + Server.HtmlEncode(lessname) + "</option>");
                 }
                 conn2.Dispose();
                 Label2.Text = String.Join("", options2.ToArray());
@@ -82,11 +82,11 @@ namespace PELVOZA.CAT
                         {
                             string lessnum = dr4["lessnumber"].ToString();
                             string lesstitle = dr4["lesstitle"].ToString();
-                            lessonname = lessnum + " | " + lesstitle;
+                            lessonname = Server.HtmlEncode(lessnum + " | " + lesstitle);
                         }
                         myC2.Dispose();
                         string date = dbHandler.interpretDate(dr3["review_date"].ToString());
-                        string comments = dr3["comments"].ToString();
+                        string comments = Server.HtmlEncode(dr3["comments"].ToString());
                         string name = dbHandler.identifyMember(instructorid, sqlp);
                         rowslist.Add("<tr><td>" + lessonname + "</td><td>" + date + "</td><td>" + name + "</td><td>" + comments + "</td></tr>");
                     }
@@ -119,11 +119,11 @@ namespace PELVOZA.CAT
                             {
                                 string lessnum = dr6["lessnumber"].ToString();
                                 string lesstitle = dr6["lesstitle"].ToString();
-                                lessonname = lessnum + " | " + lesstitle;
+                                lessonname = Server.HtmlEncode(lessnum + " | " + lesstitle);
                             }
                             myC2.Dispose();
                             string date = dbHandler.interpretDate(dr5["review_date"].ToString());
-                            string comments = dr5["comments"].ToString();
+                            string comments = Server.HtmlEncode(dr5["comments"].ToString());
                             string name = dbHandler.identifyMember(dr5["instructorid"].ToString(), sqlp);
                             rowslist.Add("<tr><td>" + lessonname + "</td><td>" + date + "</td><td>" + name + "</td><td>" + comments + "</td></tr>");
                         }
@@ -141,9 +141,9 @@ namespace PELVOZA.CAT
                         {
                             string rev = dbHandler.getRevName(dr7["lessrev"].ToString(), sqlp);
                             string revdate = dbHandler.interpretDate(dr7["revdate"].ToString());
-                            string lessonname = dr7["lessnumber"].ToString() + " | " + dr7["lesstitle"].ToString() + (rev != "" ? " | REV " + rev : "") + (revdate != "" ? " | " + revdate : "");
+                            string lessonname = Server.HtmlEncode(dr7["lessnumber"].ToString() + " | " + dr7["lesstitle"].ToString() + (rev != "" ? " | REV " + rev : "") + (revdate != "" ? " | " + revdate : ""));
                             string date = dbHandler.interpretDate(dr7["review_date"].ToString());
-                            string comments = dr7["comments"].ToString();
+                            string comments = Server.HtmlEncode(dr7["comments"].ToString());
                             string name = dbHandler.identifyMember(dr7["instructorid"].ToString(), sqlp);
                             rowslist.Add("<tr><td>" + lessonname + "</td><td>" + date + "</td><td>" + name + "</td><td>" + comments + "</td></tr>");
                         }
@@ -181,11 +181,11 @@ namespace PELVOZA.CAT
                                 {
                                     string lessnum = dr10["lessnumber"].ToString();
                                     string lesstitle = dr10["lesstitle"].ToString();
-                                    lessonname = lessnum + " | " + lesstitle;
+                                    lessonname = Server.HtmlEncode(lessnum + " | " + lesstitle);
                                 }
                                 myC2.Dispose();
                                 string date = dbHandler.interpretDate(dr9["review_date"].ToString());
-                                string comments = dr9["comments"].ToString();
+                                string comments = Server.HtmlEncode(dr9["comments"].ToString());
                                 instructorid = dr9["instructorid"].ToString();
                                 string name = "";
                                 SqlConnection myC3 = new SqlConnection(sqlp);
@@ -230,11 +230,11 @@ namespace PELVOZA.CAT
                             {
                                 string lessnum = dr13["lessnumber"].ToString();
                                 string lesstitle = dr13["lesstitle"].ToString();
-                                lessonname = lessnum + " | " + lesstitle;
+                                lessonname = Server.HtmlEncode(lessnum + " | " + lesstitle);
                             }
                             myC2.Dispose();
                             string date = dbHandler.interpretDate(dr12["review_date"].ToString());
-                            string comments = dr12["comments"].ToString();
+                            string comments = Server.HtmlEncode(dr12["comments"].ToString());
                             instructorid = dr12["instructorid"].ToString();
                             string name = "";
                             SqlConnection myC3 = new SqlConnection(sqlp);
@@ -284,11 +284,11 @@ namespace PELVOZA.CAT
                         {
                             string lessnum = dr16["lessnumber"].ToString();
                             string lesstitle = dr16["lesstitle"].ToString();
-                            lessonname = lessnum + " | " + lesstitle;
+                            lessonname = Server.HtmlEncode(lessnum + " | " + lesstitle);
                         }
                         myC2.Dispose();
                         string date = dbHandler.interpretDate(dr15["review_date"].ToString());
-                        string comments = dr15["comments"].ToString();
+                        string comments = Server.HtmlEncode(dr15["comments"].ToString());
                         instructorid = dr15["instructorid"].ToString();
                         string name = "";
                         SqlConnection myC3 = new SqlConnection(sqlp);
