@@ -81,7 +81,7 @@ namespace PELVOZA.CAT
                 }
                 Conn1.Dispose();
 
-                strlabel1 = strlabel1 + "<tr><td>" + lastname + ", " + firstname + " (" + username + ")</td><td>" + display + "</td><td>" + active + "</td><td style='display: none'>" + catrole + "</td><td style='display: none'>" + id + "</td></tr>";
+                strlabel1 = strlabel1 + "<tr><td>" + Server.HtmlEncode(lastname) + ", " + Server.HtmlEncode(firstname) + " (" + Server.HtmlEncode(username) + ")</td><td>" + display + "</td><td>" + active + "</td><td style='display: none'>" + catrole + "</td><td style='display: none'>" + id + "</td></tr>";
             }
             con.Dispose();
             Label1.Text = strlabel1;
@@ -103,7 +103,7 @@ namespace PELVOZA.CAT
                 string Role = sdr1db["catroles"].ToString();
                 if (Role == "0" || Role == "" || Role == null)
                 {
-                    strlabel2 = strlabel2 + "<option value='" + ID + "'>" + Last +"," + First + " (" + Username + ")</option>";
+                    strlabel2 = strlabel2 + "<option value='" + ID + "'>" + Server.HtmlEncode(Last) +"," + Server.HtmlEncode(First) + " (" + Server.HtmlEncode(Username) + ")</option>";
                 }
             }
             con1.Dispose();
