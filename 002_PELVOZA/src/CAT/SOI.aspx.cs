@@ -21,7 +21,7 @@ namespace PELVOZA.CAT
                 return;
             }
 
-            string id2 = Request.QueryString["id"];
+            string id2 = Request.QueryString["id"] ?? "0";
 
             string CS = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             #region Display SOI
@@ -44,7 +44,7 @@ namespace PELVOZA.CAT
                         DateTime dt = DateTime.Parse(soidate);
                         soidate = dt.ToString("MM/dd/yyyy");
                     }
-                    strlabel1 = "<td>" + id2 + "</td><td>" + soititle + "</td><td>" + soidate + "</td>";
+                    strlabel1 = "<td>" + id2 + "</td><td>" + HttpUtility.HtmlEncode(soititle) + "</td><td>" + soidate + "</td>";
                 }
 
                 conn.Dispose();
@@ -121,7 +121,7 @@ namespace PELVOZA.CAT
                         }
 
 
-                        strlabel2 = strlabel2 + "<tr><td>" + lessnum + "</td><td>" + lesstitle + "</td><td>" + lessrev + "</td><td>" + lessdate + "</td><td>" + lessstatus + "</td><td style='display: none'>" + SOILessID + "</td></tr>";
+                        strlabel2 = strlabel2 + "<tr><td>" + HttpUtility.HtmlEncode(lessnum) + "</td><td>" + HttpUtility.HtmlEncode(lesstitle) + "</td><td>" + lessrev + "</td><td>" + lessdate + "</td><td>" + lessstatus + "</td><td style='display: none'>" + SOILessID + "</td></tr>";
                     }
 
                     conn2.Dispose();
@@ -157,7 +157,7 @@ namespace PELVOZA.CAT
 
                     if (!sdr37.HasRows)
                     {
-                        strlabel3 = strlabel3 + "<option value=" + lessonID + ">" + LESSNUM + " | " + LESSTITLE + "</option>";
+                        strlabel3 = strlabel3 + "<option value=" + lessonID + ">" + HttpUtility.HtmlEncode(LESSNUM) + " | " + HttpUtility.HtmlEncode(LESSTITLE) + "</option>";
                     }
                     Conn4.Dispose();
                 }
@@ -180,7 +180,7 @@ namespace PELVOZA.CAT
                 string SOIID = sdr9["SOIID"].ToString();
                 string SOITITLE = sdr9["SOITitle"].ToString();
 
-                strlabel4 = strlabel4 + "<option value=" + SOIID + ">" + SOITITLE + "</option>";
+                strlabel4 = strlabel4 + "<option value=" + SOIID + ">" + HttpUtility.HtmlEncode(SOITITLE) + "</option>";
             }
             Conn9.Dispose();
             Label3.Text = strlabel4;
