@@ -14,7 +14,7 @@ namespace PELVOZA.CAT
             String soiid = Request.QueryString["SOIID"];
             String ctsid = Request.QueryString["CTSID"];
 
-            string[] splitmis = mimem.Split(',');
+            string[] splitmis = mimem.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (splitmis.Length > 0)
             {
