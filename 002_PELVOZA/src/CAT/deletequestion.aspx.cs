@@ -22,7 +22,7 @@ namespace PELVOZA.CAT
             int result = cmdcrdnml.ExecuteNonQuery();
             cnn.Dispose();
             Response.Write("<script>alert('Question Deleted')</script>");
-            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + lessid + "&objid=" + objid + "&questionid=1&tabid=2'</script>");
+            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(lessid)) + "&objid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(objid)) + "&questionid=1&tabid=2'</script>");
 
         }
     }
