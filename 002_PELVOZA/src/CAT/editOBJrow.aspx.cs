@@ -34,7 +34,7 @@ namespace PELVOZA.CAT
             int result = cmdcrdnml.ExecuteNonQuery();
             cnn.Dispose();
             Response.Write("<script>alert('Objective Updated')</script>");
-            Response.Write("<script>window.location.href='../CAT/EditObjectives.aspx?id=" + editlessid + "'</script>");
+            Response.Write("<script>window.location.href='../CAT/EditObjectives.aspx?id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(editlessid)) + "'</script>");
 
         }
     }
