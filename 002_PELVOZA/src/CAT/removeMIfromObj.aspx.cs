@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Web;
 
 namespace PELVOZA.CAT
 {
@@ -15,7 +16,7 @@ namespace PELVOZA.CAT
 
             string id = "";
 
-                string[] coll_id = strcollectid.Split(',');
+                string[] coll_id = strcollectid.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (coll_id.Length != 0)
                 {
@@ -59,11 +60,11 @@ namespace PELVOZA.CAT
                 else
                 {
                     Response.Write("<script>alert('No MIs selected!')</script>");
-                    Response.Write("<script>window.location.href='../CAT/viewMItoObj.aspx?lessid=" + strlessid + "&objid=" + strobjid + "&soiid=" + strsoiid + "'</script>");
+                    Response.Write("<script>window.location.href='../CAT/viewMItoObj.aspx?lessid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strlessid)) + "&objid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strobjid)) + "&soiid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strsoiid)) + "'</script>");
                     return;
                 }
             Response.Write("<script>alert('MI(s) removed from Objective')</script>");
-            Response.Write("<script>window.location.href='../CAT/viewMItoObj.aspx?lessid=" + strlessid + "&objid=" + strobjid + "&soiid=" + strsoiid + "'</script>");         
+            Response.Write("<script>window.location.href='../CAT/viewMItoObj.aspx?lessid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strlessid)) + "&objid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strobjid)) + "&soiid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(strsoiid)) + "'</script>");         
         }
     }
 }
