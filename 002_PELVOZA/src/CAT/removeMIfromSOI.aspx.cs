@@ -12,7 +12,7 @@ namespace PELVOZA.CAT
             string strsoiid = Request.QueryString["SOIID"];
             string strCTSID = Request.QueryString["CTSID"];
 
-            string[] coll_id = strcollectid.Split(',');
+            string[] coll_id = strcollectid.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (coll_id.Length != 0)
             {
                 for (int i = 0; i < coll_id.Length; i++)
@@ -42,12 +42,12 @@ namespace PELVOZA.CAT
             else
             {
                 Response.Write("<script>alert('No MIs selected!')</script>");
-                Response.Write("<script>window.location.href='../CAT/viewMI.aspx?id=" + strsoiid + "&CTSID=" + strCTSID + "'</script>");
+                Response.Write("<script>window.location.href='../CAT/viewMI.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(strsoiid)) + "&CTSID=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(strCTSID)) + "'</script>");
                 return;
             }
 
             Response.Write("<script>alert('MI(s) removed from SOI')</script>");
-            Response.Write("<script>window.location.href='../CAT/viewMI.aspx?id=" + strsoiid + "&CTSID=" + strCTSID + "'</script>");
+            Response.Write("<script>window.location.href='../CAT/viewMI.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(strsoiid)) + "&CTSID=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(strCTSID)) + "'</script>");
         }
     }
 }
