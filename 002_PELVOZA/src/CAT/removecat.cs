@@ -39,7 +39,7 @@ namespace PELVOZA.CAT
             myC.Dispose();
 
             Response.Write("<script>alert('Category Dissociated')</script>");
-            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + lessid + "&objid=" + obj + "&questionid=1&tabid=5'</script>");
+            Response.Write("<script>window.location.href='../CAT/Lesson.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(lessid)) + "&objid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(obj)) + "&questionid=1&tabid=5'</script>");
         }
     }
 }
