@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
@@ -24,7 +25,7 @@ namespace PELVOZA.CAT
             myC.Dispose();
 
             Response.Write("<script>alert('Lesson Dissociated')</script>");
-            Response.Write("<script>window.location.href='../CAT/SOI.aspx?id=" + soiid + "'</script>");
+            Response.Write("<script>window.location.href='../CAT/SOI.aspx?id=" + HttpUtility.JavaScriptStringEncode(soiid) + "'</script>");
         }
     }
 }
