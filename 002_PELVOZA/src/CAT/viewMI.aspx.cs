@@ -10,7 +10,7 @@ namespace PELVOZA.CAT
         {
             string id = Request.QueryString["id"];
             string ctsid = Request.QueryString["CTSID"];
-            if (id == "")
+            if (string.IsNullOrEmpty(id))
             {
                 Response.Write("<script>alert('Error: SOI ID unknown!')</script>");
                 Response.Write("<script>window.location.href='../Default.aspx'</script>");
@@ -19,7 +19,7 @@ namespace PELVOZA.CAT
 
             string CS = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             #region If CTS must be chosen
-            if (ctsid != "0")
+            if (ctsid != null && ctsid != "0")
             {
                 string lbl1 = "";
                 SqlConnection Conn = new SqlConnection(CS);
@@ -53,7 +53,7 @@ namespace PELVOZA.CAT
                     }
                     Conn1.Dispose();
 
-                    lbl1 = lbl1 + "<tr><td>" + MIID + "</td><td>" + MIDESC + "</td><td>" + SOIMIIDSTR + "</td><td>" + SOIMIID + "</td><td style='display: none'>" + ID + "</td></tr>";
+                    lbl1 = lbl1 + "<tr><td>" + Server.HtmlEncode(MIID) + "</td><td>" + Server.HtmlEncode(MIDESC) + "</td><td>" + SOIMIIDSTR + "</td><td>" + Server.HtmlEncode(SOIMIID) + "</td><td style='display: none'>" + Server.HtmlEncode(ID) + "</td></tr>";
                 }
                 Conn.Dispose();
                 Label1.Text = lbl1;
@@ -71,7 +71,7 @@ namespace PELVOZA.CAT
             {
                 string CTSID = sdr3["CTSID"].ToString();
                 string CTAIRFRAME = sdr3["CTSAIRFRAMEIku"].ToString();
-                drpdwn1 = drpdwn1 + "<option value=" + CTSID + ">" + CTAIRFRAME + "</option>";
+                drpdwn1 = drpdwn1 + "<option value='" + Server.HtmlEncode(CTSID) + "'>" + Server.HtmlEncode(CTAIRFRAME) + "</option>";
             }
             Conn3.Dispose();
             Label2.Text = drpdwn1;
@@ -87,7 +87,7 @@ namespace PELVOZA.CAT
             while (sdr4.Read())
             {
                 string SOITITLE = sdr4["SOITITLE"].ToString();
-                lbl2 = lbl2 + "<h2 style='text-align: center;'><u>SOI:</u>&nbsp;<i>" + SOITITLE + "</i></h2>";
+                lbl2 = lbl2 + "<h2 style='text-align: center;'><u>SOI:</u>&nbsp;<i>" + Server.HtmlEncode(SOITITLE) + "</i></h2>";
             }
             Conn4.Dispose();
             Label3.Text = lbl2;
