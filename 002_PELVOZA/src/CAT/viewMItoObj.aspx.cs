@@ -15,6 +15,12 @@ namespace PELVOZA.CAT
         protected void Page_Load(object sender, EventArgs e)
         {
            
+            if (Session["UserID"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             string LESSID_value = Request.QueryString["lessid"];
             string objid_value = "";
             
@@ -143,7 +149,8 @@ namespace PELVOZA.CAT
                             {
                                 tmp_conn.Open();
 
-                                SqlCommand qry2 = new SqlCommand("SELECT * from MI where MIID=" + miidfk);
+                                SqlCommand qry2 = new SqlCommand("SELECT * from MI where MIID=@miid");
+                                qry2.Parameters.AddWithValue("@miid", miidfk);
 
                                 qry2.Connection = tmp_conn;
 
