@@ -44,6 +44,7 @@ namespace PELVOZA
             {
                 Response.Write("<script>alert('Session Timeout')</script>");
                 Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                Response.End();
             }
             else
             {
@@ -87,7 +88,7 @@ namespace PELVOZA
                     Admin.Text = LogoutList;
                     Admin2.Text = LogoutList2;
                 }
-                usertext.Text = username;
+                usertext.Text = HttpUtility.HtmlEncode(username);
 
                 //NOTIFICATIONS
                 string NotificationsList;
@@ -96,7 +97,7 @@ namespace PELVOZA
                 string connectionString = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
                 SqlConnection connection2 = new SqlConnection(connectionString);
                 connection2.Open();
-                SqlCommand cmd2 = new SqlCommand("SELECT count(*) as totalnotifications from Smartsheet_Project_Progress where StatusID = 1 and assigned_to like '%' + @userid + '%'");
+                SqlCommand cmd2 = new SqlCommand("SELECT count(*) as totalnotifications from Smartsheet_Project_Progress where StatusID = 1 and ',' + assigned_to + ',' like '%,' + @userid + ',%'");
                 cmd2.Parameters.AddWithValue("@userid", userid);
                 cmd2.Connection = connection2;
                 SqlDataReader reader2 = cmd2.ExecuteReader();
