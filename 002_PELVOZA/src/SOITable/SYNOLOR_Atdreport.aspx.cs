@@ -753,16 +753,17 @@ namespace PELVOZA.SOITable
 
             // Write raw PDF to file, then add footer
             byte[] bytes = memoryStream.ToArray();
-            // Both files use fixed names in one shared folder, so two requests running at the same
-            // time overwrite each other's output.
+            // Both files share one folder, but each request gives them its own names, so two
+            // requests running at the same time keep their output apart.
             var filePath = Server.MapPath("~/files/");
-            using (var fs = File.Create(filePath + "atdreport1.pdf"))
+            var fileId = Guid.NewGuid().ToString("N");
+            using (var fs = File.Create(filePath + "atdreport1_" + fileId + ".pdf"))
             {
                 fs.Write(bytes, 0, bytes.Length);
             }
 
-            var dest = filePath + "atdreport.pdf";
-            var src = filePath + "atdreport1.pdf";
+            var dest = filePath + "atdreport_" + fileId + ".pdf";
+            var src = filePath + "atdreport1_" + fileId + ".pdf";
 
             // The footer is added in a second pass over the saved file, because the total page
             // count is known only after the table has been laid out.
@@ -785,9 +786,10 @@ namespace PELVOZA.SOITable
                 );
             }
             docWithFooter.Close();
+            File.Delete(src);
 
             // Finally, redirect to the final PDF
-            Response.Redirect("~/files/atdreport.pdf", false);
+            Response.Redirect("~/files/atdreport_" + fileId + ".pdf", false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
 
