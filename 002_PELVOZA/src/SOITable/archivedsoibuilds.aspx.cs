@@ -68,7 +68,7 @@ namespace PELVOZA.SOITable
                 con3.Close();
                 //GETTING CREATION DATE
                 string createdate = read["creation_date"].ToString();
-                table = table + "<tr><td>" + idvalue + "</td><td>" + soititle + "</td><td>" + createdbyname + "</td><td>" + createdate + "</td><td style='display: none'>" + idvalue + "</td></tr>";
+                table = table + "<tr><td>" + idvalue + "</td><td>" + HttpUtility.HtmlEncode(soititle) + "</td><td>" + HttpUtility.HtmlEncode(createdbyname) + "</td><td>" + createdate + "</td><td style='display: none'>" + idvalue + "</td></tr>";
 
             }
             con1.Close();
