@@ -1215,7 +1215,6 @@ namespace PELVOZA.SOITable
 
                 //FLOW
                 string totalday = "";
-                int loop = 1;
                 SqlConnection soicon57 = new SqlConnection(soicon);
                 soicon57.Open();
 
@@ -1342,7 +1341,10 @@ namespace PELVOZA.SOITable
                         if (smaprereq != "None")
                         {
                             int[] smaprereqs = Array.ConvertAll(smaprereq.Split(','), int.Parse);
-                            csoprereq = "";
+                            if (csoprereq == "None")
+                            {
+                                csoprereq = "";
+                            }
                             for (int i = 0; i < smaprereqs.Length; i++)
                             {
                                 SqlConnection prereq = new SqlConnection(soicon);
@@ -1506,9 +1508,8 @@ namespace PELVOZA.SOITable
                     double supptime1 = 0;
                     double supptime2 = 0;
                     // Every day from 1 to totaldays is re-read on each heading pass, but totals
-                    // are written only when i equals loop. loop is the heading's position in the
-                    // result, so the totals under a heading are for day number loop. These match
-                    // uday only when the distinct days come back as 1, 2, 3… with no gaps.
+                    // are written only when i equals uday, so the totals under a heading are for
+                    // that heading's own day number.
                     for (int i = 1; i <= totaldays; i++)
                     {
                         SqlConnection daycon = new SqlConnection(soicon);
@@ -1554,7 +1555,7 @@ namespace PELVOZA.SOITable
 
                         daycon.Dispose();
 
-                        if (loop == i)
+                        if (uday == i.ToString())
                         {
                             string white = supptime1.ToString();
                             string white2 = supptime2.ToString();
@@ -1586,7 +1587,6 @@ namespace PELVOZA.SOITable
                         durr = 0;
                     }
 
-                    loop = loop + 1;
 
 
                 }
