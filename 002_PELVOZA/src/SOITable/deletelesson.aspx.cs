@@ -12,6 +12,12 @@ namespace PELVOZA.SOITable
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             string id = Request.QueryString["selid"];
             string type = Request.QueryString["type"];
             string buildid = ""; string soiid = "";
@@ -60,7 +66,7 @@ namespace PELVOZA.SOITable
                 }
             }
 
-            int whererowint = int.Parse(whererow);
+            int whererowint = whererow == "" ? int.MaxValue : int.Parse(whererow);
             
             // update row numbers
             if(type == "build")
