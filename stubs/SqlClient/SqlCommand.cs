@@ -12,12 +12,14 @@ namespace System.Data.SqlClient
         public SqlCommand() { }
         public SqlCommand(string cmdText) { CommandText = cmdText; }
         public SqlCommand(string cmdText, SqlConnection connection) { CommandText = cmdText; Connection = connection; }
+        public SqlCommand(string cmdText, SqlConnection connection, SqlTransaction transaction) : this(cmdText, connection) { Transaction = transaction; }
 
         public string CommandText { get; set; }
         public SqlConnection Connection { get; set; }
         public CommandType CommandType { get; set; } = CommandType.Text;
         public int CommandTimeout { get; set; } = 30;
         public SqlParameterCollection Parameters { get; } = new SqlParameterCollection();
+        public SqlTransaction Transaction { get; set; }
 
         public SqlDataReader ExecuteReader()
         {
@@ -47,7 +49,8 @@ namespace System.Data.SqlClient
             if (Connection == null) throw new InvalidOperationException("Connection property has not been initialized.");
             if (string.IsNullOrWhiteSpace(CommandText)) throw new InvalidOperationException("CommandText property has not been initialized");
             string path = Connection.FilePath;
-            SqliteConnection db = SqlitePool.Rent(path);
+            SqlTransaction held = Connection.Transaction;
+            SqliteConnection db = held != null ? held.Db : SqlitePool.Rent(path);
             bool keep = true;
             try
             {
@@ -79,7 +82,7 @@ namespace System.Data.SqlClient
             }
             finally
             {
-                if (keep) SqlitePool.Return(path, db); else db.Dispose();
+                if (held == null) { if (keep) SqlitePool.Return(path, db); else db.Dispose(); }
             }
         }
     }

@@ -18,8 +18,22 @@ namespace System.Data.SqlClient
         public ConnectionState State { get; private set; } = ConnectionState.Closed;
 
         public void Open() { State = ConnectionState.Open; }
-        public void Close() { State = ConnectionState.Closed; }
+        public void Close()
+        {
+            if (Transaction != null) Transaction.Rollback();
+            State = ConnectionState.Closed;
+        }
         public void Dispose() { Close(); }
+
+        /// <summary>Holds one SQLite connection, with its transaction, until Commit or Rollback;
+        /// every command on this connection runs on it meanwhile.</summary>
+        public SqlTransaction BeginTransaction()
+        {
+            if (Transaction != null) throw new InvalidOperationException("SqlConnection does not support parallel transactions.");
+            return Transaction = new SqlTransaction(this, SqlitePool.Rent(FilePath));
+        }
+
+        internal SqlTransaction Transaction;
 
         /// <summary>Full path of the SQLite file named by the connection string.</summary>
         internal string FilePath
@@ -46,6 +60,38 @@ namespace System.Data.SqlClient
                 }
                 if (!Path.IsPathRooted(source)) source = Path.Combine(baseDir, source);
                 return Path.GetFullPath(source);
+            }
+        }
+    }
+
+    public class SqlTransaction : IDisposable
+    {
+        readonly SqlConnection connection;
+        internal SqliteConnection Db;
+        readonly SqliteTransaction transaction;
+
+        internal SqlTransaction(SqlConnection connection, SqliteConnection db)
+        {
+            this.connection = connection;
+            Db = db;
+            transaction = db.BeginTransaction();
+        }
+
+        public SqlConnection Connection { get { return Db == null ? null : connection; } }
+
+        public void Commit() { End(true); }
+        public void Rollback() { End(false); }
+        public void Dispose() { if (Db != null) End(false); }
+
+        void End(bool commit)
+        {
+            if (Db == null) throw new InvalidOperationException("This SqlTransaction has completed; it is no longer usable.");
+            try { if (commit) transaction.Commit(); else transaction.Rollback(); }
+            finally
+            {
+                SqlitePool.Return(connection.FilePath, Db);
+                Db = null;
+                connection.Transaction = null;
             }
         }
     }

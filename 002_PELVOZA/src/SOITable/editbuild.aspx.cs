@@ -99,50 +99,63 @@ namespace PELVOZA.SOITable
             SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_list WHERE buildid=@buildid", deleteConnection);
             deleteCommand.Parameters.AddWithValue("@buildid", buildid);
             deleteConnection.Open();
-            deleteCommand.ExecuteNonQuery();
-            deleteConnection.Dispose();
-
-            // now loop through and insert each row with correct data
-            i = 1;
-            j = 0;
-            for (i = 1; i <= rowcount; i++)
+            SqlTransaction transaction = deleteConnection.BeginTransaction();
+            try
             {
-                var daydata = alldata[j];
-                alldatalist.Add(daydata);
+                deleteCommand.Transaction = transaction;
+                deleteCommand.ExecuteNonQuery();
 
-                
-                string lessonid = alldata[j + 1];
+                // now loop through and insert each row with correct data
+                i = 1;
+                j = 0;
+                for (i = 1; i <= rowcount; i++)
+                {
+                    var daydata = alldata[j];
+                    alldatalist.Add(daydata);
 
-                if(alldata[j+2] == "R") { alldata[j + 2] = "0"; }
+                    
+                    string lessonid = alldata[j + 1];
 
-                if (alldata[j + 3] == "R") { alldata[j + 3] = "0"; }
+                    if(alldata[j+2] == "R") { alldata[j + 2] = "0"; }
 
-                if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
+                    if (alldata[j + 3] == "R") { alldata[j + 3] = "0"; }
 
-                // insert row
-                SqlConnection insertConnection = new SqlConnection(connectionstring);
-                SqlCommand insertCommand = new SqlCommand("insert into Builds_list (buildid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@buildid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection);
-                insertCommand.Parameters.AddWithValue("@buildid", buildid);
-                insertCommand.Parameters.AddWithValue("@row_number", i);
-                insertCommand.Parameters.AddWithValue("@day", daydata);
-                insertCommand.Parameters.AddWithValue("@lessid", lessonid);
-                insertCommand.Parameters.AddWithValue("@duration", alldata[j + 2]);
-                insertCommand.Parameters.AddWithValue("@prebrief", alldata[j + 3]);
-                insertCommand.Parameters.AddWithValue("@postbrief", alldata[j + 4]);
-                insertCommand.Parameters.AddWithValue("@num_missions", alldata[j + 5]);
-                insertCommand.Parameters.AddWithValue("@pilot", alldata[j + 6]);
-                insertCommand.Parameters.AddWithValue("@pilot_prereqs", alldata[j + 7]);
-                insertCommand.Parameters.AddWithValue("@cso", alldata[j + 8]);
-                insertCommand.Parameters.AddWithValue("@cso_prereqs", alldata[j + 9]);
-                insertCommand.Parameters.AddWithValue("@sma", alldata[j + 10]);
-                insertCommand.Parameters.AddWithValue("@sma_prereqs", alldata[j + 11]);
-                insertCommand.Parameters.AddWithValue("@lm", alldata[j + 12]);
-                insertCommand.Parameters.AddWithValue("@lm_prereqs", alldata[j + 13]);
-                insertConnection.Open();
-                insertCommand.ExecuteNonQuery();
-                insertConnection.Dispose();
+                    if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
 
-                j += 14;
+                    // insert row
+                    SqlConnection insertConnection = deleteConnection;
+                    SqlCommand insertCommand = new SqlCommand("insert into Builds_list (buildid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@buildid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, transaction);
+                    insertCommand.Parameters.AddWithValue("@buildid", buildid);
+                    insertCommand.Parameters.AddWithValue("@row_number", i);
+                    insertCommand.Parameters.AddWithValue("@day", daydata);
+                    insertCommand.Parameters.AddWithValue("@lessid", lessonid);
+                    insertCommand.Parameters.AddWithValue("@duration", alldata[j + 2]);
+                    insertCommand.Parameters.AddWithValue("@prebrief", alldata[j + 3]);
+                    insertCommand.Parameters.AddWithValue("@postbrief", alldata[j + 4]);
+                    insertCommand.Parameters.AddWithValue("@num_missions", alldata[j + 5]);
+                    insertCommand.Parameters.AddWithValue("@pilot", alldata[j + 6]);
+                    insertCommand.Parameters.AddWithValue("@pilot_prereqs", alldata[j + 7]);
+                    insertCommand.Parameters.AddWithValue("@cso", alldata[j + 8]);
+                    insertCommand.Parameters.AddWithValue("@cso_prereqs", alldata[j + 9]);
+                    insertCommand.Parameters.AddWithValue("@sma", alldata[j + 10]);
+                    insertCommand.Parameters.AddWithValue("@sma_prereqs", alldata[j + 11]);
+                    insertCommand.Parameters.AddWithValue("@lm", alldata[j + 12]);
+                    insertCommand.Parameters.AddWithValue("@lm_prereqs", alldata[j + 13]);
+                    insertCommand.ExecuteNonQuery();
+
+                    j += 14;
+                }
+
+                transaction.Commit();
+            }
+            catch
+            {
+                transaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                deleteConnection.Dispose();
             }
 
             Response.Write("<script>alert('Build Updated')</script>");
