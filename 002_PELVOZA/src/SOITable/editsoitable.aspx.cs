@@ -51,7 +51,7 @@ namespace PELVOZA.SOITable
                 connection.Dispose();
             }
 
-            Label1.Text = editsoi;
+            Label1.Text = HttpUtility.HtmlEncode(editsoi);
 
             // lesson ddlist
             string listsource = "";
@@ -70,7 +70,7 @@ namespace PELVOZA.SOITable
                     var gettablelessid = reader3["lessid"].ToString();
                     var gettablelessnumber = reader3["LESSNUMBER"].ToString();
                     var gettablelesstitle = reader3["LESSTITLE"].ToString();
-                    listsource += "<option value=" + gettablelessid + ">" + gettablelessnumber + " | " + gettablelesstitle + "</option>";
+                    listsource += "<option value='" + HttpUtility.HtmlAttributeEncode(gettablelessid) + "'>" + HttpUtility.HtmlEncode(gettablelessnumber) + " | " + HttpUtility.HtmlEncode(gettablelesstitle) + "</option>";
                 }
 
                 connection3.Dispose();
@@ -94,7 +94,7 @@ namespace PELVOZA.SOITable
                     var gettablelessid = reader4["lessid"].ToString();
                     var gettablelessnumber = reader4["LESSNUMBER"].ToString();
                     var gettablelesstitle = reader4["LESSTITLE"].ToString();
-                    listsourceprereqs += "<option value=" + gettablelessid + ">" + gettablelessnumber + " | " + gettablelesstitle + "</option>";
+                    listsourceprereqs += "<option value=" + gettablelessid + ">" + HttpUtility.HtmlEncode(gettablelessnumber) + " | " + HttpUtility.HtmlEncode(gettablelesstitle) + "</option>";
                 }
 
                 connection4.Dispose();
