@@ -116,6 +116,11 @@ namespace PELVOZA.SOITable
                 connection.Dispose();
             }
 
+            SqlConnection saveConnection = new SqlConnection(connectionstring);
+            saveConnection.Open();
+            SqlTransaction saveTransaction = saveConnection.BeginTransaction();
+            try
+            {
             // check if soi exists in table
             using (SqlConnection connection = new SqlConnection(connectionstring))
             {
@@ -129,12 +134,10 @@ namespace PELVOZA.SOITable
                 if (reader.HasRows)
                 {
                     // delete row
-                    SqlConnection deleteConnection = new SqlConnection(connectionstring);
-                    SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteConnection);
+                    SqlConnection deleteConnection = saveConnection;
+                    SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteConnection, saveTransaction);
                     deleteCommand.Parameters.AddWithValue("@soiid", buildsoiid);
-                    deleteConnection.Open();
                     deleteCommand.ExecuteNonQuery();
-                    deleteConnection.Dispose();
                 }
 
                 connection.Dispose();
@@ -158,8 +161,8 @@ namespace PELVOZA.SOITable
                 if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
 
                 // insert row
-                SqlConnection insertConnection = new SqlConnection(connectionstring);
-                SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection);
+                SqlConnection insertConnection = saveConnection;
+                SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, saveTransaction);
                 insertCommand.Parameters.AddWithValue("@soiid", buildsoiid);
                 insertCommand.Parameters.AddWithValue("@row_number", i);
                 insertCommand.Parameters.AddWithValue("@day", daydata);
@@ -176,11 +179,15 @@ namespace PELVOZA.SOITable
                 insertCommand.Parameters.AddWithValue("@sma_prereqs", alldata[j + 11]);
                 insertCommand.Parameters.AddWithValue("@lm", alldata[j + 12]);
                 insertCommand.Parameters.AddWithValue("@lm_prereqs", alldata[j + 13]);
-                insertConnection.Open();
                 insertCommand.ExecuteNonQuery();
-                insertConnection.Dispose();
 
                 j += 14;
+            }
+            saveTransaction.Commit();
+            }
+            finally
+            {
+                saveConnection.Dispose();
             }
 
             Response.Write("<script>alert('Template Saved')</script>");
