@@ -189,7 +189,6 @@ namespace PELVOZA.SOITable
             tabley.AddCell(cell60);
 
             string days = "";
-            int day1 = 1;
             SqlConnection conrow = new SqlConnection(constr);
             conrow.Open();
             // The newest Builds_list row for this build, by id, supplies `days`. That value is
@@ -208,7 +207,6 @@ namespace PELVOZA.SOITable
             SqlConnection conDays = new SqlConnection(constr);
             conDays.Open();
             // DISTINCT sets no order, so days are printed in whatever order the server returns.
-            // The `day1` counter below counts these rows in that order, starting at 1.
             SqlCommand cdbDays = new SqlCommand("SELECT distinct day from builds_list where buildid=@buildid");
             cdbDays.Parameters.AddWithValue("@buildid", buildid);
             cdbDays.Connection = conDays;
@@ -324,7 +322,10 @@ namespace PELVOZA.SOITable
                     if (supre != "None")
                     {
                         int[] numbers = Array.ConvertAll(supre.Split(','), int.Parse);
-                        cpre = "";
+                        if (cpre == "None")
+                        {
+                            cpre = "";
+                        }
                         for (int k = 0; k < numbers.Length; k++)
                         {
                             SqlConnection cn5 = new SqlConnection(constr);
@@ -716,7 +717,7 @@ namespace PELVOZA.SOITable
                     }
                     cn6.Dispose();
                     //Internal combination
-                    if (day1 == d)
+                    if (day == d.ToString())
                     {
                         string pild = pil.ToString();
                         string csod = csosma.ToString();
@@ -771,7 +772,6 @@ namespace PELVOZA.SOITable
                     //Internal combination end
                 }
                 //Third internal loop end day
-                day1++;
             }
             conDays.Dispose();
             //Total duration
@@ -807,15 +807,16 @@ namespace PELVOZA.SOITable
             // ToArray still works after the writer has closed the stream.
             byte[] bytes = ms.ToArray();
             string serverpath = Server.MapPath("~/files/");
+            string fileid = Guid.NewGuid().ToString("N");
             //write to folder
-            using (FileStream fs = File.Create(serverpath + "flowreport1.pdf"))
+            using (FileStream fs = File.Create(serverpath + "flowreport1_" + fileid + ".pdf"))
             {
                 fs.Write(bytes, 0, bytes.Length);
             }
-            string src = serverpath + "flowreport.pdf";
-            string src1 = serverpath + "flowreport1.pdf";
-            // The stamped copy is written to flowreport.pdf, and that is the file the user is sent
-            // to. Both file names are the same for every request and build.
+            string src = serverpath + "flowreport_" + fileid + ".pdf";
+            string src1 = serverpath + "flowreport1_" + fileid + ".pdf";
+            // The stamped copy is written to `src`, and that is the file the user is sent
+            // to. Both file names are unique to this request.
             PdfDocument pdfDoc = new PdfDocument(new PdfReader(src1), new PdfWriter(src));
             Document doc = new Document(pdfDoc);
             int pagetotal = pdfDoc.GetNumberOfPages();
@@ -837,11 +838,12 @@ namespace PELVOZA.SOITable
                 doc.ShowTextAligned(new Paragraph(String.Format(stringdate)),
                     45, 15, i, TextAlignment.LEFT, VerticalAlignment.TOP, 0);
             }
-            // Closing the stamped document writes flowreport.pdf and releases both files.
+            // Closing the stamped document writes the stamped copy and releases both files.
             doc.Close();
+            File.Delete(src1);
             // Passing false to Redirect, followed by CompleteRequest, ends the request without the
             // thread abort that Redirect(url) throws.
-            Response.Redirect("~/files/flowreport.pdf", false);
+            Response.Redirect("~/files/flowreport_" + fileid + ".pdf", false);
             Context.ApplicationInstance.CompleteRequest();
         }
     }
