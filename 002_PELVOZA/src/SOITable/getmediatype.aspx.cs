@@ -20,6 +20,8 @@ namespace PELVOZA.SOITable
             var LESSID = Request.QueryString["lessid"];
             var cnstr = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection lessons = new SqlConnection(cnstr);
+            try
+            {
             lessons.Open();
             SqlCommand getlessons = new SqlCommand("SELECT * from lesson where lessid=@lessid");
             getlessons.Parameters.AddWithValue("@lessid", LESSID);
@@ -30,7 +32,11 @@ namespace PELVOZA.SOITable
                 var mediaiku = lesson_reader["mediaiku"].ToString();
                 Response.Write(mediaiku);
             }
+            }
+            finally
+            {
             lessons.Dispose();
+            }
         }
     }
 }
