@@ -23,6 +23,8 @@ namespace PELVOZA.SOITable
 
             var cnstr = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection SOI = new SqlConnection(cnstr);
+            try
+            {
             SOI.Open();
             // There is no ORDER BY here, so the row order is whatever the database returns and may
             // not follow row_number.
@@ -59,7 +61,11 @@ namespace PELVOZA.SOITable
                 Response.Write(0);
             }
 
-            SOI.Dispose();
+            }
+            finally
+            {
+                SOI.Dispose();
+            }
         }
     }
 }
