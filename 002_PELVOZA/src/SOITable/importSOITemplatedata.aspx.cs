@@ -11,6 +11,12 @@ namespace PELVOZA.SOITable
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
 
             System.Collections.Specialized.NameValueCollection coll;
             coll = Request.Form;
@@ -22,12 +28,11 @@ namespace PELVOZA.SOITable
                 HttpPostedFile myFile = Request.Files["myfile"];
                 string fileName = System.IO.Path.GetFileName(myFile.FileName);
                 string filePath = Server.MapPath("~/files/") + System.IO.Path.GetFileName(myFile.FileName);
-                myFile.SaveAs(Server.MapPath(System.IO.Path.Combine("~/files/", fileName)));
                 string conStr = System.Configuration.ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
 
                 string excelcon = string.Empty;
                 string fileExtension = System.IO.Path.GetExtension(myFile.FileName);
-                switch (fileExtension)
+                switch (fileExtension.ToLowerInvariant())
                 {
                     case ".xls": //Excel 97-03.
                         excelcon = System.Configuration.ConfigurationManager.ConnectionStrings["Excel03ConString"].ConnectionString;
@@ -35,7 +40,12 @@ namespace PELVOZA.SOITable
                     case ".xlsx": //Excel 07 and above.
                         excelcon = System.Configuration.ConfigurationManager.ConnectionStrings["Excel07+ConString"].ConnectionString;
                         break;
+                    default:
+                        Response.Write("<script>alert('ERROR: Only .xls and .xlsx files can be imported!')</script>");
+                        Response.Write("<script>window.location.href='../SOITable/newsoitable.aspx?soiid=" + returnsoiidScript + "'</script>");
+                        return;
                 }
+                myFile.SaveAs(Server.MapPath(System.IO.Path.Combine("~/files/", fileName)));
                 int rownumber = 1;
                 excelcon = string.Format(excelcon, filePath);
 
