@@ -28,7 +28,7 @@ namespace PELVOZA.SOITable
                 loadquery2 = callrdr["SOIID"].ToString();
                 string title = callrdr["SOITitle"].ToString();
 
-                loadquery3 = loadquery3 + "<option value=" + loadquery2 + ">" + title + "</option>";
+                loadquery3 = loadquery3 + "<option value=" + loadquery2 + ">" + HttpUtility.HtmlEncode(title) + "</option>";
             }
             callconn.Dispose();
             Label12.Text = loadquery3;
@@ -46,7 +46,7 @@ namespace PELVOZA.SOITable
                 string lessnum = callrdr1["LESSNUMBER"].ToString();
                 string lesstitle = callrdr1["LESSTITLE"].ToString();
 
-                loadquery = loadquery + "<option value=" + progid + ">" + lessnum + " | " + lesstitle + "</option>";
+                loadquery = loadquery + "<option value=" + progid + ">" + HttpUtility.HtmlEncode(lessnum) + " | " + HttpUtility.HtmlEncode(lesstitle) + "</option>";
             }
             callconn1.Dispose();
             Label2.Text = loadquery;
@@ -64,7 +64,7 @@ namespace PELVOZA.SOITable
                 string lessnum = callrdr2["LESSNUMBER"].ToString();
                 string lesstitle = callrdr2["LESSTITLE"].ToString();
 
-                loadquery1 = loadquery1 + "<option value=" + progid + ">" + lessnum + " | " + lesstitle + "</option>";
+                loadquery1 = loadquery1 + "<option value=" + progid + ">" + HttpUtility.HtmlEncode(lessnum) + " | " + HttpUtility.HtmlEncode(lesstitle) + "</option>";
             }
             callconn2.Dispose();
             Label3.Text = loadquery1;
