@@ -1,6 +1,6 @@
 // Part of the stand-in for SQL Server's System.Data.SqlClient that hands on to SQLite: rewrites
 // the T-SQL the pages send into SQLite's dialect (TOP, CONVERT, ISNULL, + on strings, dbo.,
-// information_schema.tables, CURRENT_TIMESTAMP), never inside string literals, and
+// information_schema.tables, CURRENT_TIMESTAMP, SCOPE_IDENTITY), never inside string literals, and
 // works out the declared type of the column each parameter and literal is stored in or
 // compared with, so values can be converted the way SQL Server converts them implicitly.
 using System.Collections.Concurrent;
@@ -163,6 +163,7 @@ namespace System.Data.SqlClient
                     t.Insert(i, new Tok(TK.Expr, InfoTables));
                 }
                 else if (x.Is("isnull") && At(t, nx, "(")) x.T = "IFNULL";
+                else if (x.Is("scope_identity") && At(t, nx, "(")) x.T = "last_insert_rowid";
                 else if (x.Is("current_timestamp")) { x.K = TK.Expr; x.T = Now; }
                 else if (x.Is("+") && ((Prev(t, i) >= 0 && t[Prev(t, i)].K == TK.Str) || (nx < t.Count && t[nx].K == TK.Str)))
                     x.T = "||";

@@ -16,12 +16,12 @@ namespace PELVOZA.SOITable
             string user = Session["UserID"].ToString();
 
             System.Data.SqlClient.SqlConnection myconnect = new System.Data.SqlClient.SqlConnection(conStr);
-            System.Data.SqlClient.SqlCommand addrow = new System.Data.SqlClient.SqlCommand("insert into Builds (statusid, soiid, created_by, creation_date) values (1, @soiid, @created_by, @creation_date)", myconnect);
+            System.Data.SqlClient.SqlCommand addrow = new System.Data.SqlClient.SqlCommand("insert into Builds (statusid, soiid, created_by, creation_date) values (1, @soiid, @created_by, @creation_date); SELECT SCOPE_IDENTITY()", myconnect);
             addrow.Parameters.AddWithValue("@soiid", soiid);
             addrow.Parameters.AddWithValue("@created_by", user);
             addrow.Parameters.AddWithValue("@creation_date", DateTime.Now.ToString());
             myconnect.Open();
-            addrow.ExecuteNonQuery();
+            string newbuildid = addrow.ExecuteScalar().ToString();
             myconnect.Dispose();
 
             
@@ -29,7 +29,8 @@ namespace PELVOZA.SOITable
             string buildid = "";
             System.Data.SqlClient.SqlConnection myconnect1 = new System.Data.SqlClient.SqlConnection(conStr);
             myconnect1.Open();
-            System.Data.SqlClient.SqlCommand countqueryids = new System.Data.SqlClient.SqlCommand("SELECT top 1 * from Builds order by id desc");
+            System.Data.SqlClient.SqlCommand countqueryids = new System.Data.SqlClient.SqlCommand("SELECT top 1 * from Builds where id=@id order by id desc");
+            countqueryids.Parameters.AddWithValue("@id", newbuildid);
             countqueryids.Connection = myconnect1;
             System.Data.SqlClient.SqlDataReader countreaderid = countqueryids.ExecuteReader();
             while (countreaderid.Read())
