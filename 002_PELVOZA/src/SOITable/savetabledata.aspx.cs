@@ -112,19 +112,20 @@ namespace PELVOZA.SOITable
                     string conn4 = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
                     var userid = Session["UserID"].ToString();
                     SqlConnection conn1 = new SqlConnection(conn4);
-                    SqlCommand cmd = new SqlCommand("insert into Builds (statusid, soiid, created_by, creation_date) values (1,@soiid,@created_by,@creation_date)", conn1);
+                    SqlCommand cmd = new SqlCommand("insert into Builds (statusid, soiid, created_by, creation_date) values (1,@soiid,@created_by,@creation_date); select SCOPE_IDENTITY()", conn1);
                     cmd.Parameters.AddWithValue("@soiid", soiid);
                     cmd.Parameters.AddWithValue("@created_by", userid);
                     cmd.Parameters.AddWithValue("@creation_date", DateTime.Now.ToString());
                     conn1.Open();
-                    cmd.ExecuteNonQuery();
+                    var newbuildid = cmd.ExecuteScalar();
                     conn1.Dispose();
 
                     string buildid = "";
                     //Get Build id
                     SqlConnection callconn2 = new SqlConnection(conn4);
                     callconn2.Open();
-                    SqlCommand callcmd2 = new SqlCommand("SELECT top 1 * from Builds order by id desc");
+                    SqlCommand callcmd2 = new SqlCommand("SELECT top 1 * from Builds where id = @id order by id desc");
+                    callcmd2.Parameters.AddWithValue("@id", newbuildid);
                     callcmd2.Connection = callconn2;
                     SqlDataReader callrdr2 = callcmd2.ExecuteReader();
                     while (callrdr2.Read())
