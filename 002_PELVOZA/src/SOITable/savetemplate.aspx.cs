@@ -118,14 +118,16 @@ namespace PELVOZA.SOITable
                     callcmd3.Connection = callconn3;
                     SqlDataReader callrdr3 = callcmd3.ExecuteReader();
 
+                    SqlConnection saveconn = new SqlConnection(conn4);
+                    saveconn.Open();
+                    SqlTransaction savetran = saveconn.BeginTransaction();
+                    try
+                    {
                     if (callrdr3.HasRows == true)
                     {
-                        SqlConnection deleteconn = new SqlConnection(conn4);
-                        SqlCommand deletecmd = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteconn);
+                        SqlCommand deletecmd = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", saveconn, savetran);
                         deletecmd.Parameters.AddWithValue("@soiid", templatesoiid);
-                        deleteconn.Open();
                         deletecmd.ExecuteNonQuery();
-                        deleteconn.Dispose();
                     }
                     callconn3.Dispose();
 
@@ -159,8 +161,7 @@ namespace PELVOZA.SOITable
                             s[l + 4] = "0";
                         }
 
-                        SqlConnection conn2 = new SqlConnection(conn4);
-                        SqlCommand cmd3 = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid,@row_number,@day,@lessid,@duration,@prebrief,@postbrief,@num_missions,@pilot,@pilot_prereqs,@cso,@cso_prereqs,@sma,@sma_prereqs,@lm,@lm_prereqs)", conn2);
+                        SqlCommand cmd3 = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid,@row_number,@day,@lessid,@duration,@prebrief,@postbrief,@num_missions,@pilot,@pilot_prereqs,@cso,@cso_prereqs,@sma,@sma_prereqs,@lm,@lm_prereqs)", saveconn, savetran);
                         cmd3.Parameters.AddWithValue("@soiid", templatesoiid);
                         cmd3.Parameters.AddWithValue("@row_number", k);
                         cmd3.Parameters.AddWithValue("@day", day);
@@ -178,11 +179,15 @@ namespace PELVOZA.SOITable
                         cmd3.Parameters.AddWithValue("@lm", s[l + 12]);
                         cmd3.Parameters.AddWithValue("@lm_prereqs", s[l + 13]);
 
-                        conn2.Open();
                         cmd3.ExecuteNonQuery();
-                        conn2.Dispose();
                         l = l + 14;
                         k++;
+                    }
+                    savetran.Commit();
+                    }
+                    finally
+                    {
+                        saveconn.Dispose();
                     }
                     Response.Write("<script>alert('Template Saved')</script>");
                     Response.Write("<script>window.location.href='../SOITable/newsoitable.aspx'</script>");
