@@ -598,20 +598,21 @@ namespace PELVOZA.SOITable
 
             //convert the stream to a byte array, then write it to a PDF and load that pdf
             byte[] bytestream = stream.ToArray();
-            // Every request writes to the same two fixed file names in ~/files/, so reports from
-            // different users overwrite each other's output.
+            // Every request writes its own two file names in ~/files/, made distinct by a new
+            // GUID, so reports from different users do not share output files.
             var pdfpath = Server.MapPath("~/files/");
+            var uniq = Guid.NewGuid().ToString("N");
             // File.Create truncates any existing file of that name.
-            using (FileStream fs = File.Create(pdfpath + "sptreport1.pdf"))
+            using (FileStream fs = File.Create(pdfpath + "sptreport1_" + uniq + ".pdf"))
             {
                 fs.Write(bytestream, 0, bytestream.Length);
             }
 
             //now you need to find the number of pages of the file you just created -- add a page number to that very paeg
-            string target = pdfpath + "sptreport.pdf";
-            string source = pdfpath + "sptreport1.pdf";
+            string target = pdfpath + "sptreport_" + uniq + ".pdf";
+            string source = pdfpath + "sptreport1_" + uniq + ".pdf";
             // A second pass is needed because the total page count is only known once the first
-            // document is closed. It reads sptreport1.pdf and writes sptreport.pdf, so the two
+            // document is closed. It reads the sptreport1 file and writes the sptreport file, so the two
             // paths must differ.
             PdfDocument pdfDoc = new PdfDocument(new PdfReader(source), new PdfWriter(target));
             Document doc = new Document(pdfDoc);
@@ -630,8 +631,9 @@ namespace PELVOZA.SOITable
                         45, 15, i, TextAlignment.LEFT, VerticalAlignment.TOP, 0);
             }
             doc.Close();
+            File.Delete(source);
             //once you are here then you can direct them to the file
-            Response.Redirect("~/files/sptreport.pdf", false);
+            Response.Redirect("~/files/sptreport_" + uniq + ".pdf", false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
     }
