@@ -14,6 +14,12 @@ namespace PELVOZA.SOITable
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             string id = Request.QueryString["buildid"];
             string s = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection con = new SqlConnection(s);
