@@ -48,12 +48,12 @@ namespace PELVOZA.admin
                         SqlDataReader reader2 = command2.ExecuteReader();
                         while (reader2.Read())
                         {
-                            userhold = reader2["username"].ToString();
+                            userhold = HttpUtility.HtmlEncode(reader2["username"].ToString());
                         }
                         cnn2.Dispose();
 
-                        string subject = reader["subject"].ToString();
-                        string body = reader["body"].ToString();
+                        string subject = HttpUtility.HtmlEncode(reader["subject"].ToString());
+                        string body = HttpUtility.HtmlEncode(reader["body"].ToString());
                         string sentdate = reader["sentdate"].ToString();
                         string attachment = reader["attachment"].ToString();
                         attachment = "<a href='' onclick='window.open(\"../screenshots/" + attachment + "\",\"targetWindow\", \"toolbar=no, location=no, status=no, menubar=no, scrollbars=yes, resizable=yes, width=1090px, height=550px, top=25px left=120px\"); return false;'>" + attachment + "</a>";
