@@ -42,7 +42,7 @@ namespace PELVOZA.admin
                         string username = reader["username"].ToString();
                         string email = reader["email"].ToString();
 
-                        ht = ht + "<tr><td>" + lastname + "</td><td>" + firstname + "</td><td>" + username + "</td><td>" + email + "</td><td style='display: none'>" + id + "</td></tr>";
+                        ht = ht + "<tr><td>" + HttpUtility.HtmlEncode(lastname) + "</td><td>" + HttpUtility.HtmlEncode(firstname) + "</td><td>" + HttpUtility.HtmlEncode(username) + "</td><td>" + HttpUtility.HtmlEncode(email) + "</td><td style='display: none'>" + HttpUtility.HtmlEncode(id) + "</td></tr>";
                     }
                     cnn.Dispose();
                     
