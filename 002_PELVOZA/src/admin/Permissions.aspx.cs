@@ -51,7 +51,7 @@ namespace PELVOZA.admin
                 string uname = reader1view["username"].ToString();
 
                 everyone = everyone + "<tr>" +
-                    "<td>" + lname + ", " + fname + " (" + uname + ")</td>" +
+                    "<td>" + HttpUtility.HtmlEncode(lname) + ", " + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")</td>" +
                     "<td style='display: none'>" + mid + "</td>" +
                     "</tr>";
             }
@@ -77,7 +77,7 @@ namespace PELVOZA.admin
 
                 if (urole != "1")
                 {
-                    dropstring = dropstring + "<option value='" + mid + "'>" + lname + "," + fname + " (" + uname + ")" + "</option>";
+                    dropstring = dropstring + "<option value='" + HttpUtility.HtmlEncode(mid) + "'>" + HttpUtility.HtmlEncode(lname) + "," + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")" + "</option>";
                 }
             }
             con1drop.Dispose();
@@ -99,7 +99,7 @@ namespace PELVOZA.admin
                 string uname = readerviewscat["username"].ToString();
 
                 catadmins = catadmins + "<tr>" +
-                    "<td>" + lname + ", " + fname + " (" + uname + ")</td>" +
+                    "<td>" + HttpUtility.HtmlEncode(lname) + ", " + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")</td>" +
                     "<td style='display: none'>" + mid + "</td>" +
                     "</tr>";
             }
@@ -126,7 +126,7 @@ namespace PELVOZA.admin
 
                 if (urole != "1")
                 {
-                    catdrop = catdrop + "<option value='" + mid + "'>" + lname + "," + fname + " (" + uname + ")" + "</option>";
+                    catdrop = catdrop + "<option value='" + HttpUtility.HtmlEncode(mid) + "'>" + HttpUtility.HtmlEncode(lname) + "," + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")" + "</option>";
                 }
             }
             condropscat.Dispose();
@@ -149,7 +149,7 @@ namespace PELVOZA.admin
                 string uname = readerviewssoi["username"].ToString();
 
                 soiadmins = soiadmins + "<tr>" +
-                    "<td>" + lname + ", " + fname + " (" + uname + ")</td>" +
+                    "<td>" + HttpUtility.HtmlEncode(lname) + ", " + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")</td>" +
                     "<td style='display: none'>" + mid + "</td>" +
                     "</tr>";
             }
@@ -176,7 +176,7 @@ namespace PELVOZA.admin
 
                 if (urole != "1")
                 {
-                    soidrop = soidrop + "<option value='" + mid + "'>" + lname + "," + fname + " (" + uname + ")" + "</option>";
+                    soidrop = soidrop + "<option value='" + HttpUtility.HtmlEncode(mid) + "'>" + HttpUtility.HtmlEncode(lname) + "," + HttpUtility.HtmlEncode(fname) + " (" + HttpUtility.HtmlEncode(uname) + ")" + "</option>";
                 }
             }
             condropssoi.Dispose();
