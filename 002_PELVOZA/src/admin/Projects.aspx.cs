@@ -44,7 +44,7 @@ namespace PELVOZA.admin
             while (readers.Read())
             {                
                 string rid = readers["id"].ToString();
-                string pn = readers["Project_Name"].ToString();
+                string pn = HttpUtility.HtmlEncode(readers["Project_Name"].ToString());
                 string pnlink = "<a href='../smartsheet/Project_Progress.aspx?id=" + rid + "' style='color: blue'>" + pn + "</a>";
                 string mid = readers["Created_By"].ToString();
 
@@ -58,10 +58,10 @@ namespace PELVOZA.admin
 
                 while (reader1view.Read())
                 {
-                    string fname = reader1view["firstname"].ToString();
-                    string lname = reader1view["lastname"].ToString();
-                    string uname = reader1view["username"].ToString();
-                    string pphoto = reader1view["profilephoto"].ToString();
+                    string fname = HttpUtility.HtmlEncode(reader1view["firstname"].ToString());
+                    string lname = HttpUtility.HtmlEncode(reader1view["lastname"].ToString());
+                    string uname = HttpUtility.HtmlEncode(reader1view["username"].ToString());
+                    string pphoto = HttpUtility.HtmlEncode(reader1view["profilephoto"].ToString());
 
                     if (pphoto == "")
                     {
