@@ -23,7 +23,7 @@ namespace PELVOZA.admin
             cnn.Dispose();
 
             Response.Write("<script>alert('Task Deleted')</script>");
-            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + projectid + "'</script>");
+            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(projectid)) + "'</script>");
         }
     }
 }
