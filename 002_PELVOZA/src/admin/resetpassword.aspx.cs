@@ -33,9 +33,9 @@ namespace PELVOZA.admin
 
             string selid = Request.QueryString["selid"];
 
-            //HARD CODED DEFAULT PASSWORD
+            //DEFAULT PASSWORD (Web.config appSettings)
 
-            string newpass = "courseware";
+            string newpass = ConfigurationManager.AppSettings["DefaultPassword"];
             newpass = encrypt(newpass);
 
             //SAVE DATA INTO TABLE
