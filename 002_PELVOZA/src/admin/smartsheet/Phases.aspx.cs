@@ -52,7 +52,7 @@ namespace PELVOZA.admin.smartsheet
 
 
 
-                varservices = varservices + "<tr><td>" + phasename + "</td><td style='display: none'>" + id + "</td></tr>";
+                varservices = varservices + "<tr><td>" + HttpUtility.HtmlEncode(phasename) + "</td><td style='display: none'>" + HttpUtility.HtmlEncode(id) + "</td></tr>";
 
             }
             myConnection.Dispose();
