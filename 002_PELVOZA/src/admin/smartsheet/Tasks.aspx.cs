@@ -72,7 +72,7 @@ namespace PELVOZA.admin.smartsheet
 
 
 
-                varservices = varservices + "<tr><td>" + tasknumber + "</td><td>" + taskname + "</td><td>" + taskgrpname + "</td><td style='display: none'>" + taskgroup + "</td><td style='display: none'>" + id + "</td></tr>";
+                varservices = varservices + "<tr><td>" + HttpUtility.HtmlEncode(tasknumber) + "</td><td>" + HttpUtility.HtmlEncode(taskname) + "</td><td>" + HttpUtility.HtmlEncode(taskgrpname) + "</td><td style='display: none'>" + HttpUtility.HtmlEncode(taskgroup) + "</td><td style='display: none'>" + HttpUtility.HtmlEncode(id) + "</td></tr>";
 
             }
             myConnection.Dispose();
@@ -95,7 +95,7 @@ namespace PELVOZA.admin.smartsheet
             {
                 string groupid = myReader2["id"].ToString();
                 string groupname = myReader2["phasename"].ToString();
-                ddgroups = ddgroups + "<option value='" + groupid + "'>" + groupname + "</option>";
+                ddgroups = ddgroups + "<option value='" + groupid + "'>" + HttpUtility.HtmlEncode(groupname) + "</option>";
             }
             myConnection2.Dispose();
 
