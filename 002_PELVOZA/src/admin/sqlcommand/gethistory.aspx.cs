@@ -13,6 +13,7 @@ namespace PELVOZA.admin.sqlcommand
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            Response.ContentType = "text/plain";
             string conners = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection cons = new SqlConnection(conners);
 
