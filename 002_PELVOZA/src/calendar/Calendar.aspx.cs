@@ -40,7 +40,7 @@ namespace PELVOZA.calendar
                 String firstname = reader["firstname"].ToString();
                 String lastname = reader["lastname"].ToString();
 
-                label = label + "<input id='timeofftitle' name='timeofftitle' type='text' value='"+ firstname + " " + lastname + " Time Off' style='color: white; width: 398px; background-color: black' required='required' readonly />";
+                label = label + "<input id='timeofftitle' name='timeofftitle' type='text' value='"+ HttpUtility.HtmlAttributeEncode(firstname + " " + lastname) + " Time Off' style='color: white; width: 398px; background-color: black' required='required' readonly />";
             }
 
             conn.Dispose();
