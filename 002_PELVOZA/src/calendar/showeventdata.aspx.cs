@@ -24,17 +24,17 @@ namespace PELVOZA.calendar
             SqlDataReader reader = command.ExecuteReader();
 
             while (reader.Read()) {
-                string title = reader["title"].ToString();
-                string description = reader["description"].ToString();
-                string eventtype = reader["eventtype"].ToString();
+                string title = HttpUtility.HtmlEncode(reader["title"].ToString());
+                string description = HttpUtility.HtmlEncode(reader["description"].ToString());
+                string eventtype = HttpUtility.HtmlEncode(reader["eventtype"].ToString());
                 string startdate = reader["startdate"].ToString();
                 DateTime startdate2 = DateTime.Parse(startdate);
                 startdate = startdate2.ToString("MMMM d, yyyy");
                 string enddate = reader["enddate"].ToString();
                 DateTime enddate2 = DateTime.Parse(enddate);
                 enddate = enddate2.ToString("MMMM d, yyyy");
-                string starttime = reader["starttime"].ToString();
-                string endtime = reader["endtime"].ToString();
+                string starttime = HttpUtility.HtmlEncode(reader["starttime"].ToString());
+                string endtime = HttpUtility.HtmlEncode(reader["endtime"].ToString());
                 string createdby = reader["createdby"].ToString();
 
                 SqlConnection cnn2 = new SqlConnection(connectionString);
@@ -96,7 +96,7 @@ namespace PELVOZA.calendar
 
                 ht = ht + "<tr>";
                 ht = ht + "<td style='text-align:right; width: 150px;'><b>Created By:</b>&nbsp;</td>";
-                ht = ht + "<td style='width: 350px;'>" + createdby + "</td>";
+                ht = ht + "<td style='width: 350px;'>" + HttpUtility.HtmlEncode(createdby) + "</td>";
                 ht = ht + "</tr>";
 
                 ht = ht + "<tr>";
@@ -126,7 +126,7 @@ namespace PELVOZA.calendar
 
                         ht = ht + "<tr>";
                         ht = ht + "<td style='text-align:right; width: 150px;'><b>Modified By:</b>&nbsp;</td>";
-                        ht = ht + "<td style='width: 350px;'>" + modifiedby + "</td>";
+                        ht = ht + "<td style='width: 350px;'>" + HttpUtility.HtmlEncode(modifiedby) + "</td>";
                         ht = ht + "</tr>";
 
                         ht = ht + "<tr>";
