@@ -58,7 +58,7 @@ namespace PELVOZA.home
             while (myReader2.Read())
             {
                 String user_firstname = myReader2["firstname"].ToString();
-                output += user_firstname;
+                output += HttpUtility.HtmlEncode(user_firstname);
             }
 
             myConnection2.Dispose();
