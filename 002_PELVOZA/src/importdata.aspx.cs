@@ -26,10 +26,14 @@ namespace PELVOZA
         protected void Upload(object sender, EventArgs e)
         {
             //Retreive FileName and Extension.
-            string filename = Server.MapPath("~/files/")+Path.GetFileName(FileUpload1.PostedFile.FileName);
+            string extension = Path.GetExtension(FileUpload1.PostedFile.FileName).ToLowerInvariant();
+            if (extension != ".xls" && extension != ".xlsx")
+            {
+                return;
+            }
+            string filename = Server.MapPath("~/files/") + Guid.NewGuid().ToString("N") + extension;
             FileUpload1.SaveAs(filename);
                 string conString = string.Empty;
-                string extension = Path.GetExtension(FileUpload1.PostedFile.FileName);
 
                 //Validate file is xls or xlsx.
                 switch (extension)
