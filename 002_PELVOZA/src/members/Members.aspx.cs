@@ -24,10 +24,10 @@ namespace PELVOZA.members
             while (myReader.Read())
             {
                 String profilephoto = myReader["profilephoto"].ToString();
-                String firstname = myReader["firstname"].ToString();
-                String lastname = myReader["lastname"].ToString();
-                String email = myReader["email"].ToString();
-                String username = myReader["username"].ToString();
+                String firstname = HttpUtility.HtmlEncode(myReader["firstname"].ToString());
+                String lastname = HttpUtility.HtmlEncode(myReader["lastname"].ToString());
+                String email = HttpUtility.HtmlEncode(myReader["email"].ToString());
+                String username = HttpUtility.HtmlEncode(myReader["username"].ToString());
 
                 if (profilephoto == "")
                 {
