@@ -38,12 +38,12 @@ namespace PELVOZA.profile
             while (myReader.Read())
             {
                 String profilephoto = myReader["profilephoto"].ToString();
-                String firstname = myReader["firstname"].ToString();
-                String lastname = myReader["lastname"].ToString();
-                String email = myReader["email"].ToString();
+                String firstname = HttpUtility.HtmlEncode(myReader["firstname"].ToString());
+                String lastname = HttpUtility.HtmlEncode(myReader["lastname"].ToString());
+                String email = HttpUtility.HtmlEncode(myReader["email"].ToString());
 
                 outputmsg += "<div style='text-align: left; margin-left: 10px'>";
-                outputmsg = outputmsg + "Username: " + username + "<br/>";
+                outputmsg = outputmsg + "Username: " + HttpUtility.HtmlEncode(username) + "<br/>";
                 outputmsg = outputmsg + "Name: " + firstname + "&nbsp;" + lastname + "<br/>Email: " + email;
                 outputmsg += "<br/><br/></div>";
 
@@ -60,7 +60,7 @@ namespace PELVOZA.profile
 
                 updatetbl += "<div style='border: 0; color: inherit; font: inherit;'>";
                 updatetbl += "<div class='form__field'>";
-                updatetbl = updatetbl + "<input type='text' name='username' id='username' placeholder='Username' value='" + username + "' maxlength='20' onkeypress='return event.charCode != 32' required='required'/>";
+                updatetbl = updatetbl + "<input type='text' name='username' id='username' placeholder='Username' value='" + HttpUtility.HtmlEncode(username) + "' maxlength='20' onkeypress='return event.charCode != 32' required='required'/>";
                 updatetbl += "</div>";
                 updatetbl += "<div class='form__field'>";
                 updatetbl = updatetbl + "<input type='text' name='firstname' id='firstname' placeholder='First Name' value='" + firstname + "' onkeypress='return event.charCode != 32' required='required'/>";
