@@ -18,6 +18,11 @@ namespace PELVOZA.reportbug
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserID"] == null)
+            {
+                Response.Write("<script>window.location.href='../reportbug/ReportBug.aspx'</script>");
+                return;
+            }
             string userid = Session["UserID"].ToString();   //Writing that session value into a variable
 
             NameValueCollection nameValCol = (Request.Form);
@@ -62,6 +67,13 @@ namespace PELVOZA.reportbug
                         int x = MyFile.ContentLength; //determines the file size
                         Byte[] mybytes = new Byte[x];
                         MyFile.InputStream.Read(mybytes, 0, x);
+                        string ext = Path.GetExtension(PIC).ToLowerInvariant();
+                        if (!new[] { ".png", ".jpg", ".jpeg", ".jfif", ".gif", ".bmp", ".tif", ".tiff", ".webp" }.Contains(ext))
+                        {
+                            Response.Write("<script>alert('Error: Only image files can be attached.')</script>");
+                            Response.Write("<script>window.location.href='../reportbug/ReportBug.aspx'</script>");
+                            return;
+                        }
                         MyFile.SaveAs(savepath + PIC);
                     }
                 }
