@@ -12,7 +12,7 @@ namespace PELVOZA
         protected void Page_Load(object sender, EventArgs e)
         {
             string loginidold = Request.QueryString["values"];
-            Response.Write(loginidold);
+            Response.Write(HttpUtility.HtmlEncode(loginidold));
 
         }
     }
