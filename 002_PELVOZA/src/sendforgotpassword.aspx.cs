@@ -56,7 +56,7 @@ namespace PELVOZA
                     oMessage.IsBodyHtml = true;
 
                     SmtpClient smtp = new SmtpClient();
-                    NetworkCredential SMTPUserInfo = new NetworkCredential("recovery@mail.example", "<SMTP_PASSWORD>");
+                    NetworkCredential SMTPUserInfo = new NetworkCredential("recovery@mail.example", ConfigurationManager.AppSettings["SMTPPassword"]);
                     smtp.UseDefaultCredentials = false;
                     smtp.Credentials = SMTPUserInfo;
                     try
