@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Web;
 
 namespace PELVOZA.smartsheet
 {
@@ -31,14 +32,14 @@ namespace PELVOZA.smartsheet
                     {
                         profileblock = profileblock + "<div class='profilehover' onclick='window.location.href=\"../smartsheet/WorkSpacesProfiles.aspx?id=" + id + "\";'>" +
                                                                 "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../images/blank-profile-picture.png' />" +
-                                                                "<span id='profilespan'>&nbsp;" + username + "&nbsp;" + lname + "</span>" +
+                                                                "<span id='profilespan'>&nbsp;" + HttpUtility.HtmlEncode(username) + "&nbsp;" + HttpUtility.HtmlEncode(lname) + "</span>" +
                                                             "</div>";
                     }
                     else
                     {
                         profileblock = profileblock + "<div class='profilehover' onclick='window.location.href=\"../smartsheet/WorkSpacesProfiles.aspx?id=" + id + "\";'>" +
-                                                                "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../profileimages/" + profilephoto + "' />" +
-                                                                "<span id='profilespan'>&nbsp;" + username + "&nbsp;" + lname + "</span>" +
+                                                                "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../profileimages/" + HttpUtility.HtmlEncode(profilephoto) + "' />" +
+                                                                "<span id='profilespan'>&nbsp;" + HttpUtility.HtmlEncode(username) + "&nbsp;" + HttpUtility.HtmlEncode(lname) + "</span>" +
                                                             "</div>";
                     }
                 }
@@ -77,14 +78,14 @@ namespace PELVOZA.smartsheet
                     {
                         deletedby = "<div class='profilediv'>" +
                                                 "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../images/blank-profile-picture.png' />" +
-                                                "<span id='profilespan'>&nbsp;" + firstname + "&nbsp;" + lastname + "&nbsp;(" + username + ")</span>" +
+                                                "<span id='profilespan'>&nbsp;" + HttpUtility.HtmlEncode(firstname) + "&nbsp;" + HttpUtility.HtmlEncode(lastname) + "&nbsp;(" + HttpUtility.HtmlEncode(username) + ")</span>" +
                                             "</div>";
                     }
                     else
                     {
                         deletedby = "<div class='profilediv'>" +
-                                                 "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../profileimages/" + photo + "' />" +
-                                                 "<span id='profilespan'>&nbsp;" + firstname + "&nbsp;" + lastname + "&nbsp;(" + username + ")</span>" +
+                                                 "<img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../profileimages/" + HttpUtility.HtmlEncode(photo) + "' />" +
+                                                 "<span id='profilespan'>&nbsp;" + HttpUtility.HtmlEncode(firstname) + "&nbsp;" + HttpUtility.HtmlEncode(lastname) + "&nbsp;(" + HttpUtility.HtmlEncode(username) + ")</span>" +
                                              "</div>";
                     }
                 }
@@ -92,7 +93,7 @@ namespace PELVOZA.smartsheet
                 string deleteddate = myreader2["Deleted_On"].ToString();
 
                 divblock = divblock + "<tr>" +
-                                "<td>" + title + "</td>" +
+                                "<td>" + HttpUtility.HtmlEncode(title) + "</td>" +
                                 "<td>" + deletedby + "</td>" +
                                 "<td>" + deleteddate + "</td>" +
                                 "<td style='display: none'>" + id2 + "</td>" +
