@@ -134,7 +134,7 @@ namespace PELVOZA.smartsheet
 
                     SqlConnection con4 = new SqlConnection(constring);
                     con4.Open();
-                    SqlCommand cmd4 = new SqlCommand("SELECT * from Smartsheet_Project_Progress where (StatusID = 1 or StatusID = 2) and assigned_to like '%' + @id + '%'");
+                    SqlCommand cmd4 = new SqlCommand("SELECT * from Smartsheet_Project_Progress where (StatusID = 1 or StatusID = 2) and ',' + assigned_to + ',' like '%,' + @id + ',%'");
                     cmd4.Parameters.AddWithValue("@id", linkid);
                     cmd4.Connection = con4;
                     SqlDataReader myReader4 = cmd4.ExecuteReader();
