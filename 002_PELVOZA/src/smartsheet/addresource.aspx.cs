@@ -35,14 +35,20 @@ namespace PELVOZA.smartsheet
             {
                 System.Web.HttpPostedFile hpf = Request.Files[i];
                 string filename = Path.GetFileName(hpf.FileName);
+                if (IsServerExecutable(filename))
+                {
+                    Response.Write("<script>alert('Error: This file type cannot be uploaded as a resource.')</script>");
+                    Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
+                    return;
+                }
                 string[] filePaths = Directory.GetFiles(filepath);
                 foreach (string filePath in filePaths)
                 {
                     string finalname = Path.GetFileName(filePath);
 
-                    if (filename == finalname)
+                    if (string.Equals(filename, finalname, StringComparison.OrdinalIgnoreCase))
                     {
-                        Response.Write("<script>alert('Error: A file with the name " + filename + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
+                        Response.Write("<script>alert('Error: A file with the name " + HttpUtility.JavaScriptStringEncode(filename) + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
                         Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
                         return;
                     }
@@ -90,6 +96,12 @@ namespace PELVOZA.smartsheet
 
             Response.Write("<script>alert('Resource Added')</script>");
             Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
+        }
+
+        private static bool IsServerExecutable(string name)
+        {
+            string ext = Path.GetExtension(name.TrimEnd('.', ' ')).ToLowerInvariant();
+            return new[] { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".axd", ".asax", ".master", ".svc", ".cshtml", ".vbhtml", ".config", ".asa", ".cer", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".php" }.Contains(ext);
         }
     }
 }
