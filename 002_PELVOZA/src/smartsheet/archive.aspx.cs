@@ -34,7 +34,7 @@ namespace PELVOZA.smartsheet
                 string fn = CountCMDr["firstname"].ToString();
                 string ln = CountCMDr["lastname"].ToString();
                 string un = CountCMDr["username"].ToString();
-                FinalLabel = FinalLabel + "<div style='text-align: center; font-family:sans-serif;'><h1>Completed Tasks for " + fn + " " + ln + " (" + un + ")</h1></div>";
+                FinalLabel = FinalLabel + "<div style='text-align: center; font-family:sans-serif;'><h1>Completed Tasks for " + HttpUtility.HtmlEncode(fn) + " " + HttpUtility.HtmlEncode(ln) + " (" + HttpUtility.HtmlEncode(un) + ")</h1></div>";
             }
             myConnection.Dispose();
 
@@ -45,7 +45,7 @@ namespace PELVOZA.smartsheet
             //Get the user's completed tasks.
             SqlConnection myConnection2 = new SqlConnection(connStr);
             myConnection2.Open();
-            SqlCommand CountCMD2 = new SqlCommand("SELECT * from Smartsheet_Project_Progress where StatusID = 3 and TaskID != 1 and assigned_to like '%' + @id + '%'");
+            SqlCommand CountCMD2 = new SqlCommand("SELECT * from Smartsheet_Project_Progress where StatusID = 3 and TaskID != 1 and ',' + assigned_to + ',' like '%,' + @id + ',%'");
             CountCMD2.Parameters.AddWithValue("@id", idx);
             CountCMD2.Connection = myConnection2;
             SqlDataReader CountCMDr2 = CountCMD2.ExecuteReader();
@@ -112,10 +112,10 @@ namespace PELVOZA.smartsheet
                     SqlDataReader CountCMDr6 = CountCMD6.ExecuteReader();
                     while (CountCMDr6.Read())
                     {
-                        string fn2 = CountCMDr6["firstname"].ToString();
-                        string ln2 = CountCMDr6["lastname"].ToString();
-                        string un2 = CountCMDr6["username"].ToString();
-                        string pp = CountCMDr6["profilephoto"].ToString();
+                        string fn2 = HttpUtility.HtmlEncode(CountCMDr6["firstname"].ToString());
+                        string ln2 = HttpUtility.HtmlEncode(CountCMDr6["lastname"].ToString());
+                        string un2 = HttpUtility.HtmlEncode(CountCMDr6["username"].ToString());
+                        string pp = HttpUtility.HtmlEncode(CountCMDr6["profilephoto"].ToString());
                         if (pp == "")
                         {
                             assignedto = assignedto + "<div class='profilediv'><img id='profilephotoid' width='25' height='25' style='margin: auto; border: 1px solid black;' src='../images/blank-profile-picture.png' /><span id='profilespan'>&nbsp;" + fn2 + "&nbsp;" + ln2 + "&nbsp;(" + un2 + ")</span></div>";
@@ -137,7 +137,7 @@ namespace PELVOZA.smartsheet
                 }
 
                 //Attachments
-                string attstr = CountCMDr2["Attachments"].ToString();
+                string attstr = HttpUtility.HtmlEncode(CountCMDr2["Attachments"].ToString());
                 string tstr = "";
                 if (attstr.Contains(','))
                 {
@@ -307,7 +307,7 @@ namespace PELVOZA.smartsheet
                 //Hours to Complete
                 string hoursass = CountCMDr2["Hours_to_Complete_Task"].ToString();
                 //Comments
-                string comments = CountCMDr2["Comments"].ToString();
+                string comments = HttpUtility.HtmlEncode(CountCMDr2["Comments"].ToString());
 
                 projectlabel = projectlabel + "<tr>" +
                     "<td>" + projectname + "</td>" +
