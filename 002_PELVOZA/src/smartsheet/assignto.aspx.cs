@@ -40,7 +40,7 @@ namespace PELVOZA.smartsheet
             con.Dispose();
 
             Response.Write("<script>alert('Assign To Added')</script>");
-            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + assignprojectid + "'</script>");
+            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(assignprojectid)) + "'</script>");
         }
     }
 }
