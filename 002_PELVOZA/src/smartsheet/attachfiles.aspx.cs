@@ -14,6 +14,14 @@ namespace PELVOZA.smartsheet
 {
     public partial class attachfiles : System.Web.UI.Page
     {
+        private static readonly string[] serverExtensions = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".master", ".soap", ".rem", ".cer", ".asa", ".shtml", ".stm", ".shtm", ".php" };
+
+        private static bool IsServerExecutable(string name)
+        {
+            string ext = Path.GetExtension(name.TrimEnd('.', ' ')).ToLowerInvariant();
+            return serverExtensions.Contains(ext);
+        }
+
         protected void Page_Load(object sender, EventArgs e)
         {
             string UserID = Session["UserID"].ToString();
@@ -55,18 +63,31 @@ namespace PELVOZA.smartsheet
             {
                 System.Web.HttpPostedFile hpf = Request.Files[i];
                 string filename = Path.GetFileName(hpf.FileName);
+                if (IsServerExecutable(filename))
+                {
+                    Response.Write("<script>alert('Error: This file type cannot be attached.')</script>");
+                    if (id == "project")
+                    {
+                        Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + HttpUtility.JavaScriptStringEncode(updatetaskid) + "'</script>");
+                    }
+                    if (id == "user")
+                    {
+                        Response.Write("<script>window.location.href='../smartsheet/WorkSpacesProfiles.aspx?id=" + UserID + "'</script>");
+                    }
+                    return;
+                }
                 string[] filePaths = Directory.GetFiles(filepath);
                 foreach (string filePath in filePaths)
                 {
                     string finalname = Path.GetFileName(filePath);
 
-                    if (filename == finalname)
+                    if (string.Equals(filename, finalname, StringComparison.OrdinalIgnoreCase))
                     {
                         //File name already exists, user needs to change the filename.
-                        Response.Write("<script>alert('Error: A file with the name " + filename + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
+                        Response.Write("<script>alert('Error: A file with the name " + HttpUtility.JavaScriptStringEncode(filename) + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
                         if (id == "project")
                         {
-                            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + updatetaskid + "'</script>");
+                            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + HttpUtility.JavaScriptStringEncode(updatetaskid) + "'</script>");
                         }
                         if (id == "user")
                         {
@@ -111,7 +132,7 @@ namespace PELVOZA.smartsheet
             Response.Write("<script>alert('File(s) Saved')</script>");
             if (id == "project")
             {
-                Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + updatetaskid + "'</script>");
+                Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + HttpUtility.JavaScriptStringEncode(updatetaskid) + "'</script>");
             }
             if (id == "user")
             {
