@@ -60,7 +60,7 @@ namespace PELVOZA.smartsheet
                     }
                     else
                     {
-                        Response.Write("<script>window.location.href='../smartsheet/WorkSpacesProfiles.aspx?id=" + link + "'</script>");
+                        Response.Write("<script>window.location.href='../smartsheet/WorkSpacesProfiles.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(link) + "'</script>");
                         Response.Write("<script>window.location.reload();</script>");
                     }
 
@@ -82,7 +82,7 @@ namespace PELVOZA.smartsheet
                     }
                     else
                     {
-                        Response.Write("<script>window.location.href='../smartsheet/WorkSpacesProfiles.aspx?id=" + link + "'</script>");
+                        Response.Write("<script>window.location.href='../smartsheet/WorkSpacesProfiles.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(link) + "'</script>");
                         Response.Write("<script>window.location.reload();</script>");
                     }
                 }
