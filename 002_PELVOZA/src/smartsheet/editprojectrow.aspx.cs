@@ -34,7 +34,7 @@ namespace PELVOZA.smartsheet
             connection.Dispose();
 
             Response.Write("<script>alert('Update complete')</script>");
-            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + projectid + "'</script>");
+            Response.Write("<script>window.location.href='../smartsheet/Project_Progress.aspx?id=" + System.Web.HttpUtility.JavaScriptStringEncode(projectid) + "'</script>");
         }
     }
 }
