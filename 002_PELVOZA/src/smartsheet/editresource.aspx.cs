@@ -50,7 +50,7 @@ namespace PELVOZA.smartsheet
                 HttpPostedFile file = Request.Files[i];
                 var originalName = file.FileName;
 
-                if (!IsInsideFolder(path, path + originalName))
+                if (!IsInsideFolder(path, path + originalName) || IsServerExecutable(originalName))
                 {
                     Response.Write("<script>alert('Error: Invalid file name. Please rename the file and then re-upload with the new file name.')</script>");
                     Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
@@ -61,9 +61,9 @@ namespace PELVOZA.smartsheet
                 foreach (var pathString in pathArray)
                 {
                     var latestPath = Path.GetFileName(pathString);
-                    if (originalName == latestPath)
+                    if (string.Equals(originalName, latestPath, StringComparison.OrdinalIgnoreCase))
                     {
-                        Response.Write("<script>alert('Error: A file with the name " + originalName + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
+                        Response.Write("<script>alert('Error: A file with the name " + HttpUtility.JavaScriptStringEncode(originalName) + " is already in use. Please rename the file and then re-upload with the new file name.')</script>");
                         Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
                         return;
                     }
@@ -115,6 +115,13 @@ namespace PELVOZA.smartsheet
             Response.Write("<script>alert('Resource Updated')</script>");
             Response.Write("<script>window.location.href='../smartsheet/Smartsheet.aspx'</script>");
 
+        }
+
+        private static bool IsServerExecutable(string name)
+        {
+            string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".master", ".soap", ".rem", ".cer", ".shtml", ".shtm", ".stm", ".php", ".xamlx" };
+            string ext = Path.GetExtension((name ?? "").TrimEnd('.', ' '));
+            return blocked.Contains(ext, StringComparer.OrdinalIgnoreCase);
         }
 
         private static bool IsInsideFolder(string folder, string file)
