@@ -160,9 +160,9 @@ namespace PELVOZA.SOITable
             document.Close();
 
             byte[] bytes = memoryStream.ToArray();
-            pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "acadreport");
+            string file = pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "acadreport");
 
-            Response.Redirect("~/files/acadreport.pdf", false);
+            Response.Redirect("~/files/" + file, false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
     }

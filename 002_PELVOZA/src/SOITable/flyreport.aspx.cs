@@ -167,9 +167,9 @@ namespace PELVOZA.SOITable
             document.Close();
 
             byte[] bytes = memoryStream.ToArray();
-            pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "flyreport");
+            string file = pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "flyreport");
 
-            Response.Redirect("~/files/flyreport.pdf", false);
+            Response.Redirect("~/files/" + file, false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
 

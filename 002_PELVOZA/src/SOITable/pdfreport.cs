@@ -50,10 +50,12 @@ namespace PELVOZA.SOITable
                 .Add(new Paragraph(text));
         }
 
-        // Writes the PDF to <filePath><name>1.pdf, then a second pass stamps "Page i of n" and the
-        // date on every page into <filePath><name>.pdf.
-        internal static void WriteStamped(byte[] bytes, string filePath, string name)
+        // Writes the PDF to <filePath><name>_<id>1.pdf, then a second pass stamps "Page i of n" and
+        // the date on every page into <filePath><name>_<id>.pdf, whose file name it gives back. The
+        // id is new for each request, so two requests never share a file.
+        internal static string WriteStamped(byte[] bytes, string filePath, string name)
         {
+            name = name + "_" + Guid.NewGuid().ToString("N");
             using (var fs = File.Create(filePath + name + "1.pdf"))
             {
                 fs.Write(bytes, 0, bytes.Length);
@@ -70,6 +72,8 @@ namespace PELVOZA.SOITable
                     45, 15, i, TextAlignment.LEFT, VerticalAlignment.TOP, 0);
             }
             docWithFooter.Close();
+            File.Delete(filePath + name + "1.pdf");
+            return name + ".pdf";
         }
     }
 }

@@ -246,9 +246,9 @@ namespace PELVOZA.SOITable
             document.Close();
 
             byte[] bytes = memoryStream.ToArray();
-            pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "summaryreport");
+            string file = pdfreport.WriteStamped(bytes, Server.MapPath("~/files/"), "summaryreport");
 
-            Response.Redirect("~/files/summaryreport.pdf", false);
+            Response.Redirect("~/files/" + file, false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
 
