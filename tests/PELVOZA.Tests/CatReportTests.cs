@@ -30,11 +30,13 @@ public class CatReportTests
         return (lessid, objid, soiid);
     }
 
-    // Follows the report's redirect to ~/files/<file> and gives back that file's bytes.
+    // Gives back the report's bytes: sent as the attachment <file>, or by a redirect to this
+    // request's own copy in ~/files/, <name>_<32 hex digits><ext>, which no other request writes.
     static byte[] Download(Site s, string path, string file)
     {
         var r = s.Http.GetAsync(path).Result;
-        Assert.Equal("/files/" + file, r.RequestMessage.RequestUri.AbsolutePath);
+        if (r.Content.Headers.ContentDisposition != null) Assert.Equal(file, r.Content.Headers.ContentDisposition.FileName);
+        else Assert.Matches($"^/files/{Path.GetFileNameWithoutExtension(file)}_[0-9a-f]{{32}}\\{Path.GetExtension(file)}$", r.RequestMessage.RequestUri.AbsolutePath);
         return r.Content.ReadAsByteArrayAsync().Result;
     }
 
@@ -260,6 +262,6 @@ public class CatReportTests
         Assert.Contains("alert('Either one objective is missing an MI", Fea(Lesson(s, t + "m", linked: false).lessid));
         Assert.Contains("alert('At least one of the objectives has a question description as N/A when it should not!')", Fea(Lesson(s, t + "n", question: "N/A").lessid));
         Assert.Contains("alert('At least one of the objectives did not have N/A as the question description!')", Fea(Lesson(s, t + "p", media: "4").lessid));
-        Assert.Contains("rptFEA_PEFORM_MESL.pdf", s.Http.GetAsync($"CAT/rptFEA.aspx?lessid={Lesson(s, t + "q", media: "4", question: "N/A").lessid}&type=2").Result.RequestMessage.RequestUri.AbsolutePath);
+        Assert.Contains("rptFEA_PEFORM_MESL_", s.Http.GetAsync($"CAT/rptFEA.aspx?lessid={Lesson(s, t + "q", media: "4", question: "N/A").lessid}&type=2").Result.RequestMessage.RequestUri.AbsolutePath);
     }
 }

@@ -45,11 +45,12 @@ public class SoiReportTests
     static string Report(Build b, int reportid) =>
         Regex.Replace(Regex.Replace(b.S.Get($"SOITable/build_reports.aspx?buildid={b.Id}&reportid={reportid}").Replace("<tr", "\n<tr"), "</t[dh]>", "|"), "<[^>]*>", "");
 
-    // The text of a report's PDF: the page writes it to ~/files/ and sends the browser there.
+    // The text of a report's PDF: the page writes it to its own file in ~/files/ and sends the
+    // browser there.
     static string Pdf(Build b, string page, int reportid)
     {
         var r = b.S.Http.GetAsync($"SOITable/{page}.aspx?buildid={b.Id}&reportid={reportid}").Result;
-        Assert.EndsWith($"/files/{page}.pdf", r.RequestMessage.RequestUri.AbsolutePath);
+        Assert.Matches($"/files/{page}_[0-9a-f]{{32}}\\.pdf$", r.RequestMessage.RequestUri.AbsolutePath);
         var p = Process.Start(new ProcessStartInfo("pdftotext", new[] { "-layout", "-", "-" }) { RedirectStandardInput = true, RedirectStandardOutput = true });
         p.StandardInput.BaseStream.Write(r.Content.ReadAsByteArrayAsync().Result);
         p.StandardInput.Close();
