@@ -82,10 +82,15 @@ namespace PELVOZA.CAT
             cmd.Parameters.AddWithValue("@instructorid", instructorid);
             cmd.Parameters.AddWithValue("@last_change_author", last_change_author);
             cmd.Parameters.AddWithValue("@comments", comments);
-            cs.Open();
-            cmd.ExecuteNonQuery();
-
-            cs.Dispose();
+            try
+            {
+                cs.Open();
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cs.Dispose();
+            }
 
             Response.Write("<script>alert('Review added')</script>");
             Response.Write("<script>window.location.href='../CAT/Reviews.aspx'</script>");

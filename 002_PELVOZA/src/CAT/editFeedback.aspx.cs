@@ -74,9 +74,15 @@ namespace PELVOZA.CAT
             string feedbackcombined = string.Join(",", feedbackvalues.ToArray());
             SqlCommand cmdcrdnml = new SqlCommand(feedbackcombined, cnn);
             cmdcrdnml.Parameters.AddRange(feedbackparams.ToArray());
-            cnn.Open();
-            int result = cmdcrdnml.ExecuteNonQuery();
-            cnn.Dispose();
+            try
+            {
+                cnn.Open();
+                int result = cmdcrdnml.ExecuteNonQuery();
+            }
+            finally
+            {
+                cnn.Dispose();
+            }
             Response.Write("<script>alert('Feedback Updated')</script>");
             Response.Write("<script>window.location.href='../CAT/Feedback.aspx'</script>");
 

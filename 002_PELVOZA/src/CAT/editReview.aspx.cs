@@ -19,6 +19,12 @@ namespace PELVOZA.CAT
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserID"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             NameValueCollection forminfo = Request.Form;
             string rvwid = forminfo["rvwid"];
             string lessid = forminfo["lessid"];
@@ -36,9 +42,15 @@ namespace PELVOZA.CAT
             com3.Parameters.AddWithValue("@author", session);
             com3.Parameters.AddWithValue("@comments", comments);
             com3.Parameters.AddWithValue("@id", rvwid);
-            con3.Open();
-            com3.ExecuteNonQuery();
-            con3.Dispose();
+            try
+            {
+                con3.Open();
+                com3.ExecuteNonQuery();
+            }
+            finally
+            {
+                con3.Dispose();
+            }
 
             Response.Write("<script>alert('Review Updated')</script>");
             Response.Write("<script>window.location.href='../CAT/Reviews.aspx'</script>");
