@@ -205,11 +205,11 @@ namespace PELVOZA.CAT
 
                     if (statusin != "2")
                     {
-                        revsarray.Add("<option value='" + lastid + "'>" + lastname + ", " + firstname + " (" + username + ")</option>");
+                        revsarray.Add("<option value='" + lastid + "'>" + HttpUtility.HtmlEncode(lastname) + ", " + HttpUtility.HtmlEncode(firstname) + " (" + HttpUtility.HtmlEncode(username) + ")</option>");
                     }
                     else
                     {
-                        revsarray.Add("<option style='color: maroon' value='" + lastid + "'>" + lastname + ", " + firstname + " (" + username + ") [INACTIVE]</option>");
+                        revsarray.Add("<option style='color: maroon' value='" + lastid + "'>" + HttpUtility.HtmlEncode(lastname) + ", " + HttpUtility.HtmlEncode(firstname) + " (" + HttpUtility.HtmlEncode(username) + ") [INACTIVE]</option>");
                     }
                 }
                 cnn9.Dispose();

@@ -35,7 +35,7 @@ namespace PELVOZA.CAT
                 string lessnumber = reader2["LESSNUMBER"].ToString();
                 string lesstitle = reader2["LESSTITLE"].ToString();
                 string mediaiku = reader2["MEDIAIku"].ToString();
-                options.Add("<option data-mediaiku='" + mediaiku + "' value='" + lessid + "'>" + lessnumber + " | " + lesstitle + "</option>");
+                options.Add("<option data-mediaiku='" + mediaiku + "' value='" + lessid + "'>" + Server.HtmlEncode(lessnumber) + " | " + Server.HtmlEncode(lesstitle) + "</option>");
             }
             myConnectionx.Dispose();
             lessidOpts.Text = string.Join("", options.ToArray());

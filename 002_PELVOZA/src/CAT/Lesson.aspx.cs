@@ -55,7 +55,7 @@ namespace PELVOZA.CAT
 			
 			DbToWeb m = new DbToWeb();
 			
-			String idreceived = Request.QueryString["id"];
+			String idreceived = Request.QueryString["id"] ?? "0";
 			String objidreceived = Request.QueryString["objid"];
 			String questionidreceived = Request.QueryString["questionid"];
 			

@@ -33,7 +33,7 @@ namespace PELVOZA.CAT
                 string strlessid = sdr["lessid"].ToString();
                 string lessnum = sdr["LESSNUMBER"].ToString();
                 string lesstitle = sdr["LESSTITLE"].ToString();
-                items.Add("<option value='" + strlessid + "'>" + lessnum + " | " + lesstitle + "</option>");
+                items.Add("<option value='" + strlessid + "'>" + Server.HtmlEncode(lessnum) + " | " + Server.HtmlEncode(lesstitle) + "</option>");
             }
             Conns.Dispose();
             Label1.Text = Label3.Text = string.Join("", items.ToArray());
