@@ -15,7 +15,7 @@ namespace PELVOZA.CAT
             String soiid = Request.QueryString["SOIID"];
             String objid = Request.QueryString["OBJID"];
 
-            string[] split_soiitems = soiitems.Split(',');
+            string[] split_soiitems = soiitems.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (split_soiitems.Length > 0)
             {
