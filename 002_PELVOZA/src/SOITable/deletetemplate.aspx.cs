@@ -11,6 +11,12 @@ namespace PELVOZA.SOITable
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
             // get query string parameter values
             string countid = Request.QueryString["soiid"];
 
