@@ -121,8 +121,8 @@ namespace PELVOZA.SOITable
                             SqlDataReader pilot_lesson_reader = pilotlesson.ExecuteReader();
                             while (pilot_lesson_reader.Read())
                             {
-                                var LESSNUMBER = pilot_lesson_reader["LESSNUMBER"].ToString();
-                                var LESSTITLE = pilot_lesson_reader["LESSTITLE"].ToString();
+                                var LESSNUMBER = HttpUtility.HtmlEncode(pilot_lesson_reader["LESSNUMBER"].ToString());
+                                var LESSTITLE = HttpUtility.HtmlEncode(pilot_lesson_reader["LESSTITLE"].ToString());
 
                                 var temp_string = "";
                                 //check date
@@ -180,8 +180,8 @@ namespace PELVOZA.SOITable
                             SqlDataReader cso_lesson_reader = cso_lesson.ExecuteReader();
                             while (cso_lesson_reader.Read())
                             {
-                                var LESSNUMBER = cso_lesson_reader["LESSNUMBER"].ToString();
-                                var LESSTITLE = cso_lesson_reader["LESSTITLE"].ToString();
+                                var LESSNUMBER = HttpUtility.HtmlEncode(cso_lesson_reader["LESSNUMBER"].ToString());
+                                var LESSTITLE = HttpUtility.HtmlEncode(cso_lesson_reader["LESSTITLE"].ToString());
                                 var temp_string = "";
                                 //check date
                                 SqlConnection date1 = new SqlConnection(cnstr);
@@ -234,8 +234,8 @@ namespace PELVOZA.SOITable
                             SqlDataReader sma_lesson_reader = sma_lesson.ExecuteReader();
                             while (sma_lesson_reader.Read())
                             {
-                                var LESSNUMBER = sma_lesson_reader["LESSNUMBER"].ToString();
-                                var LESSTITLE = sma_lesson_reader["LESSTITLE"].ToString();
+                                var LESSNUMBER = HttpUtility.HtmlEncode(sma_lesson_reader["LESSNUMBER"].ToString());
+                                var LESSTITLE = HttpUtility.HtmlEncode(sma_lesson_reader["LESSTITLE"].ToString());
                                 var temp_string = "";
                                 //check date
                                 SqlConnection date1 = new SqlConnection(cnstr);
@@ -288,8 +288,8 @@ namespace PELVOZA.SOITable
                             SqlDataReader lm_lesson_reader = lm_lesson.ExecuteReader();
                             while (lm_lesson_reader.Read())
                             {
-                                var LESSNUMBER = lm_lesson_reader["LESSNUMBER"].ToString();
-                                var LESSTITLE = lm_lesson_reader["LESSTITLE"].ToString();
+                                var LESSNUMBER = HttpUtility.HtmlEncode(lm_lesson_reader["LESSNUMBER"].ToString());
+                                var LESSTITLE = HttpUtility.HtmlEncode(lm_lesson_reader["LESSTITLE"].ToString());
                                 var temp_string = "";
                                 //check date
                                 SqlConnection date1 = new SqlConnection(cnstr);
