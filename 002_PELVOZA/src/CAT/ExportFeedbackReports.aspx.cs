@@ -23,6 +23,7 @@ namespace PELVOZA.CAT
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "FEEDBACKREPORT_" + Guid.NewGuid().ToString("N") + ".xlsx";
             string feedbacktypeid = Request.QueryString["feedbacktypeid"];
             string all = Request.QueryString["all"];
             string startdate = Request.QueryString["startdate"];
@@ -36,7 +37,7 @@ namespace PELVOZA.CAT
                 ExcelWorksheet worksheet1 = xp.Workbook.Worksheets["FEEDBACKREPORT"];
 
 
-                FileInfo template = new FileInfo(Server.MapPath("~/files/FEEDBACKREPORT.xlsx"));
+                FileInfo template = new FileInfo(Server.MapPath("~/files/" + fileName));
 
                 List<string[]> assessmentrefheaders = new List<string[]>()
             {
@@ -236,8 +237,8 @@ namespace PELVOZA.CAT
 
 
             }
-            var fileData = File.ReadAllBytes(Server.MapPath("~/files/FEEDBACKREPORT.xlsx"));
-            Response.Redirect("../files/FEEDBACKREPORT.xlsx", false);
+            var fileData = File.ReadAllBytes(Server.MapPath("~/files/" + fileName));
+            Response.Redirect("../files/" + fileName, false);
             this.Context.ApplicationInstance.CompleteRequest();
         }
     }

@@ -14,6 +14,7 @@ namespace PELVOZA.CAT
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "REVIEWREPORT_" + Guid.NewGuid().ToString("N") + ".xlsx";
             string dltkn = "dltkn";
             string dltknVal = Request.QueryString[dltkn];
 
@@ -108,13 +109,13 @@ namespace PELVOZA.CAT
                 IP.Column(4).Width = 30;
                 IP.Column(5).Width = 60;
                 IP.Column(5).Style.WrapText = true;
-                FileInfo convertedFile = new FileInfo(Server.MapPath("~/files/REVIEWREPORT.xlsx"));
+                FileInfo convertedFile = new FileInfo(Server.MapPath("~/files/" + fileName));
                 excel.SaveAs(convertedFile);
             }
 
             Byte[] btDocument;
-            btDocument = File.ReadAllBytes(Server.MapPath("~/files/REVIEWREPORT.xlsx"));
-            Response.Redirect("../files/REVIEWREPORT.xlsx", false);
+            btDocument = File.ReadAllBytes(Server.MapPath("~/files/" + fileName));
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest();
         }
     }

@@ -26,6 +26,7 @@ namespace PELVOZA.CAT.Reports
         // a lesson without objectives has one row with the objective cells empty.
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "qryLessObjNoMI_" + Guid.NewGuid().ToString("N") + ".xlsx";
             using (ExcelPackage excel = new ExcelPackage())
             {
                 ExcelWorksheet excelWorksheet = excel.Workbook.Worksheets.Add("qryLessObjNoMI");
@@ -64,11 +65,11 @@ namespace PELVOZA.CAT.Reports
                     excelWorksheet.Column(2).Width = 45d;
                     excelWorksheet.Column(7).Width = 120d;
                     excelWorksheet.Column(7).Style.WrapText = true;
-                    var excelFile = new FileInfo(Server.MapPath("~/files/qryLessObjNoMI.xlsx"));
+                    var excelFile = new FileInfo(Server.MapPath("~/files/" + fileName));
                     excel.SaveAs(excelFile);
                 }
             }
-            Response.Redirect("../files/qryLessObjNoMI.xlsx", false);
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest();
         }
     }

@@ -14,6 +14,7 @@ namespace PELVOZA.CAT.Reports
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "qryLessInfo_" + Guid.NewGuid().ToString("N") + ".xlsx";
 
             // The license context is set before the package is created.
 
@@ -108,7 +109,7 @@ namespace PELVOZA.CAT.Reports
                     conn.Dispose();
 
                     // Fixed path under ~/files, so each run replaces the previous export.
-                    var excelFile = new FileInfo(Server.MapPath("~/files/qryLessInfo.xlsx"));
+                    var excelFile = new FileInfo(Server.MapPath("~/files/" + fileName));
 
                     excel.SaveAs(excelFile);
 
@@ -119,7 +120,7 @@ namespace PELVOZA.CAT.Reports
 
             // Redirecting with false and then calling CompleteRequest avoids the thread abort of a
             // plain Redirect.
-            Response.Redirect("../files/qryLessInfo.xlsx", false);
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest();
         } // end page load
 

@@ -14,6 +14,7 @@ namespace PELVOZA.CAT.Reports
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "PUBSQUERY_" + Guid.NewGuid().ToString("N") + ".xlsx";
 
             // *** Redirect back to index page if no pubid query string was passed
             string tmppubid = Request.QueryString["pubid"];
@@ -65,7 +66,7 @@ namespace PELVOZA.CAT.Reports
 
                 // The file goes to a fixed path under ~/files, so every request overwrites the
                 // previous export.
-                FileInfo excelFile = new FileInfo(Server.MapPath("~/files/PUBSQUERY.xlsx"));
+                FileInfo excelFile = new FileInfo(Server.MapPath("~/files/" + fileName));
 
                 //*** Now get all the data and display in spreadsheet
 
@@ -158,12 +159,12 @@ namespace PELVOZA.CAT.Reports
 
             }
             
-            bin = System.IO.File.ReadAllBytes(Server.MapPath("~/files/PUBSQUERY.xlsx"));
+            bin = System.IO.File.ReadAllBytes(Server.MapPath("~/files/" + fileName));
            
 
             // Passing false and calling CompleteRequest ends the request without the thread abort
             // that Redirect(url, true) raises.
-            Response.Redirect("../files/PUBSQUERY.xlsx", false);
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest(); // Causes ASP.NET to bypass all events and filtering in the HTTP pipeline chain of execution and directly execute the EndRequest event
         } //end page_load
     }

@@ -18,12 +18,13 @@ namespace PELVOZA.CAT.Reports
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            string fileName = "ALLSOILESSINFO_" + Guid.NewGuid().ToString("N") + ".xlsx";
 
             byte[] byteArray;
             using (ExcelPackage package = new ExcelPackage())
             {
                 package.Workbook.Worksheets.Add("ALLSOILESSINFO");
-                System.IO.FileInfo file = new System.IO.FileInfo(Server.MapPath("~/files/ALLSOILESSINFO.xlsx"));
+                System.IO.FileInfo file = new System.IO.FileInfo(Server.MapPath("~/files/" + fileName));
 
                 //Load Header
                 List<string[]> headerRow = new List<string[]>()
@@ -87,8 +88,8 @@ namespace PELVOZA.CAT.Reports
                 package.SaveAs(file);
             }
 
-            byteArray = System.IO.File.ReadAllBytes(Server.MapPath("~/files/ALLSOILESSINFO.xlsx"));
-            Response.Redirect("../files/ALLSOILESSINFO.xlsx", false);
+            byteArray = System.IO.File.ReadAllBytes(Server.MapPath("~/files/" + fileName));
+            Response.Redirect("../files/" + fileName, false);
             Context.ApplicationInstance.CompleteRequest();
         }
     }
