@@ -26,7 +26,7 @@ namespace PELVOZA.CAT
                 var file = Request.Files["myfile"];
                 var fileName = Path.GetFileName(file.FileName);
                 var filePath = Server.MapPath("~/files/") + Path.GetFileName(file.FileName);
-                string extension = Path.GetExtension(file.FileName);
+                string extension = Path.GetExtension(file.FileName).ToLowerInvariant();
                 if (extension != ".xls" && extension != ".xlsx")
                 {
                     return;
