@@ -70,6 +70,11 @@ public class ProfileTests
         Assert.True(a >= 0 && a < b && b < c, page);
         Assert.Contains("../images/blank-profile-picture.png", page);
         Assert.DoesNotContain(">siteadmin<br/>", page);
+
+        // Signed out, the page asks to sign in and shows no member.
+        page = new Site().Get("members/Members.aspx");
+        Assert.Contains("Session Timeout", page);
+        Assert.DoesNotContain(first.User, page);
     }
 
     [Fact]

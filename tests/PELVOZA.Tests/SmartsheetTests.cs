@@ -178,6 +178,7 @@ public class SmartsheetTests
     public void CompletedTasksAreListedInTheArchiveOfEveryAssigneeButNotTheProjectCreatedRow()
     {
         var admin = Admin();
+        while (int.Parse(Site.Member().Id) < 10) { }
         var a = Joined(admin, "Cora");
         var b = Joined(admin, "Cole");
         string task = Site.Unique("Review");
@@ -191,6 +192,8 @@ public class SmartsheetTests
         Assert.Contains($"<h1>Completed Tasks for Cole {b.User} ({b.User})</h1>", archive);
         Assert.Matches($@"<td>{task}</td><td>.*Cora.*Cole.*</td><td>\d+/\d+/\d{{4}}</td><td>06/02/2026</td><td>{DateTime.Now:MM/dd/yyyy}</td><td style='text-align: center; background-color: #CCCCCC;'>3</td><td style='text-align: right;'>4</td><td>done</td><td style='display: none'>{row}</td>", archive);
         Assert.Contains(task, a.Get("smartsheet/archive.aspx?id=" + a.Id));
+        // The member whose id is the first digit of b's (1 for 12, say) is no assignee.
+        Assert.DoesNotContain(task, a.Get("smartsheet/archive.aspx?id=" + b.Id[..1]));
         Assert.DoesNotContain("Project Created", admin.Get("smartsheet/archive.aspx?id=" + admin.Id));
     }
 

@@ -215,6 +215,10 @@ public class SoiBuildTests
         Assert.Contains(row, s.Get("SOITable/activesoibuilds.aspx"));
         Assert.DoesNotContain(row, s.Get("SOITable/archivedsoibuilds.aspx"));
         Assert.Contains("Session Timeout", new Site().Get("SOITable/activesoibuilds.aspx"));
+
+        // A signed-out request changes nothing.
+        Assert.Contains("Session Timeout", new Site().Get("SOITable/archivesoi.aspx?buildid=" + buildid));
+        Assert.Contains(row, s.Get("SOITable/activesoibuilds.aspx"));
     }
 
     [Fact]

@@ -126,6 +126,30 @@ public class SoiReportTests
     }
 
     [Fact]
+    public void FlowTotalsStayWithTheirDayAndBothCsoAndSmaPrerequisitesShow()
+    {
+        var s = SoiBuildTests.Builder();
+        string soiid = SoiBuildTests.NewSoi(s);
+        string a = Lesson(s, "6", "", "3"), b = Lesson(s, "6", "", "3"), c = Lesson(s, "6", "", "3"), d = Lesson(s, "6", "", "3");
+        // Days added as 1, 3, 2, 3; the day-3 lesson needs a for the CSO and c for the SMA.
+        SoiBuildTests.AddRow(s, null, soiid, "1", Id(a), ("PILOT", "on"), ("DURATION", "1"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"));
+        SoiBuildTests.AddRow(s, null, soiid, "3", Id(b), ("PILOT", "on"), ("DURATION", "30"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"),
+            ("CSO", "on"), ("CSOPREREQS", Id(a)), ("SMA", "on"), ("SMAPREREQS", Id(c)));
+        SoiBuildTests.AddRow(s, null, soiid, "2", Id(c), ("PILOT", "on"), ("DURATION", "2"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"));
+        SoiBuildTests.AddRow(s, null, soiid, "3", Id(d), ("PILOT", "on"), ("DURATION", "7"), ("PREBRIEF", "0"), ("POSTBRIEF", "0"));
+        var build = new Build(s, SoiBuildTests.NewBuild(s, soiid), "", a, "", "", "", "", "");
+
+        string text = Pdf(build, "flowreport", 2);
+        Assert.Contains("Totals for Day 3 37", text);
+        Assert.Contains("Totals for Day 2 2", text);
+        Assert.Matches($"N-{b} {b} .*N-{a}.*N-{c}", text.Replace("\n", " "));
+        string html = Report(build, 2);
+        Assert.Contains("Totals for Day 3||37|", html);
+        Assert.Contains("Totals for Day 2||2|", html);
+        Assert.Contains($"N-{a}N-{c}", html);
+    }
+
+    [Fact]
     public void AcadPdfHasATablePerAcademicMedia()
     {
         var b = Made.Value;
