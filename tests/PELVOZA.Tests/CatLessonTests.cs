@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace PELVOZA.Tests;
 
-// CAT lessons, objectives, questions, SOIs, CTS and MIs (issue 9).
+// CAT lessons, objectives, questions, SOIs, CTS and MIs.
 public class CatLessonTests
 {
     // The first CAT administrator: no page can grant catroles 1 before one exists.

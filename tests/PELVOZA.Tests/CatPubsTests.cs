@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace PELVOZA.Tests;
 
-// CAT categories, publications, reviews, feedback and roles (issue 10).
+// CAT categories, publications, reviews, feedback and roles.
 public class CatPubsTests
 {
     // The row of a JSON list whose field has the value.

@@ -4,7 +4,7 @@ using OfficeOpenXml;
 
 namespace PELVOZA.Tests;
 
-// CAT reports (issue 11): feedback and review reports, the Excel exports, the reports hub and the FEA PDF.
+// CAT reports: feedback and review reports, the Excel exports, the reports hub and the FEA PDF.
 public class CatReportTests
 {
     static string Option(string html, string text) => Regex.Match(html, $"<option value='?(\\d+)'?>{text}</option>").Groups[1].Value;

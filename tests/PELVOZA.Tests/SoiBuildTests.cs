@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace PELVOZA.Tests;
 
-// SOI builds: templates, builds, archive (issue 12).
+// SOI builds: templates, builds, archive.
 public class SoiBuildTests
 {
     // The first site admin (made by the DBA, as the README says), who grants the SOI Builds role.

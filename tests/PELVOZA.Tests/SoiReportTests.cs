@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace PELVOZA.Tests;
 
-// SOI build reports and their PDF exports (issue 13).
+// SOI build reports and their PDF exports.
 public class SoiReportTests
 {
     // One build made once for the report tests: lessons of each kind of media, on three days.
