@@ -121,69 +121,69 @@ namespace PELVOZA.SOITable
             SqlTransaction saveTransaction = saveConnection.BeginTransaction();
             try
             {
-            // check if soi exists in table
-            using (SqlConnection connection = new SqlConnection(connectionstring))
-            {
-                connection.Open();
-
-                SqlCommand command = new SqlCommand("SELECT top 1 * from Builds_templates where soiid=@soiid");
-                command.Parameters.AddWithValue("@soiid", buildsoiid);
-                command.Connection = connection;
-
-                SqlDataReader reader = command.ExecuteReader();
-                if (reader.HasRows)
+                // check if soi exists in table
+                using (SqlConnection connection = new SqlConnection(connectionstring))
                 {
-                    // delete row
-                    SqlConnection deleteConnection = saveConnection;
-                    SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteConnection, saveTransaction);
-                    deleteCommand.Parameters.AddWithValue("@soiid", buildsoiid);
-                    deleteCommand.ExecuteNonQuery();
+                    connection.Open();
+
+                    SqlCommand command = new SqlCommand("SELECT top 1 * from Builds_templates where soiid=@soiid");
+                    command.Parameters.AddWithValue("@soiid", buildsoiid);
+                    command.Connection = connection;
+
+                    SqlDataReader reader = command.ExecuteReader();
+                    if (reader.HasRows)
+                    {
+                        // delete row
+                        SqlConnection deleteConnection = saveConnection;
+                        SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteConnection, saveTransaction);
+                        deleteCommand.Parameters.AddWithValue("@soiid", buildsoiid);
+                        deleteCommand.ExecuteNonQuery();
+                    }
+
+                    connection.Dispose();
                 }
 
-                connection.Dispose();
-            }
-
-            // now loop through and insert each row with correct data
-            i = 1;
-            j = 0;
-            for (i = 1; i <= rowcount; i++)
-            {
-                var daydata = alldata[j];
-                alldatalist.Add(daydata);
+                // now loop through and insert each row with correct data
+                i = 1;
+                j = 0;
+                for (i = 1; i <= rowcount; i++)
+                {
+                    var daydata = alldata[j];
+                    alldatalist.Add(daydata);
 
 
-                string lessonid = alldata[j + 1];
+                    string lessonid = alldata[j + 1];
 
-                if (alldata[j + 2] == "R") { alldata[j + 2] = "0"; }
+                    if (alldata[j + 2] == "R") { alldata[j + 2] = "0"; }
 
-                if (alldata[j + 3] == "R") { alldata[j + 3] = "0"; }
+                    if (alldata[j + 3] == "R") { alldata[j + 3] = "0"; }
 
-                if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
+                    if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
 
-                // insert row
-                SqlConnection insertConnection = saveConnection;
-                SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, saveTransaction);
-                insertCommand.Parameters.AddWithValue("@soiid", buildsoiid);
-                insertCommand.Parameters.AddWithValue("@row_number", i);
-                insertCommand.Parameters.AddWithValue("@day", daydata);
-                insertCommand.Parameters.AddWithValue("@lessid", lessonid);
-                insertCommand.Parameters.AddWithValue("@duration", alldata[j + 2]);
-                insertCommand.Parameters.AddWithValue("@prebrief", alldata[j + 3]);
-                insertCommand.Parameters.AddWithValue("@postbrief", alldata[j + 4]);
-                insertCommand.Parameters.AddWithValue("@num_missions", alldata[j + 5]);
-                insertCommand.Parameters.AddWithValue("@pilot", alldata[j + 6]);
-                insertCommand.Parameters.AddWithValue("@pilot_prereqs", alldata[j + 7]);
-                insertCommand.Parameters.AddWithValue("@cso", alldata[j + 8]);
-                insertCommand.Parameters.AddWithValue("@cso_prereqs", alldata[j + 9]);
-                insertCommand.Parameters.AddWithValue("@sma", alldata[j + 10]);
-                insertCommand.Parameters.AddWithValue("@sma_prereqs", alldata[j + 11]);
-                insertCommand.Parameters.AddWithValue("@lm", alldata[j + 12]);
-                insertCommand.Parameters.AddWithValue("@lm_prereqs", alldata[j + 13]);
-                insertCommand.ExecuteNonQuery();
+                    // insert row
+                    SqlConnection insertConnection = saveConnection;
+                    SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, saveTransaction);
+                    insertCommand.Parameters.AddWithValue("@soiid", buildsoiid);
+                    insertCommand.Parameters.AddWithValue("@row_number", i);
+                    insertCommand.Parameters.AddWithValue("@day", daydata);
+                    insertCommand.Parameters.AddWithValue("@lessid", lessonid);
+                    insertCommand.Parameters.AddWithValue("@duration", alldata[j + 2]);
+                    insertCommand.Parameters.AddWithValue("@prebrief", alldata[j + 3]);
+                    insertCommand.Parameters.AddWithValue("@postbrief", alldata[j + 4]);
+                    insertCommand.Parameters.AddWithValue("@num_missions", alldata[j + 5]);
+                    insertCommand.Parameters.AddWithValue("@pilot", alldata[j + 6]);
+                    insertCommand.Parameters.AddWithValue("@pilot_prereqs", alldata[j + 7]);
+                    insertCommand.Parameters.AddWithValue("@cso", alldata[j + 8]);
+                    insertCommand.Parameters.AddWithValue("@cso_prereqs", alldata[j + 9]);
+                    insertCommand.Parameters.AddWithValue("@sma", alldata[j + 10]);
+                    insertCommand.Parameters.AddWithValue("@sma_prereqs", alldata[j + 11]);
+                    insertCommand.Parameters.AddWithValue("@lm", alldata[j + 12]);
+                    insertCommand.Parameters.AddWithValue("@lm_prereqs", alldata[j + 13]);
+                    insertCommand.ExecuteNonQuery();
 
-                j += 14;
-            }
-            saveTransaction.Commit();
+                    j += 14;
+                }
+                saveTransaction.Commit();
             }
             finally
             {

@@ -22,20 +22,20 @@ namespace PELVOZA.SOITable
             SqlConnection lessons = new SqlConnection(cnstr);
             try
             {
-            lessons.Open();
-            SqlCommand getlessons = new SqlCommand("SELECT * from lesson where lessid=@lessid");
-            getlessons.Parameters.AddWithValue("@lessid", LESSID);
-            getlessons.Connection = lessons;
-            SqlDataReader lesson_reader = getlessons.ExecuteReader();
-            while (lesson_reader.Read())
-            {
-                var mediaiku = lesson_reader["mediaiku"].ToString();
-                Response.Write(mediaiku);
-            }
+                lessons.Open();
+                SqlCommand getlessons = new SqlCommand("SELECT * from lesson where lessid=@lessid");
+                getlessons.Parameters.AddWithValue("@lessid", LESSID);
+                getlessons.Connection = lessons;
+                SqlDataReader lesson_reader = getlessons.ExecuteReader();
+                while (lesson_reader.Read())
+                {
+                    var mediaiku = lesson_reader["mediaiku"].ToString();
+                    Response.Write(mediaiku);
+                }
             }
             finally
             {
-            lessons.Dispose();
+                lessons.Dispose();
             }
         }
     }

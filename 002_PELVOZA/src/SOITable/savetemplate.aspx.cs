@@ -123,67 +123,67 @@ namespace PELVOZA.SOITable
                     SqlTransaction savetran = saveconn.BeginTransaction();
                     try
                     {
-                    if (callrdr3.HasRows == true)
-                    {
-                        SqlCommand deletecmd = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", saveconn, savetran);
-                        deletecmd.Parameters.AddWithValue("@soiid", templatesoiid);
-                        deletecmd.ExecuteNonQuery();
-                    }
-                    callconn3.Dispose();
-
-
-
-                    //Save row
-                    int k = 1;
-                    int l = 0;
-
-                    while (k <= items2)
-                    {
-                        var day = s[l];
-                        arr.Add(day);
-                        var lessid = s[l + 1];
-
-                        //Dose day fix
-                        if (s[l + 2] == "R")
+                        if (callrdr3.HasRows == true)
                         {
-                            s[l + 2] = "0";
+                            SqlCommand deletecmd = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", saveconn, savetran);
+                            deletecmd.Parameters.AddWithValue("@soiid", templatesoiid);
+                            deletecmd.ExecuteNonQuery();
                         }
+                        callconn3.Dispose();
 
-                        //Prebrief fix
-                        if (s[l + 3] == "R")
+
+
+                        //Save row
+                        int k = 1;
+                        int l = 0;
+
+                        while (k <= items2)
                         {
-                            s[l + 3] = "0";
+                            var day = s[l];
+                            arr.Add(day);
+                            var lessid = s[l + 1];
+
+                            //Dose day fix
+                            if (s[l + 2] == "R")
+                            {
+                                s[l + 2] = "0";
+                            }
+
+                            //Prebrief fix
+                            if (s[l + 3] == "R")
+                            {
+                                s[l + 3] = "0";
+                            }
+
+                            //Postbrief fix
+                            if (s[l + 4] == "R")
+                            {
+                                s[l + 4] = "0";
+                            }
+
+                            SqlCommand cmd3 = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid,@row_number,@day,@lessid,@duration,@prebrief,@postbrief,@num_missions,@pilot,@pilot_prereqs,@cso,@cso_prereqs,@sma,@sma_prereqs,@lm,@lm_prereqs)", saveconn, savetran);
+                            cmd3.Parameters.AddWithValue("@soiid", templatesoiid);
+                            cmd3.Parameters.AddWithValue("@row_number", k);
+                            cmd3.Parameters.AddWithValue("@day", day);
+                            cmd3.Parameters.AddWithValue("@lessid", lessid);
+                            cmd3.Parameters.AddWithValue("@duration", s[l + 2]);
+                            cmd3.Parameters.AddWithValue("@prebrief", s[l + 3]);
+                            cmd3.Parameters.AddWithValue("@postbrief", s[l + 4]);
+                            cmd3.Parameters.AddWithValue("@num_missions", s[l + 5]);
+                            cmd3.Parameters.AddWithValue("@pilot", s[l + 6]);
+                            cmd3.Parameters.AddWithValue("@pilot_prereqs", s[l + 7]);
+                            cmd3.Parameters.AddWithValue("@cso", s[l + 8]);
+                            cmd3.Parameters.AddWithValue("@cso_prereqs", s[l + 9]);
+                            cmd3.Parameters.AddWithValue("@sma", s[l + 10]);
+                            cmd3.Parameters.AddWithValue("@sma_prereqs", s[l + 11]);
+                            cmd3.Parameters.AddWithValue("@lm", s[l + 12]);
+                            cmd3.Parameters.AddWithValue("@lm_prereqs", s[l + 13]);
+
+                            cmd3.ExecuteNonQuery();
+                            l = l + 14;
+                            k++;
                         }
-
-                        //Postbrief fix
-                        if (s[l + 4] == "R")
-                        {
-                            s[l + 4] = "0";
-                        }
-
-                        SqlCommand cmd3 = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid,@row_number,@day,@lessid,@duration,@prebrief,@postbrief,@num_missions,@pilot,@pilot_prereqs,@cso,@cso_prereqs,@sma,@sma_prereqs,@lm,@lm_prereqs)", saveconn, savetran);
-                        cmd3.Parameters.AddWithValue("@soiid", templatesoiid);
-                        cmd3.Parameters.AddWithValue("@row_number", k);
-                        cmd3.Parameters.AddWithValue("@day", day);
-                        cmd3.Parameters.AddWithValue("@lessid", lessid);
-                        cmd3.Parameters.AddWithValue("@duration", s[l + 2]);
-                        cmd3.Parameters.AddWithValue("@prebrief", s[l + 3]);
-                        cmd3.Parameters.AddWithValue("@postbrief", s[l + 4]);
-                        cmd3.Parameters.AddWithValue("@num_missions", s[l + 5]);
-                        cmd3.Parameters.AddWithValue("@pilot", s[l + 6]);
-                        cmd3.Parameters.AddWithValue("@pilot_prereqs", s[l + 7]);
-                        cmd3.Parameters.AddWithValue("@cso", s[l + 8]);
-                        cmd3.Parameters.AddWithValue("@cso_prereqs", s[l + 9]);
-                        cmd3.Parameters.AddWithValue("@sma", s[l + 10]);
-                        cmd3.Parameters.AddWithValue("@sma_prereqs", s[l + 11]);
-                        cmd3.Parameters.AddWithValue("@lm", s[l + 12]);
-                        cmd3.Parameters.AddWithValue("@lm_prereqs", s[l + 13]);
-
-                        cmd3.ExecuteNonQuery();
-                        l = l + 14;
-                        k++;
-                    }
-                    savetran.Commit();
+                        savetran.Commit();
                     }
                     finally
                     {
