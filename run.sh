@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
 # Builds, creates the database when it is absent, and serves the program with
 # fastcgi-mono-server4 behind nginx on 127.0.0.1:$PORT (8080) until stopped.
-# WEBROOT (default 002_PELVOZA/src) and NOBUILD=1 are used by test.sh.
+# WEBROOT (default PELVOZA) and NOBUILD=1 are used by test.sh.
 set -e
 cd "$(dirname "$0")"
 REPO=$PWD
-WEBROOT=${WEBROOT:-$REPO/002_PELVOZA/src}
+WEBROOT=${WEBROOT:-$REPO/PELVOZA}
 PORT=${PORT:-8080}
 FCGI=${FCGI:-$((PORT + 1000))}
 [ -n "$NOBUILD" ] || dotnet build "$REPO/PELVOZA.csproj" -nologo -v q

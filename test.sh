@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")"
 dotnet build PELVOZA.csproj -nologo -v q
 WORK=$(mktemp -d /tmp/pelvoza-test.XXXXXX)
-cp -r 002_PELVOZA/src "$WORK/web"
+cp -r PELVOZA "$WORK/web"
 rm -rf "$WORK"/web/App_Data/PELVOZA.db* "$WORK"/web/App_Data/mail
 PORT=$((20000 + RANDOM % 20000))
 sed -i "s/port=\"[0-9]*\"/port=\"$((PORT + 2000))\"/" "$WORK/web/Web.config"
