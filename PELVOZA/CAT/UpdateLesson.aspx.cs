@@ -73,8 +73,8 @@ namespace PELVOZA.CAT
             if (role == "1")
             {
                 lid.Add("LESSNUMBER=@LESSNUMBER, LESSTITLE=@LESSTITLE, MEDIAIku=@MEDIATYPE");
-                prms.Add(new SqlParameter("@LESSNUMBER", (object)(LESSNUMBER ?? "")));
-                prms.Add(new SqlParameter("@LESSTITLE", (object)(LESSTITLE ?? "")));
+                prms.Add(new SqlParameter("@LESSNUMBER", LESSNUMBER ?? ""));
+                prms.Add(new SqlParameter("@LESSTITLE", LESSTITLE ?? ""));
                 prms.Add(new SqlParameter("@MEDIATYPE", NullIfEmpty(MEDIATYPE)));
                 lid.Add("SUBTYPE=@SUBTYPE");
                 prms.Add(new SqlParameter("@SUBTYPE", NullIfEmpty(SUBTYPE)));
@@ -82,7 +82,7 @@ namespace PELVOZA.CAT
                 prms.Add(new SqlParameter("@FEADATE", NullIfEmpty(FEADATE)));
                 lid.Add("STATUS=@STATUS, MESL=@MESL");
                 prms.Add(new SqlParameter("@STATUS", NullIfEmpty(STATUS)));
-                prms.Add(new SqlParameter("@MESL", (object)(MESL ?? "")));
+                prms.Add(new SqlParameter("@MESL", MESL ?? ""));
                 lid.Add("MP=@MP");
                 prms.Add(new SqlParameter("@MP", NullIfEmpty(MP)));
             }
@@ -100,7 +100,7 @@ namespace PELVOZA.CAT
                 lid.Add("CLASSIFICATION=@CLASSIFICATION");
                 prms.Add(new SqlParameter("@CLASSIFICATION", NullIfEmpty(CLASSIFICATION)));
                 lid.Add("LESSNOTE=@LESSNOTE");
-                prms.Add(new SqlParameter("@LESSNOTE", (object)(LESSNOTE ?? "")));
+                prms.Add(new SqlParameter("@LESSNOTE", LESSNOTE ?? ""));
 
                 string[] airframeNames = db.getAirframeNames(CS);
                 UInt32 airframes = 0;

@@ -123,8 +123,7 @@ namespace PELVOZA.SOITable
                     if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
 
                     // insert row
-                    SqlConnection insertConnection = deleteConnection;
-                    SqlCommand insertCommand = new SqlCommand("insert into Builds_list (buildid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@buildid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, transaction);
+                    SqlCommand insertCommand = new SqlCommand("insert into Builds_list (buildid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@buildid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", deleteConnection, transaction);
                     insertCommand.Parameters.AddWithValue("@buildid", buildid);
                     insertCommand.Parameters.AddWithValue("@row_number", i);
                     insertCommand.Parameters.AddWithValue("@day", daydata);

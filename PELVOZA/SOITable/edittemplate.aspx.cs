@@ -134,8 +134,7 @@ namespace PELVOZA.SOITable
                     if (reader.HasRows)
                     {
                         // delete row
-                        SqlConnection deleteConnection = saveConnection;
-                        SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", deleteConnection, saveTransaction);
+                        SqlCommand deleteCommand = new SqlCommand("DELETE FROM Builds_templates WHERE soiid=@soiid", saveConnection, saveTransaction);
                         deleteCommand.Parameters.AddWithValue("@soiid", buildsoiid);
                         deleteCommand.ExecuteNonQuery();
                     }
@@ -161,8 +160,7 @@ namespace PELVOZA.SOITable
                     if (alldata[j + 4] == "R") { alldata[j + 4] = "0"; }
 
                     // insert row
-                    SqlConnection insertConnection = saveConnection;
-                    SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", insertConnection, saveTransaction);
+                    SqlCommand insertCommand = new SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs)", saveConnection, saveTransaction);
                     insertCommand.Parameters.AddWithValue("@soiid", buildsoiid);
                     insertCommand.Parameters.AddWithValue("@row_number", i);
                     insertCommand.Parameters.AddWithValue("@day", daydata);
