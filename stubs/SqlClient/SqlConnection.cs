@@ -86,10 +86,12 @@ namespace System.Data.SqlClient
         void End(bool commit)
         {
             if (Db == null) throw new InvalidOperationException("This SqlTransaction has completed; it is no longer usable.");
-            try { if (commit) transaction.Commit(); else transaction.Rollback(); }
+            bool ended = false;
+            try { if (commit) transaction.Commit(); else transaction.Rollback(); ended = true; }
             finally
             {
-                SqlitePool.Return(connection.FilePath, Db);
+                // A connection whose transaction could not end goes back to no one.
+                if (ended) SqlitePool.Return(connection.FilePath, Db); else Db.Dispose();
                 Db = null;
                 connection.Transaction = null;
             }
