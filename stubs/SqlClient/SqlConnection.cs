@@ -64,7 +64,7 @@ namespace System.Data.SqlClient
         }
     }
 
-    public class SqlTransaction : IDisposable
+    public class SqlTransaction
     {
         readonly SqlConnection connection;
         internal SqliteConnection Db;
@@ -77,11 +77,8 @@ namespace System.Data.SqlClient
             transaction = db.BeginTransaction();
         }
 
-        public SqlConnection Connection { get { return Db == null ? null : connection; } }
-
         public void Commit() { End(true); }
         public void Rollback() { End(false); }
-        public void Dispose() { if (Db != null) End(false); }
 
         void End(bool commit)
         {
