@@ -495,24 +495,23 @@ namespace PELVOZA.SOITable
                                 }
                             }
                             // MP "2" matches both this block and the one above, so a phase-2 event
-                            // adds its hours to both the A/F and CT/R totals and adds them twice
-                            // to each crew position total. For example, a 1.5-hour pilot event in
-                            // phase 2 adds 3.0 to the pilot sortie total.
+                            // adds its hours to both the A/F and CT/R totals; the crew position totals
+                            // take them here only for MP "3", so each event counts once in them.
                             if (mp1 == "2" || mp1 == "3")
                             {
                                 timer5 += realduration;
                                 timer10 += timebrief;
-                                if (pilot1 == "True")
+                                if (mp1 == "3" && pilot1 == "True")
                                 {
                                     timer1 += realduration;
                                     timer4 += timebrief;
                                 }
-                                if (cso1 == "True" || sma1 == "True")
+                                if (mp1 == "3" && (cso1 == "True" || sma1 == "True"))
                                 {
                                     timer2 += realduration;
                                     timer7 += timebrief;
                                 }
-                                if (lm1 == "True")
+                                if (mp1 == "3" && lm1 == "True")
                                 {
                                     timer3 += realduration;
                                     timer8 += timebrief;

@@ -109,7 +109,7 @@ namespace PELVOZA.SOITable
                                 bool lm = reader["lm"].ToString() == "True";
 
                                 // MP 1 (A) counts toward AF, 3 (C) toward CTR, 2 (B) toward both,
-                                // and the crew totals take the hours once for each of those.
+                                // and the crew totals take the hours once.
                                 if (mp == "1" || mp == "2")
                                 {
                                     afTotal += duration;
@@ -120,9 +120,9 @@ namespace PELVOZA.SOITable
                                 if (mp == "2" || mp == "3")
                                 {
                                     ctrTotal += duration;
-                                    if (pilot) pilotTotal += duration;
-                                    if (cso) csoTotal += duration;
-                                    if (lm) lmTotal += duration;
+                                    if (mp == "3" && pilot) pilotTotal += duration;
+                                    if (mp == "3" && cso) csoTotal += duration;
+                                    if (mp == "3" && lm) lmTotal += duration;
                                 }
 
                                 // MP 3 is shown as C under CTR, 1 as A under AF, anything else

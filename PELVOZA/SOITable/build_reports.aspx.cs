@@ -1650,8 +1650,7 @@ namespace PELVOZA.SOITable
 
                     // The MP code decides the columns. 1 is shown as A and counts toward AF, 3 is
                     // shown as C and counts toward CTR, and 2 is shown as B and counts toward
-                    // both. Role totals gain the duration once per block they enter, so an MP 2
-                    // lesson of 1.0 hour adds 2.0 to each role that takes it.
+                    // both. Role totals take the duration once, in the second block only for MP 3.
                     if (mptp == "1" || mptp == "2")
                     {
                         alltotal = alltotal + duration;
@@ -1676,17 +1675,17 @@ namespace PELVOZA.SOITable
                     {
                         atdmptotal = atdmptotal + duration;
 
-                        if (pilot == "True")
+                        if (mptp == "3" && pilot == "True")
                         {
                             pilottotal = pilottotal + duration;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mptp == "3" && (cso == "True" || sma == "True"))
                         {
                             csomptotal = csomptotal + duration;
                         }
 
-                        if (lm == "True")
+                        if (mptp == "3" && lm == "True")
                         {
                             af = af + duration;
                         }
@@ -1888,17 +1887,17 @@ namespace PELVOZA.SOITable
                     {
                         atdmptotal2 = atdmptotal2 + duration;
 
-                        if (pilot == "True")
+                        if (mptp == "3" && pilot == "True")
                         {
                             pilottotal2 = pilottotal2 + duration;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mptp == "3" && (cso == "True" || sma == "True"))
                         {
                             csomptotal2 = csomptotal2 + duration;
                         }
 
-                        if (lm == "True")
+                        if (mptp == "3" && lm == "True")
                         {
                             af2 = af2 + duration;
                         }
@@ -2091,17 +2090,17 @@ namespace PELVOZA.SOITable
                     {
                         atdmptotal3 = atdmptotal3 + duration;
 
-                        if (pilot == "True")
+                        if (mptp == "3" && pilot == "True")
                         {
                             pilottotal3 = pilottotal3 + duration;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mptp == "3" && (cso == "True" || sma == "True"))
                         {
                             csomptotal3 = csomptotal3 + duration;
                         }
 
-                        if (lm == "True")
+                        if (mptp == "3" && lm == "True")
                         {
                             af3 = af3 + duration;
                         }
@@ -2302,17 +2301,17 @@ namespace PELVOZA.SOITable
                     {
                         atdmptotal4 = atdmptotal4 + duration;
 
-                        if (pilot == "True")
+                        if (mptp == "3" && pilot == "True")
                         {
                             pilottotal4 = pilottotal4 + duration;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mptp == "3" && (cso == "True" || sma == "True"))
                         {
                             csomptotal4 = csomptotal4 + duration;
                         }
 
-                        if (lm == "True")
+                        if (mptp == "3" && lm == "True")
                         {
                             af4 = af4 + duration;
                         }
@@ -2505,17 +2504,17 @@ namespace PELVOZA.SOITable
                     {
                         atdmptotal5 = atdmptotal5 + duration;
 
-                        if (pilot == "True")
+                        if (mptp == "3" && pilot == "True")
                         {
                             pilottotal5 = pilottotal5 + duration;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mptp == "3" && (cso == "True" || sma == "True"))
                         {
                             csomptotal5 = csomptotal5 + duration;
                         }
 
-                        if (lm == "True")
+                        if (mptp == "3" && lm == "True")
                         {
                             af5 = af5 + duration;
                         }
@@ -2745,29 +2744,29 @@ namespace PELVOZA.SOITable
                         }
                     }
 
-                    // As in the academic tables, MP 2 enters both blocks, so each role total
-                    // counts an MP 2 lesson twice.
+                    // As in the academic tables, MP 2 enters both blocks, and each role total
+                    // counts it once, from the first.
                     if (mp == "2" || mp == "3")
                     {
                         pretime2 = pretime2 + duration;
 
                         pretime3 = pretime3 + tottime;
 
-                        if (pilot == "True")
+                        if (mp == "3" && pilot == "True")
                         {
                             dur1 = dur1 + duration;
 
                             posttime1 = posttime1 + tottime;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mp == "3" && (cso == "True" || sma == "True"))
                         {
                             pretime1 = pretime1 + duration;
 
                             posttime2 = posttime2 + tottime;
                         }
 
-                        if (lm == "True")
+                        if (mp == "3" && lm == "True")
                         {
                             durr2 = durr2 + duration;
 
@@ -3010,21 +3009,21 @@ namespace PELVOZA.SOITable
 
                         flytposts5 = flytposts5 + tottime;
 
-                        if (pilot == "True")
+                        if (mp == "3" && pilot == "True")
                         {
                             flyttos = flyttos + duration;
 
                             flytpres = flytpres + tottime;
                         }
 
-                        if (cso == "True" || sma == "True")
+                        if (mp == "3" && (cso == "True" || sma == "True"))
                         {
                             flyttos2 = flyttos2 + duration;
 
                             flytposts = flytposts + tottime;
                         }
 
-                        if (lm == "True")
+                        if (mp == "3" && lm == "True")
                         {
                             flytposts2 = flytposts2 + duration;
 

@@ -116,7 +116,7 @@ namespace PELVOZA.SOITable
                             bool lm = reader["lm"].ToString() == "True";
 
                             // MP 1 (A) counts toward AF, 3 (C) toward CTR, 2 (B) toward both, and
-                            // the crew totals take the hours once for each of those blocks.
+                            // the crew totals take the hours once.
                             if (mp == "1" || mp == "2")
                             {
                                 afSortie += duration;
@@ -129,9 +129,9 @@ namespace PELVOZA.SOITable
                             {
                                 ctrSortie += duration;
                                 ctrSupport += support;
-                                if (pilot) { pilotSortie += duration; pilotSupport += support; }
-                                if (cso) { csoSortie += duration; csoSupport += support; }
-                                if (lm) { lmSortie += duration; lmSupport += support; }
+                                if (mp == "3" && pilot) { pilotSortie += duration; pilotSupport += support; }
+                                if (mp == "3" && cso) { csoSortie += duration; csoSupport += support; }
+                                if (mp == "3" && lm) { lmSortie += duration; lmSupport += support; }
                             }
 
                             // MP 3 is shown as C under CTR, 1 as A under AF, anything else as B

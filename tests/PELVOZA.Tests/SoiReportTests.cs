@@ -86,12 +86,12 @@ public class SoiReportTests
         string acad = Report(b, 3);
         Assert.Contains($"N-{b.Adm}|{b.Adm}|C|1.5||1.5|1.5|1.5|", acad);
         Assert.Contains($"N-{b.Cai}|{b.Cai}|B|R|R|R|||", acad);
-        Assert.Contains("1 Events|Total Hours:||2.0|2.0|4.0|0.0|0.0|", acad);
+        Assert.Contains("1 Events|Total Hours:||2.0|2.0|2.0|0.0|0.0|", acad);
 
         Assert.Contains($"N-{b.Sim}|{b.Sim}|A|||3.0|1.0|3.0|1.0|3.0|1.0|||", Report(b, 4));
         string fly = Report(b, 5);
         Assert.Contains($"N-{b.Acf}|{b.Acf}|C|4.0|2.0|||||4.0|2.0|4.0|2.0|", fly);
-        Assert.Contains("2 Events|Total Hours:||5.5|3.0|1.5|1.0|3.0|2.0|4.0|2.0|7.0|4.0|", fly);
+        Assert.Contains("2 Events|Total Hours:||5.5|3.0|1.5|1.0|1.5|1.0|4.0|2.0|5.5|3.0|", fly);
         string spt = Report(b, 6);
         Assert.Contains($"N-{b.Flt}|{b.Flt}|B|1.5|0.5|0.5|0.5|0.5|FLGT|", spt);
         Assert.Contains("Total Events: 5|||12|1.5|1.5|1|1|", spt);
@@ -158,7 +158,7 @@ public class SoiReportTests
         Assert.Contains($"N-{b.Adm} {b.Adm} C 1.5 1.5 1.5 1.5", text);
         Assert.Contains("1 Events Total Hours: 1.5 0.0 1.5 1.5 1.5", text);
         Assert.Contains($"N-{b.Cai} {b.Cai} B R R R", text);
-        Assert.Contains("1 Events Total Hours: 2.0 2.0 4.0 0.0 0.0", text);
+        Assert.Contains("1 Events Total Hours: 2.0 2.0 2.0 0.0 0.0", text);
         Assert.DoesNotContain(b.Flt, text);
     }
 
@@ -180,7 +180,7 @@ public class SoiReportTests
         Assert.Contains("Fly Report", text);
         Assert.Contains($"N-{b.Flt} {b.Flt} B 1.5 1.0 1.5 1.0 1.5 1.0 1.5 1.0", text);
         Assert.Contains($"N-{b.Acf} {b.Acf} C 4.0 2.0 4.0 2.0 4.0 2.0", text);
-        Assert.Contains("2 Events Total Hours: 5.5 3.0 1.5 1.0 3.0 2.0 4.0 2.0 7.0 4.0", text);
+        Assert.Contains("2 Events Total Hours: 5.5 3.0 1.5 1.0 1.5 1.0 4.0 2.0 5.5 3.0", text);
         Assert.DoesNotContain(b.Sim, text);
     }
 
