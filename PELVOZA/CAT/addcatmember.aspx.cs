@@ -9,6 +9,23 @@ namespace PELVOZA.CAT
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string catroles = "";
+            if (Session["UserID"] != null)
+            {
+                System.Data.SqlClient.SqlConnection conrole = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString);
+                System.Data.SqlClient.SqlCommand comrole = new System.Data.SqlClient.SqlCommand("SELECT catroles from MEMBERS where id=@id", conrole);
+                comrole.Parameters.AddWithValue("@id", Session["UserID"].ToString());
+                conrole.Open();
+                catroles = Convert.ToString(comrole.ExecuteScalar());
+                conrole.Dispose();
+            }
+            if (catroles != "1")
+            {
+                Response.Write("<script>alert('Access Denied!')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
+
             System.Collections.Specialized.NameValueCollection coll = Request.Form;
             String ptsid = coll["members"];
             String catrole = coll["catroles"];

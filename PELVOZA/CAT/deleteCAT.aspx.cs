@@ -11,6 +11,23 @@ namespace PELVOZA.CAT
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            string catroles = "";
+            if (Session["UserID"] != null)
+            {
+                SqlConnection conrole = new SqlConnection(ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString);
+                SqlCommand comrole = new SqlCommand("SELECT catroles from MEMBERS where id=@id", conrole);
+                comrole.Parameters.AddWithValue("@id", Session["UserID"].ToString());
+                conrole.Open();
+                catroles = Convert.ToString(comrole.ExecuteScalar());
+                conrole.Dispose();
+            }
+            if (catroles != "1")
+            {
+                Response.Write("<script>alert('Access Denied!')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
+
 
             string szselid = Request.QueryString["selid"];
 

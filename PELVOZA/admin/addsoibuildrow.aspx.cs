@@ -12,6 +12,14 @@ namespace PELVOZA.admin
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            //CHECK THE USER ROLE
+            if (Session["UserRole"] == null || Session["UserRole"].ToString() != "1")
+            {
+                Response.Write("<script>alert('Access Denied')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
+
             NameValueCollection myform = Request.Form;
             string addid = myform["members3"];
 

@@ -13,6 +13,13 @@ namespace PELVOZA.calendar
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
+
             System.Collections.Specialized.NameValueCollection col = Request.Form;
             String id = col["editid"];
             String title = col["title"];

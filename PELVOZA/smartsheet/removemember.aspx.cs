@@ -17,6 +17,13 @@ namespace PELVOZA.smartsheet
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('Session Timeout')</script>");
+                Response.Write("<script>window.location.href='../Default.aspx'</script>");
+                return;
+            }
+
             string getid = Request.QueryString["selid"];
 
             //remove from member

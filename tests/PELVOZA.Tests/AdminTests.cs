@@ -68,6 +68,9 @@ public class AdminTests
         string page = admin.Get("admin/Permissions.aspx");
         Assert.Equal(0, Count(page, choice));
         Assert.Equal(3, Count(page, holder));
+        foreach (var page2 in new[] { "removeadminrow", "removecatadminrow", "removesoibuildrow" })
+            Assert.Contains("alert('Access Denied')", new Site().Get($"admin/{page2}.aspx?selid={id}"));
+        Assert.Equal(3, Count(admin.Get("admin/Permissions.aspx"), holder));
         string home = m.Get("home/Home.aspx");
         Assert.Contains("Role Editor", home);
         Assert.Contains("New SOI Build", home);
@@ -127,6 +130,7 @@ public class AdminTests
         Assert.Contains($"'../smartsheet/Project_Progress.aspx?id={id}'", admin.Get($"admin/deleteprojectprogress.aspx?id={LastProgressRow()}&projectid={id}"));
         Assert.Contains($"<td style='text-align: center;'>2</td><td style='text-align: center;'>1.5</td><td style='display: none'>{id}</td>", admin.Get("admin/Projects.aspx"));
 
+        Assert.Contains("alert('Access Denied')", Site.Member().Post("admin/editproject.aspx", ("editid", id), ("editprojectname", name + "m")));
         Assert.Contains("'../Admin/Projects.aspx'", admin.Post("admin/editproject.aspx", ("editid", id), ("editprojectname", name + "b")));
         Assert.Contains($"'>{name}b</a>", admin.Get("admin/Projects.aspx"));
         Assert.Contains("Project Deleted", admin.Get("admin/deleteproject.aspx?selid=" + id));
@@ -226,6 +230,9 @@ public class AdminTests
         admin.Post("admin/addphase.aspx", ("phasename", name));
         Assert.Contains($"<td>{name}</td>", Query(admin, $"select *\r\nfrom Smartsheet_Phases\r\nwhere phasename='{name}'"));
         Assert.Contains("alert('Query Successful')", Query(admin, $"update Smartsheet_Phases\r\nset phasename='{name}Y'\r\nwhere phasename='{name}'"));
+        // A value holding "select" is no select, and markup in a value shows as text.
+        Assert.Contains("alert('Query Successful')", Query(admin, $"update Smartsheet_Phases set phasename='<b>selected {name}</b>' where phasename='{name}Y'"));
+        Assert.Contains($"<td>&lt;b&gt;selected {name}&lt;/b&gt;</td>", Query(admin, $"select phasename from Smartsheet_Phases where phasename like '%{name}%'"));
         Assert.Matches(@"<script>alert\('Error: [^'\r\n]*nocolumn[^'\r\n]*'\)</script>", Query(admin, "update Smartsheet_Phases set nocolumn=1"));
     }
 
@@ -239,5 +246,8 @@ public class AdminTests
             Assert.Contains("alert('Access Denied')", html);
             Assert.DoesNotContain("<td style='display: none'>", html);
         }
+        foreach (var (page, field) in new[] { ("addadminrow", "members"), ("addcatadminrow", "members2"), ("addsoibuildrow", "members3") })
+            Assert.Contains("alert('Access Denied')", m.Post($"admin/{page}.aspx", (field, m.Id)));
+        Assert.Equal("0|0|0", Site.Sql($"select userroles, ifnull(catroles, 0), ifnull(soibuilds, 0) from MEMBERS where id={m.Id}"));
     }
 }

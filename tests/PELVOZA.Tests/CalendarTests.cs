@@ -70,6 +70,10 @@ public class CalendarTests
         Assert.Contains("second", page);
         Assert.Contains("Modified By:</b>&nbsp;</td><td style='width: 350px;'>Ed Other (" + editor.User + ")", page);
 
+        // Signed out, the event is neither changed nor deleted.
+        Assert.Contains("Session Timeout", new Site().Post("calendar/editevent.aspx", ("editid", id), ("title", "gone"), ("description", "gone")));
+        Assert.Contains("Session Timeout", new Site().Get("calendar/deleteevent.aspx?id=" + id));
+        Assert.Equal(title + "x (13:00 - 14:00)", Field(Event(s, title), "title"));
         Assert.Contains("Event Deleted", s.Get("calendar/deleteevent.aspx?id=" + id));
         Assert.Equal(JsonValueKind.Undefined, Event(s, title).ValueKind);
     }

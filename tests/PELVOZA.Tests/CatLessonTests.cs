@@ -141,6 +141,7 @@ public class CatLessonTests
         var viewer = WithRole(admin, "6");
         Assert.Contains("alert('Sorry')", viewer.Get(page));
         Assert.Contains("Default.aspx", viewer.Post("CAT/UpdateLesson.aspx?id=lesson", form));
+        Assert.Contains("alert('Access Denied!')", viewer.Get($"CAT/delLesson.aspx?selid={lessid}"));
         Assert.Contains($"value='N-{t}'", admin.Get(page));
         Assert.Contains("alert('Sorry')", Site.Member().Get(page));
 
@@ -198,6 +199,7 @@ public class CatLessonTests
         Assert.Contains($"<tr><td>{t}</td><td>Manual</td><td>02/03/2024</td><td>A</td><td style='display: none'>{pub}</td></tr>", html);
         Assert.Contains($"<tr><td>{t}</td><td style='display: none'>{topic}</td></tr>", html);
         Assert.Equal("", Option(html, $"{t} \\| Manual"));
+        Assert.Contains("alert('Access Denied!')", WithRole(s, "4").Get($"CAT/removepub.aspx?selid={pub}&objid=0&lessid={lessid}"));
         Assert.Contains("tabid=4'", s.Get($"CAT/removepub.aspx?selid={pub}&objid=0&lessid={lessid}"));
         Assert.Contains("tabid=5'", s.Get($"CAT/removecat.aspx?selid={topic}&objid=0&lessid={lessid}"));
         html = s.Get(page);
@@ -245,6 +247,8 @@ public class CatLessonTests
         string row = Row(s.Get("CAT/EditSOI.aspx"), t);
         Assert.Contains($"<td>{soiid}</td><td>{t}</td><td>05/06/2024</td><td>Active</td><td>HC130J</td><td>note</td>", row);
         string id = HiddenCell(row, 2);
+        Assert.Contains("alert('Access Denied!')", new Site().Post("CAT/addSOI.aspx", ("SOITitle", t + "x"), ("SOINote", "note"), ("SOIDate", "2024-05-06"), ("SOIStatus", "1"), ("Airframe", "2")));
+        Assert.Equal("0", Site.Sql($"select count(*) from SOI where SOITITLE='{t}x'"));
         Assert.Contains("EditSOI.aspx'", s.Post("CAT/editSOIrow.aspx", ("editid", id), ("EditSOITitle", t + "b"), ("EditSOIDate", "12/31/2025"), ("EditSOINote", "n2"), ("EditSOIStatus", "2"), ("EditAirframe", "7")));
         Assert.Contains($"<td>{soiid}</td><td>{t}b</td><td>12/31/2025</td><td>Hidden</td><td>Ft Rucker</td><td>n2</td>", s.Get("CAT/EditSOI.aspx"));
         s.Post("CAT/addLesson.aspx", ("soiid", soiid), ("LESSID", lessid));
@@ -312,6 +316,7 @@ public class CatLessonTests
         string id = HiddenCell(row);
         Assert.Contains("EditCTS.aspx'", s.Post("CAT/editCTSrow.aspx", ("editid", id), ("EditCTSID", ctsid), ("EditDesc", t + "b"), ("EditRelDate", "2026-01-02")));
         Assert.Contains($"<td>{ctsid}</td><td>{t}b</td><td>01/02/2026</td>", s.Get("CAT/EditCTS.aspx"));
+        Assert.Contains("alert('Access Denied!')", Site.Member().Get($"CAT/deleteCTS.aspx?selid={id}"));
         Assert.Contains("EditCTS.aspx'", s.Get($"CAT/deleteCTS.aspx?selid={id}"));
         Assert.DoesNotContain(t + "b", s.Get("CAT/EditCTS.aspx"));
     }

@@ -38,6 +38,9 @@ public class CatPubsTests
 
         Assert.Contains("Category Updated", s.Post("CAT/editCATrow.aspx", ("editid", id), ("EditTOPIC", renamed)));
         Assert.Contains($"<td>{renamed}</td><td style='display: none'>{id}</td>", s.Get("CAT/Categories.aspx"));
+        var m = Site.Member();
+        Assert.Contains("alert('Access Denied!')", m.Post("CAT/addCAT.aspx", ("TOPIC", topic + "m")));
+        Assert.Contains("alert('Access Denied!')", m.Get("CAT/deleteCAT.aspx?selid=" + id));
         Assert.Contains("Category Deleted", s.Get("CAT/deleteCAT.aspx?selid=" + id));
         Assert.DoesNotContain(renamed, s.Get("CAT/Categories.aspx"));
     }
@@ -166,6 +169,9 @@ public class CatPubsTests
         string menu = m.Get("home/Home.aspx");
         Assert.Contains("CAT/Feedback.aspx", menu);
         Assert.DoesNotContain("CAT/Publications.aspx", menu);
+        // Only a CAT administrator gives roles or switches them.
+        Assert.Contains("alert('Access Denied!')", m.Post("CAT/addcatmember.aspx", ("members", id), ("catroles", "1")));
+        Assert.Contains("alert('Access Denied!')", m.Get("CAT/changecatrolestatus.aspx?selid=" + id));
 
         Assert.Contains("CAT Role Updated", admin.Post("CAT/editcatmember.aspx", ("editid", id), ("editcatroles", "2")));
         Assert.Contains("CAT Role Status Updated", admin.Get("CAT/changecatrolestatus.aspx?selid=" + id));

@@ -106,6 +106,8 @@ public class SmartsheetTests
         Assert.DoesNotContain(title, a.Get("smartsheet/Smartsheet.aspx"));
         Assert.Matches($@"<tr><td>{title}</td><td><div class='profilediv'>.*Dora.*</div></td><td>\d+/\d+/\d{{4}} [^<]*</td><td style='display: none'>{id}</td></tr>", a.Get("smartsheet/DeletedItems.aspx"));
 
+        Assert.Contains("Session Timeout", new Site().Get("smartsheet/restoreresource.aspx?id=" + id));
+        Assert.Contains($"<td>{title}</td>", a.Get("smartsheet/DeletedItems.aspx"));
         Assert.Contains("Resource Restored", a.Get("smartsheet/restoreresource.aspx?id=" + id));
         Assert.DoesNotContain(title, a.Get("smartsheet/DeletedItems.aspx"));
         Assert.Contains($"<td>{title}</td>", a.Get("smartsheet/Smartsheet.aspx"));
@@ -128,6 +130,8 @@ public class SmartsheetTests
         Assert.Contains($"WorkSpacesProfiles.aspx?id={m.Id}", menu);
         Assert.Contains(SmartsheetLink, m.Get("home/Home.aspx"));
 
+        Assert.Contains("Session Timeout", new Site().Get("smartsheet/removemember.aspx?selid=" + m.Id));
+        Assert.Contains(SmartsheetLink, m.Get("home/Home.aspx"));
         Assert.Contains("Member removed from Workspace", a.Get("smartsheet/removemember.aspx?selid=" + m.Id));
         Assert.Contains($"<option value='{m.Id}'>", a.Get("smartsheet/WorkSpacesProfiles.aspx?id=menu"));
         Assert.DoesNotContain(SmartsheetLink, m.Get("home/Home.aspx"));

@@ -54,7 +54,7 @@ namespace PELVOZA.admin.sqlcommand
             SqlCommand com1 = new SqlCommand();
 
             //PARSE ON SELECT
-            bool is_select = lq.Contains("select");
+            bool is_select = System.Text.RegularExpressions.Regex.IsMatch(lq, @"^\s*select\b");
             if (is_select == true)
             {
                 string selquery = lq.Substring(lq.IndexOf("FROM".ToLower())).Split(new[] { ' ', '\r', '\n', '\t', '(', ';' }, StringSplitOptions.RemoveEmptyEntries)[1];
@@ -99,7 +99,7 @@ namespace PELVOZA.admin.sqlcommand
                     foreach (DataColumn column in dt.Columns)
                     {
                         sb.Append("<td>");
-                        sb.Append(row[column.ColumnName]);
+                        sb.Append(HttpUtility.HtmlEncode(row[column.ColumnName].ToString()));
                         sb.Append("</td>");
                     }
 
