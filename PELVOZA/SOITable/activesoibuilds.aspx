@@ -7,7 +7,7 @@
     <p>
         <button type="button" onclick="gobuild('editsoitable.aspx?buildid=')">Edit</button>
         <button type="button" onclick="gobuild('build_reports.aspx?reportid=0&buildid=')">Reports</button>
-        <button type="button" onclick="gobuild('archivesoi.aspx?buildid=')">Archive</button>
+        <button type="button" onclick="postbuild('archivesoi.aspx?buildid=', '<%: Session["FormToken"] %>')">Archive</button>
         <button type="button" onclick="gobuild('savebuildastemplate.aspx?buildid=', 'Replace the SOI template with this build?')">Save as Template</button>
     </p>
     <table>

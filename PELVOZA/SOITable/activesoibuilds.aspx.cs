@@ -20,6 +20,7 @@ namespace PELVOZA.SOITable
                 Response.Write("<script>window.location.href='../Default.aspx'</script>");
                 return;
             }
+            if (Session["FormToken"] == null) Session["FormToken"] = Guid.NewGuid().ToString("N");
             String table = "";
             string conn = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection con1 = new SqlConnection(conn);

@@ -20,6 +20,13 @@ namespace PELVOZA.SOITable
                 Response.Write("<script>window.location.href='../Default.aspx'</script>");
                 return;
             }
+            // Only the Archive button's POST carries the session's token (activesoibuilds.aspx).
+            if (Session["FormToken"] == null || Request.Form["token"] != Session["FormToken"].ToString())
+            {
+                Response.Write("<script>alert('Access Denied')</script>");
+                Response.Write("<script>window.location.href='../SOITable/activesoibuilds.aspx'</script>");
+                return;
+            }
 
             string buildver = Request.QueryString["buildid"];
             //MAKES CONNECTION

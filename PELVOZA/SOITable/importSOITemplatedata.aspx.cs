@@ -51,8 +51,12 @@ namespace PELVOZA.SOITable
 
                 //Create OleDB Connection and OleDb Command.
                 using (System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(excelcon))
+                using (System.Data.SqlClient.SqlConnection myconnect3 = new System.Data.SqlClient.SqlConnection(conStr))
                 {
                     con.Open();
+                    //Rows are kept only when every row imports; an error return rolls them back at Dispose.
+                    myconnect3.Open();
+                    System.Data.SqlClient.SqlTransaction importtran = myconnect3.BeginTransaction();
 
                     string sheet1 = con.GetOleDbSchemaTable(
                          System.Data.OleDb.OleDbSchemaGuid.Tables,
@@ -376,8 +380,7 @@ namespace PELVOZA.SOITable
 
                                 }
 
-                                System.Data.SqlClient.SqlConnection myconnect3 = new System.Data.SqlClient.SqlConnection(conStr);
-                                System.Data.SqlClient.SqlCommand addrow = new System.Data.SqlClient.SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs, review) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs, @review)", myconnect3);
+                                System.Data.SqlClient.SqlCommand addrow = new System.Data.SqlClient.SqlCommand("insert into Builds_templates (soiid, row_number, day, lessid, duration, prebrief, postbrief, num_missions, pilot, pilot_prereqs, cso, cso_prereqs, sma, sma_prereqs, lm, lm_prereqs, review) values (@soiid, @row_number, @day, @lessid, @duration, @prebrief, @postbrief, @num_missions, @pilot, @pilot_prereqs, @cso, @cso_prereqs, @sma, @sma_prereqs, @lm, @lm_prereqs, @review)", myconnect3, importtran);
                                 addrow.Parameters.AddWithValue("@soiid", returnsoiid);
                                 addrow.Parameters.AddWithValue("@row_number", rownumber.ToString());
                                 addrow.Parameters.AddWithValue("@day", day);
@@ -395,9 +398,7 @@ namespace PELVOZA.SOITable
                                 addrow.Parameters.AddWithValue("@lm", lm);
                                 addrow.Parameters.AddWithValue("@lm_prereqs", lm_prereqs);
                                 addrow.Parameters.AddWithValue("@review", review);
-                                myconnect3.Open();
                                 addrow.ExecuteNonQuery();
-                                myconnect3.Dispose();
                                 rownumber++;
                             }
 
@@ -413,6 +414,7 @@ namespace PELVOZA.SOITable
                         myconnect.Dispose();
                     }
                     dr.Close();
+                    importtran.Commit();
                     Response.Write("<script>alert('Import Successful')</script>");
                     Response.Write("<script>window.location.href='../SOITable/newsoitable.aspx?soiid=" + returnsoiidScript + "'</script>");
 

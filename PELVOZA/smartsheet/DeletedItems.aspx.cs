@@ -12,6 +12,10 @@ namespace PELVOZA.smartsheet
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["UserName"] == null)
+            {
+                return; // Header.Master shows Session Timeout and goes to the sign-in page
+            }
             String profileblock = "";
             String SYNOLOR_WEB_CONNECTION_STRING = ConfigurationManager.ConnectionStrings["Database1.mdf"].ConnectionString;
             SqlConnection connection = new SqlConnection(SYNOLOR_WEB_CONNECTION_STRING);

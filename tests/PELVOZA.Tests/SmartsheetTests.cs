@@ -107,6 +107,7 @@ public class SmartsheetTests
         Assert.Matches($@"<tr><td>{title}</td><td><div class='profilediv'>.*Dora.*</div></td><td>\d+/\d+/\d{{4}} [^<]*</td><td style='display: none'>{id}</td></tr>", a.Get("smartsheet/DeletedItems.aspx"));
 
         Assert.Contains("Session Timeout", new Site().Get("smartsheet/restoreresource.aspx?id=" + id));
+        Assert.Contains("Session Timeout", new Site().Get("smartsheet/DeletedItems.aspx"));
         Assert.Contains($"<td>{title}</td>", a.Get("smartsheet/DeletedItems.aspx"));
         Assert.Contains("Resource Restored", a.Get("smartsheet/restoreresource.aspx?id=" + id));
         Assert.DoesNotContain(title, a.Get("smartsheet/DeletedItems.aspx"));

@@ -149,7 +149,8 @@ public class SoiBuildTests
         byte[] Sheet(params object[][] rows) => ImportTests.Workbook(header, rows);
         string Import(byte[] file) => s.PostFile("SOITable/importSOITemplatedata.aspx", new[] { ("importsoiid", soiid) }, "myfile", Site.Unique("soi") + ".xlsx", file);
 
-        string r = Import(Sheet(new object[] { 1, "NoSuchLesson" + soiid }));
+        // A failing row leaves none of the rows before it.
+        string r = Import(Sheet(new object[] { 1, n0 }, new object[] { 2, "NoSuchLesson" + soiid }));
         Assert.Contains("does not exist in database", r);
         Assert.Contains("newsoitable.aspx?soiid=" + soiid, r);
         Assert.Contains("Check the lm_prereqs column", Import(Sheet(new object[] { 1, n0, 1, 0, 0, 1, true, null, false, null, false, null, false, "Nope" + soiid })));
@@ -204,7 +205,11 @@ public class SoiBuildTests
         string buildid = NewBuild(s, soiid);
         string row = $"<tr><td>{buildid}</td>";
 
-        string r = s.Get("SOITable/archivesoi.aspx?buildid=" + buildid);
+        // Archive posts the token that the active list holds; a plain link, as from another site, changes nothing.
+        Assert.Contains("Access Denied", s.Get("SOITable/archivesoi.aspx?buildid=" + buildid));
+        Assert.Contains(row, s.Get("SOITable/activesoibuilds.aspx"));
+        string token = Regex.Match(s.Get("SOITable/activesoibuilds.aspx"), @"postbuild\('archivesoi\.aspx\?buildid=', '(\w+)'\)").Groups[1].Value;
+        string r = s.Post("SOITable/archivesoi.aspx?buildid=" + buildid, ("token", token));
         Assert.Contains("Build Archived", r);
         Assert.Contains("archivedsoibuilds.aspx", r);
         Assert.Contains(row, s.Get("SOITable/archivedsoibuilds.aspx"));
